@@ -1,0 +1,7 @@
+namespace AudioBot
+{
+    /// <summary>
+    /// Receives one batch log entry.
+    /// </summary>
+    public delegate void Log(BatchLogEventArgs e);
+}
