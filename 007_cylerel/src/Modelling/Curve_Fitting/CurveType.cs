@@ -1,0 +1,11 @@
+namespace cylerel.Modelling.Curve_Fitting
+{
+    /// <summary>
+    /// The kinds of regression curve.
+    /// </summary>
+    public enum CurveType
+    {
+        Linear,
+        Polynomial
+    }
+}
