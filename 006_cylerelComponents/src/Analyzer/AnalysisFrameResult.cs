@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Spectrum;
 using cylerel.Files;
 using System.Xml;
 using cylerel.Components.PlugInManager.Objects;

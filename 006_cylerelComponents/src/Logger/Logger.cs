@@ -267,7 +267,7 @@ namespace cylerel.Components.Logger
         /// Open the specified path for logging. The log file must be opened or nothing will happen.
         /// </summary>
         /// <param name="fileMode">The file mode to open the file with</param>
-        public void Open(FileMode fileMode){CloseWriter(); m_fileMode = fileMode; m_taskFileWrite = System.Threading.Tasks.Task.Factory.StartNew(() => {TaskWriteToFile();}, m_cts.Token);}
+        public void Open(FileMode fileMode){CloseWriter(); m_fileMode = fileMode; m_taskFileWrite = System.Threading.Tasks.Task.Factory.StartNew(() => {TaskWriteToFile();});}
 
         //*******************************************************************************
         /// <summary>
@@ -539,7 +539,9 @@ namespace cylerel.Components.Logger
                     }
                     catch (OperationCanceledException)
                     {
-                        break;
+                        // Close came while idle; entries queued before it are still written.
+                        if (m_itemsToWriteToLog.TryTake(out szTextToWrite) == false)
+                            break;
                     }
 
                     //Reopen the log
@@ -625,11 +627,11 @@ namespace cylerel.Components.Logger
                 throw new Exception("No path has been set");
 
             //Create a new stream writer
-            while (m_cts.IsCancellationRequested == false)
+            do
             {
                 // This follows the same retry rule as OpenReader: an IOException is retried every
-                // 250 ms while not cancelled. Once cancellation is requested, no new writer is
-                // created.
+                // 250 ms while not cancelled. After cancellation one attempt is still made, so
+                // the writer can drain the queue on Close.
                 try
                 {
                     FileStream stream = null;
@@ -697,9 +699,9 @@ namespace cylerel.Components.Logger
                     return false;
                 }
                 break;            
-            }
+            } while (m_cts.IsCancellationRequested == false);
 
-            // The result is false when cancellation came before a writer was made.
+            // The result is false when a retried open was cancelled.
             return m_writer != null;
         }
 
