@@ -42,9 +42,9 @@ namespace AudioBot
                     {
                         char[] pathSeparators = { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar };
                         // Splitting on both separators and dropping empty entries makes "C:\a\\b"
-                        // and "C:/a/b" give the same folder names.
+                        // and "C:/a/b" give the same folder names; folderPath keeps a leading "/".
                         string[] fileFolders = Path.GetDirectoryName(fulPath).Split(pathSeparators, StringSplitOptions.RemoveEmptyEntries);
-                        string folderPath = "";
+                        string folderPath = fulPath.StartsWith("/") ? "/" : "";
                         TreeNode parentNode = null;
                         TreeNode[] match;
                         

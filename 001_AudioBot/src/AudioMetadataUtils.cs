@@ -8,7 +8,7 @@ namespace AudioBot
 	
 	using cylerel.Io;
 	using cylerel.Io.Metadata;
-	using AudioBotPlugIns.AudioFile;
+	using static AudioBotPlugIns.AudioFile;
 
 	/// <summary>
 	/// Static helpers that copy tags, the root note and named text or binary user entries between

@@ -127,19 +127,19 @@ namespace AudioBot
 
                 if (extension == ".wav")
                 {
-                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.WaveFile);
+                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.WAVE);
                          fileInfoWrite.SampleRate = audioFile.SampleRate;
                         fileInfoWrite.NumChannels = audioFile.Channels;
                 }
                 else if (extension == ".aif")
                 {
-                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.AiffFile);
+                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.AIFF);
                          fileInfoWrite.SampleRate = audioFile.SampleRate;
                         fileInfoWrite.NumChannels = audioFile.Channels;
                 }
                 else if (extension == ".mp3")
                 {
-                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.MpegFile);
+                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.MP3);
                         fileInfoWrite.SampleRate = audioFile.SampleRate;
                         fileInfoWrite.NumChannels = audioFile.Channels;
                         // MP3 output is always constant bit rate at 320 kbps, joint stereo,
@@ -150,7 +150,7 @@ namespace AudioBot
                 }
                 else if (extension == ".ogg")
                 {
-                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.OggVorbisFile);
+                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.OGG);
                         fileInfoWrite.SampleRate = (uint)(audioFile.SampleRate);
                         fileInfoWrite.NumChannels = audioFile.Channels; 
                         // Ogg output is always constant bit rate at 160 kbps.
@@ -160,7 +160,7 @@ namespace AudioBot
                 }
                 else if (extension == ".flac")
                 {
-                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.FlacFile);
+                    fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.FLAC);
                         fileInfoWrite.SampleRate = audioFile.SampleRate;
                         fileInfoWrite.NumChannels = audioFile.Channels;
                  }

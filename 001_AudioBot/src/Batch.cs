@@ -1,8 +1,7 @@
 namespace AudioBot
 {
     using AudioBotPlugIns;
-    using Logging;
-    using PortAudioSharp;
+    using LogLevel = Logging.LogLevel;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -14,7 +13,6 @@ namespace AudioBot
     using System.Windows.Forms;
     using System.Xml;
     using cylerel.Io;
-    using cylerel.Math;
 
     /// <summary>
     /// Class implementing a batch processor
@@ -708,7 +706,7 @@ namespace AudioBot
 
             catch
             {
-                MessageBox.Show("Unable to write the file: \n"
+                UserMessage.Show("Unable to write the file: \n"
                                 + path + "\nMake sure that the file is not read-only, and that you have access rights.", "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
@@ -918,6 +916,7 @@ namespace AudioBot
             if (parameters.ClearQueue)
             {      
                 m_project.ResetOutputFilePathIndexing();
+                lock (StripMetadata.ClearedLogs) StripMetadata.ClearedLogs.Clear();
 
                 m_batchItemQueue.Clear();
                 m_batchItemQueue.Open = true;
@@ -1204,7 +1203,7 @@ namespace AudioBot
                                 }
 
                                 batchItem.Progress = 100;
-                                batchItem.FilePathToUseForExport = fileNeedsToBeCopied ? BatchItem.ExportFilePath.Unique : BatchItem.ExportFilePath.Input;
+                                batchItem.FilePathToUseForExport = fileNeedsToBeCopied ? BatchItem.ExportFilePath.Output : BatchItem.ExportFilePath.Input;
                                 wasProcessed = true;
                             }
                             else
@@ -2191,8 +2190,8 @@ namespace AudioBot
             
             try
             {
-                path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)
-                + "\\cylerel\\" + Program.ApplicationName + "\\temp.bat";
+                path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+                "cylerel", Program.ApplicationName, Path.DirectorySeparatorChar == '/' ? "temp.sh" : "temp.bat");
 
                 if (!Directory.Exists(Path.GetDirectoryName(path)))
                 {
@@ -2214,11 +2213,12 @@ namespace AudioBot
                 startInfo.CreateNoWindow = true;
                 startInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 startInfo.UseShellExecute = false;
+                if (Path.DirectorySeparatorChar == '/') { startInfo.FileName = "/bin/sh"; startInfo.Arguments = "\"" + path + "\""; }
 
                 Process process;
-                // The batch file runs through the shell with the default window, since startInfo
-                // is not passed to Start. The call blocks until the commands finish.
-                process = System.Diagnostics.Process.Start(path);
+                // The script runs hidden (through /bin/sh off Windows). The call blocks until the
+                // commands finish.
+                process = System.Diagnostics.Process.Start(startInfo);
                 process.WaitForExit();
             }
             catch (Exception exception)
@@ -2665,14 +2665,14 @@ namespace AudioBot
         /// <returns>True, if path is considered valid, false otherwise</returns>
         private bool IsFilePathValid(string path)
         {
-            // Only drive-letter paths such as C:\ are accepted; UNC and relative paths are
-            // rejected.
+            // Only rooted paths are accepted: drive-letter paths such as C:\ on Windows, paths
+            // starting with / elsewhere; UNC and relative paths are rejected.
             return (path != "" &&
                     path.Length > 3 &&
                     path.Length < MaxPathLen &&
                     Path.GetFileNameWithoutExtension(path) != "" &&
-                    path[1] == ':' &&
-                    path[2] == '\\');
+                    (Path.DirectorySeparatorChar == '/' ? path[0] == '/' : path[1] == ':' &&
+                    path[2] == '\\'));
         }
 
         #endregion

@@ -2,8 +2,6 @@
 using System;
 using System.Collections.Generic;
 using cylerelAudioExporter;
-using cylerelMarkerEditor;
-using cylerelConfidenceEditor;
 using cylerel;
 using AudioBot;
 using System.IO;
@@ -102,7 +100,10 @@ namespace AudioBot
                             case "Report":
                                 m_accumulatedText.Add("Exporting Report...");
                                 Project projTemp = parameters.Project;
-                                parameters.BatchStatistics.Export(ref projTemp);
+                                try { parameters.BatchStatistics.Export(ref projTemp); }
+                                catch (Exception e) { parameters.LogDelegate(new BatchLogEventArgs("Report error: " + e.Message, Logging.LogLevel.Error)); }
+                                m_nextstartProgressAsFloat += 100.0f / m_numTasks;
+                                m_progress = (int)m_nextstartProgressAsFloat;
                                 break;
                             case "XML":
                                 m_Description = "Exporting XML";
@@ -494,7 +495,7 @@ namespace AudioBot
                 if (FilePathIn.Equals(FilePathOut, StringComparison.InvariantCultureIgnoreCase))
                 {
                     string filePath = System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                    filePath = filePath + @"\Cylerel\" + Program.ApplicationName + @"\";
+                    filePath = Path.Combine(filePath, "Cylerel", Program.ApplicationName) + Path.DirectorySeparatorChar;
                     filePath += Path.GetFileName(FilePathOut);
                     return filePath;
                 }
@@ -512,6 +513,12 @@ namespace AudioBot
             FilePathIn = node.Attributes["FileIn"].Value;
             FilePathOut = node.Attributes["FileOut"].Value;
             FilePathToUseForExport = (ExportFilePath)Enum.Parse(typeof(ExportFilePath), node.Attributes["FilePathToUseForExport"].Value);
+            // The output format is absent from older files; those items preserve the format.
+            if (node.Attributes["OutputFormatMode"] != null)
+            {
+                OutputFormatMode = (SingleFileOptions.OutputFormatMode)Enum.Parse(typeof(SingleFileOptions.OutputFormatMode), node.Attributes["OutputFormatMode"].Value);
+                OverridenOutputFormat = Convert.ToInt32(node.Attributes["OverridenOutputFormat"].Value);
+            }
 
             string newStatus = node.Attributes["Status"].Value;
             // Only finished items keep their state across a reload; anything else, including
@@ -538,6 +545,8 @@ namespace AudioBot
             writer.WriteAttributeString("FileIn", FilePathIn);
             writer.WriteAttributeString("FileOut", FilePathOut);
             writer.WriteAttributeString("FilePathToUseForExport", FilePathToUseForExport.ToString());
+            writer.WriteAttributeString("OutputFormatMode", OutputFormatMode.ToString());
+            writer.WriteAttributeString("OverridenOutputFormat", OverridenOutputFormat.ToString());
             // Mirrors Read: only Succeeded is stored as "Complete", every other status as
             // "Incomplete".
             if (ItemStatus == Status.Succeeded)
@@ -851,6 +860,9 @@ namespace AudioBot
 
 
                 Open = true;
+                List<string> paths = new List<string>(project.InputFiles);
+                paths.AddRange(project.Input.FileWatchers);
+                string rootDirectory = PathUtils.DetermineRootDirectory(paths);
                 // delete any BatchItems that do not correspond to members of project.InputFiles
                 for (int i = m_batchItems.Count - 1; i >= 0; i--)
                 {
@@ -886,6 +898,10 @@ namespace AudioBot
                         BatchItem batchItem = new BatchItem();
                         batchItem.ItemStatus = BatchItem.Status.NotStarted;
                         batchItem.FilePathIn = path;
+                        // New inputs get their output path and format as a fresh batch gives them.
+                        batchItem.FilePathOut = project.GenerateOutputFilePathUsingInputFilePath(path, rootDirectory, out _);
+                        batchItem.OutputFormatMode = project.Output.SingleFile.FormatMode;
+                        batchItem.OverridenOutputFormat = project.Output.SingleFile.OverridenFormat;
                         m_batchItems.Add(batchItem);
                     }
                 }
@@ -1060,7 +1076,7 @@ namespace AudioBot
                             // Later duplicates get " 1", " 2" and so on before the extension, so
                             // three items writing to C:\out\a.wav become a.wav, "a 1.wav" and "a
                             // 2.wav"; the first keeps its name.
-                            item.FilePathOut = Path.GetDirectoryName(curPath) + @"\" + Path.GetFileNameWithoutExtension(curPath) + " " + (++collisionCounter) + Path.GetExtension(curPath);
+                            item.FilePathOut = Path.GetDirectoryName(curPath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(curPath) + " " + (++collisionCounter) + Path.GetExtension(curPath);
                         }
                     }
                 }

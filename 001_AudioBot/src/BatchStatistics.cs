@@ -852,7 +852,7 @@ namespace AudioBot
 			{
 				// Any write failure is shown in a dialog and not rethrown, so the caller cannot
 				// tell that the export failed.
-				MessageBox.Show("There was an issue writing the report: " + fileName + Environment.NewLine + e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				UserMessage.Show("There was an issue writing the report: " + fileName + Environment.NewLine + e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 			}
 		}
 
@@ -1036,7 +1036,7 @@ namespace AudioBot
 			}
 			catch
 			{
-				MessageBox.Show("Unable to write the report file: \n" + fileName + "\nMake sure that the file is not already open, that it is not read-only, and that you have access rights.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				UserMessage.Show("Unable to write the report file: \n" + fileName + "\nMake sure that the file is not already open, that it is not read-only, and that you have access rights.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 			}
 		}
 		
@@ -1098,6 +1098,7 @@ namespace AudioBot
 		//! Export PDF
 		private void ExportPDF(string fileName)
 		{
+			cylerelAudioExporter.PdfFonts.Install();
 			// Create a new PDF document
 			PdfDocument document = new PdfDocument();
 			document.Info.Title = "AudioBot Report";
@@ -1107,8 +1108,8 @@ namespace AudioBot
 			// Get an XGraphics object for drawing
 			XGraphics gfx = XGraphics.FromPdfPage(page);
 			// Create a font
-			XFont fontHeading = new XFont("Verdana", 25, XFontStyle.Regular);
-			XFont fontConstants = new XFont("Verdana", 15, XFontStyle.Regular);
+			XFont fontHeading = new XFont("Verdana", 25, XFontStyleEx.Regular);
+			XFont fontConstants = new XFont("Verdana", 15, XFontStyleEx.Regular);
 			// Draw the text
 			gfx.DrawString("Batch Processing Report", fontHeading, XBrushes.Black, new XRect(0, 100, page.Width, 200), XStringFormats.Center);
 			Image im; 
@@ -1292,8 +1293,8 @@ namespace AudioBot
 			if (Program.Project.Output.Report.IncludeFiles)
 			{
 				double metadataFontSize = 8.0;
-				XFont fontTitle = new XFont("Verdana", 20, XFontStyle.Regular);
-				XFont fontText = new XFont("Verdana", metadataFontSize, XFontStyle.Italic);
+				XFont fontTitle = new XFont("Verdana", 20, XFontStyleEx.Regular);
+				XFont fontText = new XFont("Verdana", metadataFontSize, XFontStyleEx.Italic);
 
 				// Transfer string
 				string[] inpath = m_inputFilePaths.ToArray();
@@ -1345,7 +1346,7 @@ namespace AudioBot
 			}
 			catch (System.Exception)
 			{
-				MessageBox.Show("Unable to write the report file: \n" + fileName + "\nMake sure that the file is not already open, that it is not read-only, and that you have access rights.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				UserMessage.Show("Unable to write the report file: \n" + fileName + "\nMake sure that the file is not already open, that it is not read-only, and that you have access rights.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 			}
 		}
 

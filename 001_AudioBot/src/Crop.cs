@@ -4,7 +4,7 @@ using System.Diagnostics;
 using AudioBotPlugIns;
 
 using cylerel.DSP;
-using cylerel.DSP.Processors;
+using CroppingMode = AudioBot.ProcessorsTemp.CroppingMode;
 
 namespace AudioBot
 {

@@ -60,7 +60,7 @@ namespace AudioBot
                                 while(xmlReader.MoveToNextAttribute())
                                     if(xmlReader.Name == "ss:Type" && xmlReader.Value.ToString() != "String")
                                     {
-	                                       MessageBox.Show("The Excel file does not follow the correct template.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+	                                       UserMessage.Show("The Excel file does not follow the correct template.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 	                                       xmlReader.Close();
 	                                       return false;
 	                                }
@@ -131,7 +131,7 @@ namespace AudioBot
 		    {
 	            // Any parse error is shown to the user and reported as false; rows may already
 	            // hold the rows read before the error.
-	            MessageBox.Show(ex.Message, "Error");
+	            UserMessage.Show(ex.Message, "Error");
 	            xmlReader.Close();
 	            return false;
             }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using Logging;
+using LogLevel = Logging.LogLevel;
 using AudioBotPlugIns;
 
 namespace AudioBot

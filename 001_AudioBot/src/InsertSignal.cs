@@ -4,7 +4,6 @@ using System.Diagnostics;
 
 using AudioBotPlugIns;
 
-using cylerel.Utils;
 
 namespace AudioBot
 {
@@ -130,13 +129,13 @@ namespace AudioBot
                     }
                     else
                     {
-                        // A path with no extension and no trailing backslash is taken to be a
-                        // folder; the backslash is added so GetDirectoryName returns the folder
+                        // A path with no extension and no trailing separator is taken to be a
+                        // folder; the separator is added so GetDirectoryName returns the folder
                         // itself rather than its parent.
                         if ((!System.IO.Path.HasExtension(m_path)) && 
-                            (!this.Path.EndsWith(@"\")))
+                            (!this.Path.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString())))
                         {
-                            this.Path += @"\";
+                            this.Path += System.IO.Path.DirectorySeparatorChar;
                         }
 
                         string folder = System.IO.Path.GetDirectoryName(this.Path);

@@ -106,7 +106,7 @@ namespace AudioBot
             // Adapt form
             MainForm_Resize(this, new EventArgs());
             this.BringToFront();
-            PInvoke.SetForegroundWindow(new IntPtr(this.Handle.ToInt32()));
+            this.Activate();
 
 			// Ensure license
 			LicensingResult rc = Program.Licensing.ObtainLicense(false);
@@ -887,7 +887,7 @@ namespace AudioBot
             String path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
             // Only the project's file name is used, e.g. C:\Work\Music.bpp gives
             // <LocalApplicationData>\SampleVendor\<ApplicationName>\Music.lastbatch.
-            path = path + "\\SampleVendor\\" + Program.ApplicationName + "\\";
+            path = Path.Combine(path, "SampleVendor", Program.ApplicationName) + Path.DirectorySeparatorChar;
             path = path + Path.GetFileNameWithoutExtension(Program.Project.Path) + ".lastbatch";
             return path;
         }

@@ -100,13 +100,13 @@ namespace AudioBot
         /// <summary>
         /// The default is 0 dB and the range is -96 to +6 dB.
         /// </summary>
-        [PlugInNumberParameterAttribute("Level", "Level to which the sound will be normalized.", "dB", 0f, -96f, 6f, false)]
+        [PlugInNumberParameter("Level", "Level to which the sound will be normalized.", "dB", 0f, -96f, 6f, false)]
         public float Level { get { return m_level; } set { m_level = value; } }
         /// <summary>
         /// The order of the option labels has to follow the order of the NormalizationMode enum
         /// values, with index 0 as the default.
         /// </summary>
-        [PlugInEnumParameterAttribute("Normalization Mode", "Normalization mode to use.", "", 0, new string[] 
+        [PlugInEnumParameter("Normalization Mode", "Normalization mode to use.", "", 0, new string[] 
 			{"Peak Sample Linked", "Peak Sample Unlinked", "LUFS (Integrated)", "dBTP (True Peak)"})]
         public ProcessorsTemp.NormalizationMode ChannelsMode { get { return m_normalizationMode; } set { m_normalizationMode = value; } }
 

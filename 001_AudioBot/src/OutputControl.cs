@@ -15,6 +15,7 @@ namespace AudioBot
         public OutputControl()
         {
             InitializeComponent();
+            m_groupExporterCtrl.SwitchChanged += delegate { OnProjectChanged(EventArgs.Empty); };
         }
 
         /// <summary>

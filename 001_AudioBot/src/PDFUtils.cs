@@ -4,6 +4,15 @@ namespace AudioBot
 {
     class PDFUtils
     {
+        // PDFsharp 6 has no XImage.FromGdiPlusImage: the image goes through a PNG stream.
+        private static XImage FromGdiPlusImage(System.Drawing.Image img)
+        {
+            System.IO.MemoryStream stream = new System.IO.MemoryStream();
+            img.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            stream.Position = 0;
+            return XImage.FromStream(stream);
+        }
+
         /// <summary>
         /// Position and size are fractions of the page. For example, posx 0.5 on a 612-point-wide
         /// page puts the left edge at 306 points.
@@ -39,7 +48,7 @@ namespace AudioBot
                     {
                         size -= delta;
                         // Only the size changes; the name and style are kept.
-                        font = new XFont(font.Name, size, font.Style);
+                        font = new XFont(font.Name2, size, font.Style);
 
                         found = false;
                         break;
@@ -86,7 +95,7 @@ namespace AudioBot
         public static void DrawImage(XGraphics gfx, System.Drawing.Image img)
         {
             // Same centring as the file overload, but built from a GDI+ image already in memory.
-            XImage xImg = XImage.FromGdiPlusImage(img);
+            XImage xImg = FromGdiPlusImage(img);
 
             gfx.TranslateTransform((gfx.PageSize.Width - xImg.Size.Width) / 2, (gfx.PageSize.Height - xImg.Size.Height) / 2);
 
@@ -99,7 +108,7 @@ namespace AudioBot
 
         public static void DrawImage(XGraphics gfx, System.Drawing.Image img, double posx, double posy)
         {
-            XImage xImg = XImage.FromGdiPlusImage(img);
+            XImage xImg = FromGdiPlusImage(img);
 
             double width = xImg.PixelWidth * 72 / xImg.HorizontalResolution;
             double height = xImg.PixelHeight * 72 / xImg.HorizontalResolution;
@@ -116,7 +125,7 @@ namespace AudioBot
         /// </summary>
         public static void DrawImage(XGraphics gfx, System.Drawing.Image img, double posx, double posy, double width, double height)
         {
-            XImage xImg = XImage.FromGdiPlusImage(img);
+            XImage xImg = FromGdiPlusImage(img);
 
             double ax = gfx.PageSize.Width * posx;
             double ay = gfx.PageSize.Height * posy;

@@ -9,8 +9,9 @@ namespace AudioBot
         public enum PathType { DoesNotExist, IsFile, IsDirectory }
 
         /// <summary>
-        /// Returns the longest leading folder shared by all paths, ending with "\\", or "" when
-        /// there is none. Paths are compared segment by segment on backslashes, ignoring case.
+        /// Returns the longest leading folder shared by all paths, ending with the separator, or ""
+        /// when there is none (also for the bare root "/"). Paths are compared segment by segment
+        /// on the directory separator, ignoring case.
         /// Example: "C:\a\b\x.wav" and "c:\A\c\y.wav" give "C:\a\".
         /// </summary>
         public static string DetermineRootDirectory(List<string> paths)
@@ -36,7 +37,7 @@ namespace AudioBot
                 {
                     // GetDirectoryName drops the file name, and the added separator gives the same
                     // trailing form as the multi-path branch.
-                    workingResult = System.IO.Path.GetDirectoryName(paths[0]) + "\\";
+                    workingResult = System.IO.Path.GetDirectoryName(paths[0]) + Path.DirectorySeparatorChar;
                 }
                 else if (pathType == PathType.IsDirectory)
                 {
@@ -54,7 +55,7 @@ namespace AudioBot
                 // split each path into its segments
                 foreach (string p in paths)
                 {
-                    string[] splitDir = p.Split(new char[] { '\\' });
+                    string[] splitDir = p.Split(new char[] { Path.DirectorySeparatorChar });
                     if (splitDir == null || splitDir.Length == 0)
                     {
                         return "";
@@ -88,9 +89,10 @@ namespace AudioBot
                         if (i == 0)
                         {
                             curSegment = parts[count];
-                            // An empty first segment stops the scan. This happens with a leading
-                            // "\\", a UNC path or a doubled separator, so such inputs give "".
-                            if (curSegment == "")
+                            // An empty segment stops the scan. This happens with a leading "\\",
+                            // a UNC path or a doubled separator, so such inputs give ""; a
+                            // leading "/" (the root off Windows) is kept.
+                            if (curSegment == "" && (count > 0 || Path.DirectorySeparatorChar == '\\'))
                             {
                                 allSame = false;
                                 break;
@@ -109,7 +111,7 @@ namespace AudioBot
                     if (allSame)
                     {
                         // The result keeps the casing of the first path.
-                        workingResult += curSegment + "\\";
+                        workingResult += curSegment + Path.DirectorySeparatorChar;
                     }
 
                     count++;
@@ -118,9 +120,13 @@ namespace AudioBot
 
 
             // make sure the result ends with a separator
-            if (workingResult != "" && !workingResult.EndsWith("\\"))
+            if (workingResult != "" && !workingResult.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                workingResult += "\\";
+                workingResult += Path.DirectorySeparatorChar;
+            }
+            if (workingResult == "/")
+            {
+                workingResult = "";
             }
 
             return workingResult;
@@ -180,7 +186,7 @@ namespace AudioBot
                     returner = "";
                 }
             }
-            else if (path.IndexOf("\\") == 0)
+            else if (path.IndexOf(Path.DirectorySeparatorChar) == 0)
             {
                 returner = path.Substring(1);
             }

@@ -484,7 +484,7 @@ namespace AudioBot
             // Takes the folder part of the executable's path. PlugIns is searched recursively
             // below it.
             String dir = assem.Location.Substring(0, assem.Location.LastIndexOf(Path.DirectorySeparatorChar));
-            String plugInDir = dir + "\\PlugIns";
+            String plugInDir = Path.Combine(dir, "PlugIns");
 
             if (Directory.Exists(plugInDir))
             {

@@ -7,11 +7,9 @@ using System.Windows.Forms;
 using cylerel.VstHost;
 using cylerel.PluginHost;
 using AudioBotPlugIns;
-using cylerel.Tools;
 using cylerel.PluginHost.Vamp;
 using cylerel.Controls;
 using cylerel.Licensing;
-using AudioBot.Config;
 
 namespace AudioBot
 {

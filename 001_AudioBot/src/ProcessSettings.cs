@@ -79,7 +79,7 @@ namespace AudioBot
             }
             catch
             {
-                System.Windows.Forms.MessageBox.Show("Unable to write the file: \n" + path + "\n" + "Make sure that the file is not read-only, and that you have access rights.", "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                UserMessage.Show("Unable to write the file: \n" + path + "\n" + "Make sure that the file is not read-only, and that you have access rights.", "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 return false;
             }
 
@@ -142,7 +142,7 @@ namespace AudioBot
             }
             catch (System.Exception)
             {
-                System.Windows.Forms.MessageBox.Show("Error while reading the XML file: \n" + path + "\n" + "If you edited it, please make sure it is a valid XML file.", "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                UserMessage.Show("Error while reading the XML file: \n" + path + "\n" + "If you edited it, please make sure it is a valid XML file.", "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 return false;
             }
 

@@ -143,7 +143,7 @@ namespace AudioBot
                         if (plugInInstance == null)
                         {
                             string message = "The plugIn '" + name + "' could not be found." + System.Environment.NewLine + "It will be removed from the Processing Chain.";
-                            System.Windows.Forms.MessageBox.Show(message, "Warning", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                            UserMessage.Show(message, "Warning", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                             Program.LogFile.Write(message, Logging.LogLevel.Error);
                         }
                         else
@@ -167,7 +167,7 @@ namespace AudioBot
                         if (pluginInfo == null)
                         {
                             string message = "The plugIn '" + name + "' could not be found." + System.Environment.NewLine + "It will be removed from the Processing Chain.";
-                            System.Windows.Forms.MessageBox.Show(message, "Warning", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                            UserMessage.Show(message, "Warning", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                             Program.LogFile.Write(message, Logging.LogLevel.Error);
                         }
                         else
@@ -186,7 +186,7 @@ namespace AudioBot
                         if (vampInfo == null)
                         {
                             string message = "The plugIn '" + name + "' could not be found." + System.Environment.NewLine + "It will be removed from the Processing Chain.";
-                            System.Windows.Forms.MessageBox.Show(message, "Warning", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                            UserMessage.Show(message, "Warning", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                             Program.LogFile.Write(message, Logging.LogLevel.Error);
                         }
                         else
@@ -204,7 +204,7 @@ namespace AudioBot
                     string message = "The plugIn '" + itemName + "' could not be created." + System.Environment.NewLine + "It will be removed from the Processing Chain.";
                     // The exception text appears only in the dialog. The log entry gets the
                     // message without it.
-                    System.Windows.Forms.MessageBox.Show(message + "Exception: " + e.Message, "Warning", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                    UserMessage.Show(message + "Exception: " + e.Message, "Warning", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     Program.LogFile.Write(message, Logging.LogLevel.Error);
                 }
             }

@@ -225,7 +225,7 @@ namespace AudioBot
                 // This callback calls progress without a null check, so a caller of Process must
                 // supply a delegate. Failures are logged and then rethrown, wrapped with the
                 // original exception as the inner exception.
-                m_plugInInstance.Process(ref processData.Input, ref processData.Work, progressCallback ?? (progressCallback = delegate(uint processProgress, String taskDescriptor) { return progress((uint)processProgress, taskDescriptor); }), ref wasCancelled);
+                m_plugInInstance.Process(ref processData.Input, ref processData.Work, progressCallback ?? (progressCallback = delegate(uint processProgress, String taskDescriptor) { return progress((uint)processProgress, taskDescriptor); }), out wasCancelled);
             }
             catch (System.Exception e)
             {

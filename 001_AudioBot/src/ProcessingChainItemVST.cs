@@ -189,7 +189,7 @@ namespace AudioBot
             // Output capacity is set to the input frame count, so the plugin may not produce more
             // frames than it was given.
             block.MaxOutputLenInFrames = processData.Input.SegmentFrames;
-            block.BufferFormat = cylerel.VstHost.ProcessBlock.AudioBufferFormat.Planar;
+            block.BufferFormat = cylerel.VstHost.ProcessBlock.AudioBufferFormat.Interleaved;
             if (Program.PlugInManager.VSTHost.Process(m_effectChainId, block, delegate(uint processProgress, string taskDescriptor)
             {
                 // With no progress callback, the delegate reports false.

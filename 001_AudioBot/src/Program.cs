@@ -7,8 +7,7 @@ using System.Reflection;
 using Microsoft.VisualBasic.ApplicationServices;
 
 using cylerel.NAudioExtensions;
-using Logging;
-using cylerel.Utils;
+using LogLevel = Logging.LogLevel;
 
 using AudioBotPlugIns;
 
@@ -38,7 +37,7 @@ namespace AudioBot
         public static Logging.Logging LogFile = new Logging.Logging();        
         public static DuplicateWorker DuplicateWorker = new DuplicateWorker();
         public static Playback Playback = new Playback();
-        public static cylerel.Licensing.Licensing Licensing = new cylerel.Licensing.Licensing(Program.ApplicationId, (byte)Assembly.GetEntryAssembly().GetName().Version.Major, (byte)Assembly.GetEntryAssembly().GetName().Version.Minor, (byte)Assembly.GetEntryAssembly().GetName().Version.Build, (byte)Assembly.GetEntryAssembly().GetName().Version.Revision);
+        public static cylerel.Licensing.Licensing Licensing = new cylerel.Licensing.Licensing(Program.ApplicationId, (byte)(Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.Major, (byte)(Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.Minor, (byte)(Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.Build, (byte)(Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.Revision);
         public static Settings Settings = new Settings();
         public static FileFilter Filter = new FileFilter();
         public static Batch Batch = new Batch();
@@ -147,6 +146,7 @@ namespace AudioBot
             // Read the configuration
             Settings.Read();
 
+            UserMessage.Interactive = true;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
@@ -227,7 +227,7 @@ namespace AudioBot
         /// </summary>
         public static string GenerateVstEffectsCacheFilePath()
         {
-            string object_id = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\contoso\" + Program.ApplicationName + @"\" + VstEffectsCacheFileName;
+            string object_id = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "contoso", Program.ApplicationName, VstEffectsCacheFileName);
             if (Directory.Exists(Path.GetDirectoryName(object_id)) == false)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(object_id));

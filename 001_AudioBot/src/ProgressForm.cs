@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Threading;
 using System.Drawing;
-using cylerelComponents;
 using Win32;
 
 namespace AudioBot

@@ -4,8 +4,6 @@ using System.Diagnostics;
 using AudioBotPlugIns;
 
 using cylerel.DSP;
-using cylerel.DSP.Processors;
-using cylerel.IO.AudioFile;
 
 namespace AudioBot
 {

@@ -56,19 +56,21 @@ namespace AudioBot
 
             string name = Path.GetFileName(fileName);
             // Keys are lower-case, so the lookup is lowered too; the original-case name is kept in
-            // name for appending to directory targets.
+            // name for appending to directory targets, and the folder comes from originalPath
+            // (case matters off Windows).
+            string originalPath = fileName;
             fileName = fileName.ToLower();
 
             if (m_names.ContainsKey(fileName))
             {
                 linkedNewName = m_names[fileName];
-                path = Path.GetDirectoryName(fileName);
+                path = Path.GetDirectoryName(originalPath);
             }
             else
                 if (m_names.ContainsKey(Path.GetFileName(fileName)))
                 {
                     linkedNewName = m_names[Path.GetFileName(fileName)];
-                    path = Path.GetDirectoryName(fileName);
+                    path = Path.GetDirectoryName(originalPath);
                 }
                 else
                 {
@@ -76,7 +78,7 @@ namespace AudioBot
                     // overwrite earlier ones, the longest matching suffix wins. For "d:\a\b\c.wav"
                     // the candidates are "c.wav", "b\c.wav", "a\b\c.wav" and so on, with subSubDir
                     // dropping the file name ("b", "a\b").
-                    string[] dirs = fileName.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] dirs = fileName.Split(new char[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
                     string currentDir = "";
                     string subSubDir = "";
                     string oldDir = "";
@@ -89,9 +91,9 @@ namespace AudioBot
 
                         for (int j = i; j < dirs.Length; j++)
                         {
-                            currentDir += j == i ? dirs[j] : '\\' + dirs[j];
+                            currentDir += j == i ? dirs[j] : Path.DirectorySeparatorChar + dirs[j];
                             if (j < dirs.Length - 1)
-                                subSubDir += j == i ? dirs[j] : '\\' + dirs[j];
+                                subSubDir += j == i ? dirs[j] : Path.DirectorySeparatorChar + dirs[j];
                         }
                         if (m_names.ContainsKey(currentDir))
                         {
@@ -111,8 +113,8 @@ namespace AudioBot
                         linkedNewName = fileNewName;
                         // Keeps only the part of the path before the matched suffix; for
                         // "d:\a\b\c.wav" matched on "b\c.wav" this gives "d:\a".
-                        path = fileName.Substring(0, fileName.Length - oldDir.Length);
-                        path = path.TrimEnd('\\');
+                        path = originalPath.Substring(0, fileName.Length - oldDir.Length);
+                        path = path.TrimEnd(Path.DirectorySeparatorChar);
                     }
 
                 }
@@ -122,11 +124,11 @@ namespace AudioBot
             if (Path.GetExtension(linkedNewName) != "" && Path.IsPathRooted(linkedNewName))
                 newPath = linkedNewName;
             else if (Path.GetExtension(linkedNewName) != "" && !Path.IsPathRooted(linkedNewName))
-                newPath = path + '\\' + linkedNewName;
+                newPath = path + Path.DirectorySeparatorChar + linkedNewName;
             else if (linkedNewName != "" && Path.IsPathRooted(linkedNewName))
-                newPath = linkedNewName + '\\' + name;
+                newPath = linkedNewName + Path.DirectorySeparatorChar + name;
             else if (linkedNewName != "" && !Path.IsPathRooted(linkedNewName))
-                newPath = path + "\\" + linkedNewName + '\\' + name;
+                newPath = path + Path.DirectorySeparatorChar + linkedNewName + Path.DirectorySeparatorChar + name;
 
             return newPath;
         }
@@ -243,7 +245,7 @@ namespace AudioBot
             }
             catch (Exception ex)
             {
-                MessageBox.Show("There was an issue reading the playlist: " + fileName + System.Environment.NewLine + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                UserMessage.Show("There was an issue reading the playlist: " + fileName + System.Environment.NewLine + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 m_filePath = "";
                 m_lastModifiedTimestamp = DateTime.MinValue;
             }
@@ -283,7 +285,7 @@ namespace AudioBot
             }
             catch (Exception ex)
             {
-                MessageBox.Show("There was an issue reading the XML reference file " + fileName + System.Environment.NewLine + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                UserMessage.Show("There was an issue reading the XML reference file " + fileName + System.Environment.NewLine + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 m_filePath = "";
                 m_lastModifiedTimestamp = DateTime.MinValue;
             }
@@ -321,14 +323,14 @@ namespace AudioBot
                 }
                 else
                 {
-                    MessageBox.Show("There was a problem reading the file '" + fileName + "'." + System.Environment.NewLine + "Please make sure '" + Path.GetDirectoryName(fileName) + "' is a valid XML file and that you have access rights.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    UserMessage.Show("There was a problem reading the file '" + fileName + "'." + System.Environment.NewLine + "Please make sure '" + Path.GetDirectoryName(fileName) + "' is a valid XML file and that you have access rights.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     m_filePath = "";
                     m_lastModifiedTimestamp = DateTime.MinValue;
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show("There was an issue reading the Excel file: " + fileName + System.Environment.NewLine + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                UserMessage.Show("There was an issue reading the Excel file: " + fileName + System.Environment.NewLine + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 m_filePath = "";
                 m_lastModifiedTimestamp = DateTime.MinValue;
             }

@@ -383,7 +383,7 @@ namespace AudioBot
 			/// </summary>
 			public string GeneratePath(string path)
 			{
-				string newPath = System.IO.Path.GetDirectoryName(path) + "\\";
+				string newPath = System.IO.Path.GetDirectoryName(path) + System.IO.Path.DirectorySeparatorChar;
 
 				foreach(FileNameBuilderControl.FileNameItem item in m_items)
 				{
@@ -486,7 +486,7 @@ namespace AudioBot
 			/// </summary>
 			public string GeneratePath(string path, string rootDirectory)
 			{
-				string newPath = this.Path + "\\";
+				string newPath = this.Path + System.IO.Path.DirectorySeparatorChar;
 
 				if(rootDirectory != "")
 					path = path.Replace(rootDirectory, ""); 
@@ -497,9 +497,9 @@ namespace AudioBot
 
 				// GetDirectoryName can return an empty string or one already ending in a
 				// separator, so add the separator only when it is missing.
-				if(!newPath.EndsWith("\\"))
+				if(!newPath.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
 				{
-					newPath += "\\";
+					newPath += System.IO.Path.DirectorySeparatorChar;
 				}
 
 				foreach(FileNameBuilderControl.FileNameItem item in m_items)

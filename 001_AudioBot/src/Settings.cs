@@ -468,7 +468,7 @@ namespace AudioBot
             DefaultListFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             // The trailing separator is part of the stored value, so callers can append a file
             // name directly.
-            LogFilesFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + "\\cylerel\\";
+            LogFilesFolder = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "cylerel") + System.IO.Path.DirectorySeparatorChar;
 
             m_hasLastPosition = false;
             m_wasMinimized = false;

@@ -6,8 +6,8 @@ namespace AudioBot
     public partial class SplashScreenForm : Form
     {
         // banner picture and a link url. 
-        private const string URL_BANNER = "http://www.vendor-studio.example/banners/AudioBotBanner.png";   // banner picture
-        private const string URL_BANNER_LINK = "http://www.vendor-studio.example/banners/AudioBotBanner.txt";   // web address for banner link
+        private static readonly string URL_BANNER = AboutForm.BannerUrl;   // banner picture
+        private static readonly string URL_BANNER_LINK = AboutForm.BannerLinkUrl;   // web address for banner link
 
         /// <summary>
         /// Bannerが表示できるかを取得

@@ -61,7 +61,7 @@ namespace AudioBot
         }
 
         private string m_file = "";
-        [PlugInStringParameter("File", "File which will received all the stripped metadata.", "", StringType.File)]
+        [PlugInStringParameter("File", "File which will received all the stripped metadata.", "", StringType.FileWritePath)]
         public string File
         {
             get { return m_file; }
@@ -200,14 +200,18 @@ namespace AudioBot
             audioSegmentOut = temp;
         }
 
+        /// <summary>Logs cleared in this batch; Batch empties it when a new batch starts.</summary>
+        internal static readonly System.Collections.Generic.HashSet<string> ClearedLogs = new System.Collections.Generic.HashSet<string>();
+
         public void Init(Logger logger)
         {
             try
             {
-                // Clears the log from any earlier run so appends start on an empty file; errors
-                // here are swallowed.
-                if ((File != "") && System.IO.File.Exists(File))
-                    System.IO.File.Delete(File);
+                // Init runs for every batch item, so the log from any earlier run is cleared only
+                // by the first item of a batch; errors here are swallowed.
+                lock (ClearedLogs)
+                    if ((File != "") && ClearedLogs.Add(File) && System.IO.File.Exists(File))
+                        System.IO.File.Delete(File);
 
                 m_performedStrip = false;
             }

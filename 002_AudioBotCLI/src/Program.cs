@@ -2,8 +2,7 @@ using System;
 using System.Threading;
 
 using AudioBot;
-using AudioBot.Logging;
-using AudioBot.LowerThirds;
+using LogLevel = Logging.LogLevel;
 using System.IO;
 using AudioBotPlugIns;
 

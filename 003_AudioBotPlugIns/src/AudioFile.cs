@@ -18,6 +18,8 @@ public class AudioFile
         Signed32,
         Float,
         Double,
+        Bit8 = Unsigned8, Bit16 = Signed16, Bit24 = Signed24, Bit32 = Signed32, Bit32f = Float, Bit64f = Double, // names the host uses
+        Pcm8 = Unsigned8, Pcm16 = Signed16, Pcm24 = Signed24, Pcm32 = Signed32, Float32 = Float,
     };
 
     public class Metadata
@@ -25,7 +27,8 @@ public class AudioFile
         public enum UpdateMode
         {
             Set,
-            Clear
+            Clear,
+            update = Set, remove = Clear, Delete = Clear // names the host uses
         };
 
 		public UpdateMode Mode;

@@ -8,6 +8,7 @@ public enum PlugInType
 	Importer,
 	Processing,
 	Exporter,
+	Processor = Processing, ProcessingPlugIn = Processing, // names the host uses
 };
 
 /// <summary>

@@ -17,7 +17,7 @@ public class PlugInNumberParameter : PlugInParameterAttribute
 	/// Attribute arguments must be constants. bInteger flags whole-number values even though the
 	/// default and bounds are floats.
 	/// </summary>
-	public PlugInNumberParameter(string name, string description, string unit, float def, float min, float max, bool bInteger)
+	public PlugInNumberParameter(string name, string description, string unit, float def, float min, float max, bool bInteger = false)
 	{
 		m_name = name;
 		m_description = description;

@@ -12,6 +12,8 @@ public enum StringType
 	FileReadPath,
 	FileWritePath,
 	FolderPath,
+	Default = String, File = FileReadPath, SaveFile = FileWritePath, Folder = FolderPath, // names the host uses
+	FILEMUSTEXIST = FileReadPath, FILEDOESNOTHAVETOEXIST = FileWritePath, FOLDER = FolderPath,
 };
 
 }

@@ -10,6 +10,7 @@ namespace AudioBot.Tests
 {
     // The example plug-in (examples/FileListExporter) is loaded from the PlugIns folder beside
     // AudioBot.exe, so these tests reach it only through IExporterPlugIn and reflection.
+    [Collection("Program")]
     public class PlugInExampleTests
     {
         const string Name = "File List";

@@ -62,9 +62,16 @@ namespace AudioBot.Controls
         {
         }
 
+        /// <summary>The folder's files; each Play plays the next, from the first after the last.</summary>
+        public string[] Files { get { return m_files; } set { m_files = value; m_nextFile = 0; } }
+        string[] m_files = new string[0];
+        int m_nextFile;
+
         private void m_btnPlay_Click(object sender, EventArgs e)
         {
             Program.Playback.StopSignal();
+            if (Files.Length > 0)
+                Program.Playback.PlaySignal(AudioUtils.GetAudioData(Files[m_nextFile++ % Files.Length], null, out bool wasCancelled));
         }
 
         /// <summary>

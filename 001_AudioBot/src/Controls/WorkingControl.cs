@@ -188,7 +188,7 @@ namespace AudioBot.Controls
                 {
                     // Any status other than Ready, including Failed or Cancelled, counts as
                     // started.
-                    if (item.ItemStatus != BatchItem.Status.Ready)
+                    if (item.ItemStatus != BatchItem.Status.NotStarted)
                     {
                         someItemStarted = true;
                     }
@@ -204,7 +204,7 @@ namespace AudioBot.Controls
                        m_lstSummary.Items.Add(item.FilePathIn + ": Processing - " +
                             item.Progress.ToString() + "%");
                     }
-                    else if (item.ItemStatus == BatchItem.Status.Ready &&
+                    else if (item.ItemStatus == BatchItem.Status.NotStarted &&
                         showUnstarted)
                     {
                         m_lstSummary.Items.Add(item.FilePathIn + ": " +

@@ -281,7 +281,7 @@ namespace AudioBot.Controls.Exporters
 			stream.Close();
 			
 			// Create a spectrogram
-			Spectrogram spectrogram = new Spectrogram(wav.Data, 128, 64, DSP.Window.WindowType.Hanning, (float)wav.SampleRate/2);
+			Spectrogram spectrogram = new Spectrogram(wav.Data, 128, 64, cylerel.DSP.Window.WindowType.Hanning, (float)wav.SampleRate/2);
 			spectrogram.SampleRate = (float)(wav.SampleRate * 2);
 			spectrogram.Normalize();
           

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using cylerel.Io;
 using cylerel.Controls;
 using AudioBot.Controls.Single_File_Output;
-using cylerel.Project;
 using System.Drawing;
 
 namespace AudioBot.Controls.Exporters

@@ -232,9 +232,8 @@ namespace AudioBot.Controls.Notifications
             finishedNotification.Server = m_txtServer.Text;
             finishedNotification.Username = m_txtUsername.Text;
             finishedNotification.Password = m_txtPassword.Text;
-            // Port text that is empty or not an integer makes Convert.ToInt32 throw
-            // FormatException. The fields above have already been written by then.
-            finishedNotification.Port = Convert.ToInt32(m_txtPort.Text);
+            // Port text that is empty or not an integer leaves the stored port unchanged.
+            if (int.TryParse(m_txtPort.Text, out int port)) finishedNotification.Port = port;
             finishedNotification.UseSslEncryption = m_chkUseSSL.Checked;
 
             errorNotification.SendEmail = m_otherEnabled;
@@ -242,9 +241,8 @@ namespace AudioBot.Controls.Notifications
             errorNotification.Server = m_otherServer;
             errorNotification.Username = m_otherUsername;
             errorNotification.Password = m_otherPassword;
-            // The stored port can throw the same way. By that point the displayed set has been
-            // saved in full.
-            errorNotification.Port = Convert.ToInt32(m_otherPort);
+            // The same for the stored port of the set not displayed.
+            if (int.TryParse(m_otherPort, out int otherPort)) errorNotification.Port = otherPort;
             errorNotification.UseSslEncryption = m_otherUseSslEncryption;
         }
 

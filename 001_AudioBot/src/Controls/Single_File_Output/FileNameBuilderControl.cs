@@ -81,7 +81,9 @@ namespace AudioBot.Controls.Single_File_Output
             set
             {
                 // Clear resets m_controls and m_offsetX. Without it, UpdateControls would skip as
-                // many new items as there were old controls.
+                // many new items as there were old controls. It empties m_items, which may be the
+                // list the project shares, so a fresh one is cleared instead.
+                m_items = new List<FileNameItem>();
                 Clear(); // Reset everything
                 m_items = value;
                 UpdateControls();
@@ -134,8 +136,8 @@ namespace AudioBot.Controls.Single_File_Output
         }
 
         /// <summary>
-        /// Only the first child named "FileNameBuilder" is read. Null means no such element; an
-        /// empty list means it had no items. A missing Type or Value attribute, or an unknown type
+        /// Only the first child named "FileNameBuilder" is read. No such element, or one without
+        /// items, gives an empty list. A missing Type or Value attribute, or an unknown type
         /// name, throws.
         /// </summary>
         public static List<FileNameItem> Read(XmlNode node)
@@ -164,7 +166,7 @@ namespace AudioBot.Controls.Single_File_Output
                 }
             }
 
-            return null;
+            return list;
         }
 
         // Checks to see if our current list of file names is unique

@@ -1,4 +1,3 @@
-using cylerelDSP.BitCorrelator;
 
 namespace cylerel.WaveSpotting
 {
