@@ -478,17 +478,7 @@ namespace AudioBot
 
         private cylerelButton CreateButton(string text, int x, EventHandler click)
         {
-            cylerelButton button = new cylerelButton();
-            button.BackColor = Color.Transparent;
-            button.BaseColor = Color.FromArgb(50, 50, 50);
-            button.ButtonColor = Color.FromArgb(50, 50, 50);
-            button.ButtonText = text;
-            button.CornerRadius = 4;
-            button.ForeColor = Color.Silver;
-            button.HighlightColor1 = Color.FromArgb(127, 127, 127);
-            button.HighlightColor2 = Color.FromArgb(69, 69, 69);
-            button.Location = new Point(x, 3);
-            button.Size = new Size(85, 23);
+            cylerelButton button = CommandsControl.CreateButton(text, new Point(x, 3), new Size(85, 23));
             button.Click += click;
             Controls.Add(button);
             return button;
@@ -521,13 +511,13 @@ namespace AudioBot
             m_btnDuplicates = CreateButton("Duplicates", 633, m_btnDuplicates_Click);
 
             m_lblFilter.ForeColor = Color.Silver;
-            m_lblFilter.Location = new Point(730, 7);
+            m_lblFilter.Location = new Point(726, 7);
             m_lblFilter.Size = new Size(40, 18);
             m_lblFilter.Text = "Filter:";
 
             m_cbFilter.DropDownStyle = ComboBoxStyle.DropDownList;
-            m_cbFilter.Location = new Point(772, 4);
-            m_cbFilter.Size = new Size(240, 21);
+            m_cbFilter.Location = new Point(768, 4);
+            m_cbFilter.Size = new Size(210, 21);
             foreach (FileFilter preset in FileFilter.GetPresets())
                 m_cbFilter.Items.Add(preset.Name);
             string presetName = FileFilter.IsPreset(Program.Filter);
@@ -541,16 +531,16 @@ namespace AudioBot
             m_treeFiles.HideSelection = false;
             m_treeFiles.ImageList = m_imageList;
             m_treeFiles.Location = new Point(3, 32);
-            m_treeFiles.Size = new Size(340, 310);
+            m_treeFiles.Size = new Size(310, 310);
             m_treeFiles.AfterSelect += new TreeViewEventHandler(m_treeFiles_AfterSelect);
             m_treeFiles.DragEnter += new DragEventHandler(m_treeFiles_DragEnter);
             m_treeFiles.DragDrop += new DragEventHandler(m_treeFiles_DragDrop);
 
-            m_waveInfo.Location = new Point(350, 32);
+            m_waveInfo.Location = new Point(320, 32);
             m_waveInfo.Visible = false;
-            m_folderInfo.Location = new Point(350, 32);
+            m_folderInfo.Location = new Point(320, 32);
             m_folderInfo.Visible = false;
-            m_metadata.Location = new Point(350, 215);
+            m_metadata.Location = new Point(320, 215);
             m_metadata.Size = new Size(657, 127);
             m_metadata.Visible = false;
 

@@ -74,7 +74,11 @@ namespace AudioBot.Controls
             SetCommands(CommandType.PostBatch);
         }
 
-        private static cylerelButton CreateTabButton(string text, int x)
+        /// <summary>
+        /// A button in the panes' dark style (as the designer sets them), used by the panes that
+        /// build their buttons in code.
+        /// </summary>
+        internal static cylerelButton CreateButton(string text, Point location, Size size)
         {
             cylerelButton button = new cylerelButton();
             button.BackColor = Color.Transparent;
@@ -86,17 +90,17 @@ namespace AudioBot.Controls
             button.ForeColor = Color.Silver;
             button.HighlightColor1 = Color.FromArgb(127, 127, 127);
             button.HighlightColor2 = Color.FromArgb(69, 69, 69);
-            button.Location = new Point(x, 10);
-            button.Size = new Size(90, 23);
-            button.Toggle = true;
+            button.Location = location;
+            button.Size = size;
             return button;
         }
 
         private void InitializeComponent()
         {
             m_group = new cylerelGroupbox();
-            m_btnPreBatch = CreateTabButton("Pre-batch", 150);
-            m_btnPostBatch = CreateTabButton("Post-batch", 245);
+            m_btnPreBatch = CreateButton("Pre-batch", new Point(150, 10), new Size(90, 23));
+            m_btnPostBatch = CreateButton("Post-batch", new Point(245, 10), new Size(90, 23));
+            m_btnPreBatch.Toggle = m_btnPostBatch.Toggle = true;
             m_txtCommands = new TextBox();
             m_group.SuspendLayout();
             SuspendLayout();
@@ -118,6 +122,7 @@ namespace AudioBot.Controls
             m_group.ColorBorder = Color.Silver;
             m_group.ColorSection = Color.FromArgb(82, 82, 82);
             m_group.ColorText = Color.Orange;
+            m_group.Size = new Size(436, 159);   // the size it fills, so the text box anchors to it
             m_group.Controls.Add(m_btnPreBatch);
             m_group.Controls.Add(m_btnPostBatch);
             m_group.Controls.Add(m_txtCommands);

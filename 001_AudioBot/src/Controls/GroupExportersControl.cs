@@ -80,19 +80,8 @@ namespace AudioBot.Controls
         private void AddTab(string key, bool isSpotTarget)
         {
             int index = m_buttons.Count;
-            cylerelButton button = new cylerelButton();
-            button.BackColor = Color.Transparent;
-            button.BaseColor = Color.FromArgb(50, 50, 50);
-            button.ButtonColor = Color.FromArgb(50, 50, 50);
-            button.ButtonText = key;
-            button.CornerRadius = 4;
-            button.Font = new Font("Calibri", 9F);
-            button.ForeColor = Color.Silver;
+            cylerelButton button = CommandsControl.CreateButton(key, new Point(10 + (index % 8) * 85, 18 + (index / 8) * 28), new Size(80, 23));
             button.HasLed = true;
-            button.HighlightColor1 = Color.FromArgb(127, 127, 127);
-            button.HighlightColor2 = Color.FromArgb(69, 69, 69);
-            button.Location = new Point(10 + (index % 8) * 85, 18 + (index / 8) * 28);
-            button.Size = new Size(80, 23);
             button.TextAlign = ContentAlignment.MiddleLeft;
             button.Toggle = true;
             button.Tag = key;

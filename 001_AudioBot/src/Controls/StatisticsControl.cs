@@ -47,14 +47,17 @@ namespace AudioBot.Controls
 
         private static string Totals(BatchStatistics s)
         {
+            // MaxValue marks a minimum before the first file is done (as BatchStatistics.CompleteBatch reads it).
+            float minTime = s.MinProcessingTimePerFile == float.MaxValue ? 0 : s.MinProcessingTimePerFile;
+            uint minData = s.MinDataProcessedPerFile == UInt32.MaxValue ? 0 : s.MinDataProcessedPerFile;
             StringBuilder b = new StringBuilder();
             b.AppendLine(string.Format("Files: {0} total, {1} succeeded, {2} failed", s.TotalFiles, s.SuccessfulFiles, s.FailedFiles));
             b.AppendLine(string.Format("Processing time: {0:0.0} s", s.ProcessingTimeInSeconds));
             b.AppendLine(string.Format("Time per file: {0:0.00} s min, {1:0.00} s average, {2:0.00} s max",
-                s.MinProcessingTimePerFile, s.AverageProcessingTimePerFile, s.MaxProcessingTimePerFile));
+                minTime, s.AverageProcessingTimePerFile, s.MaxProcessingTimePerFile));
             b.AppendLine(string.Format("Data processed: {0} bytes", s.TotalDataProcessed));
             b.AppendLine(string.Format("Data per file: {0} min, {1} average, {2} max",
-                s.MinDataProcessedPerFile, s.AverageDataProcessedPerFile, s.MaxDataProcessedPerFile));
+                minData, s.AverageDataProcessedPerFile, s.MaxDataProcessedPerFile));
             b.AppendLine(string.Format("Files with metadata: {0}, without: {1}", s.FilesWithMetadata, s.FilesWithoutMetadata));
             return b.ToString();
         }

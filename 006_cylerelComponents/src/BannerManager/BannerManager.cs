@@ -47,8 +47,8 @@ namespace cylerel.Components.BannerManager
 			m_defaultBannerLink = defaultBannerLink;
 
 			string userDir = Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData); ;
-			string cylerelDir = userDir + @"\Cylerel";
-			string appDir = cylerelDir + @"\" + m_appName;
+			string cylerelDir = Path.Combine(userDir, "Cylerel");
+			string appDir = Path.Combine(cylerelDir, m_appName);
 
 			if (!Directory.Exists(cylerelDir))
 			{
