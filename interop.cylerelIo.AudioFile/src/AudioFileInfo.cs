@@ -59,18 +59,7 @@ namespace cylerel.Io
 
         public uint BitDepthAsUInt
         {
-            get
-            {
-                switch (BitDepth)
-                {
-                    case UncompressedBitDepth.Bit8: return 8;
-                    case UncompressedBitDepth.Bit24: return 24;
-                    case UncompressedBitDepth.Bit32:
-                    case UncompressedBitDepth.Bit32f: return 32;
-                    case UncompressedBitDepth.Bit64f: return 64;
-                    default: return 16;
-                }
-            }
+            get { return (uint)SampleConverter.BitsOf(BitDepth, out _); }
         }
 
         /// <summary>

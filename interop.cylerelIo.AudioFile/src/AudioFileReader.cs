@@ -200,6 +200,8 @@ namespace cylerel.Io
 
             public override int Read(float[] buffer, int offset, int frames)
             {
+                // NAudio's AIFF reader counts a pad byte as data: ask for no more than the frames left
+                frames = (int)Math.Min(frames, (long)m_info.NumFrames - m_position);
                 int count = frames * m_blockAlign;
                 if (m_bytes.Length < count) { m_bytes = new byte[count]; m_scratch = new byte[count]; }
                 int total = 0, got;
@@ -209,7 +211,7 @@ namespace cylerel.Io
                     Buffer.BlockCopy(m_scratch, 0, m_bytes, total, got);
                     total += got;
                 }
-                int framesRead = (int)Math.Min(total / m_blockAlign, (long)m_info.NumFrames - m_position);
+                int framesRead = total / m_blockAlign;
                 m_position += framesRead;
                 SampleConverter.FromBytes(m_bytes, framesRead * m_blockAlign / (m_bits / 8), buffer, offset, m_bits, m_float, m_signed8);
                 return framesRead;

@@ -115,15 +115,28 @@ namespace cylerel.Io
             public abstract void Close();
         }
 
-        /// <summary>WAV through NAudio, with the metadata chunks after the data.</summary>
-        private class WaveEncoder : Encoder
+        /// <summary>Samples as PCM or IEEE float bytes to NAudio's WAV or AIFF writer.</summary>
+        private abstract class PcmEncoder : Encoder
         {
-            private readonly MetadataWaveFileWriter m_writer;
-            private readonly int m_bits;
-            private readonly bool m_float;
-            private readonly int m_channels;
+            protected Stream m_writer;
+            protected int m_bits, m_channels;
+            protected bool m_float, m_signed8;
+            protected long m_dataBytes;
             private byte[] m_bytes = new byte[0];
 
+            public override void Write(float[] data, int offset, int frames)
+            {
+                int samples = frames * m_channels, bytes = samples * m_bits / 8;
+                if (m_bytes.Length < bytes) m_bytes = new byte[bytes];
+                SampleConverter.ToBytes(data, offset, samples, m_bytes, m_bits, m_float, m_signed8);
+                m_writer.Write(m_bytes, 0, bytes);
+                m_dataBytes += bytes;
+            }
+        }
+
+        /// <summary>WAV through NAudio, with the metadata chunks after the data.</summary>
+        private class WaveEncoder : PcmEncoder
+        {
             public WaveEncoder(Stream stream, AudioFileInfo info)
             {
                 m_bits = SampleConverter.BitsOf(info.BitDepth, out m_float);
@@ -132,15 +145,7 @@ namespace cylerel.Io
                 WaveFormat format = !m_float ? new WaveFormat(rate, m_bits, m_channels)
                     : m_bits == 32 ? WaveFormat.CreateIeeeFloatWaveFormat(rate, m_channels)
                     : WaveFormat.CreateCustomFormat(WaveFormatEncoding.IeeeFloat, rate, m_channels, rate * m_channels * 8, m_channels * 8, 64);
-                m_writer = new MetadataWaveFileWriter(new IgnoreDisposeStream(stream), format, info.Metadata.Formats.OfType<AudioFileMetadataFormatGeneric>().FirstOrDefault(), info.SampleRate);
-            }
-
-            public override void Write(float[] data, int offset, int frames)
-            {
-                int samples = frames * m_channels;
-                if (m_bytes.Length < samples * m_bits / 8) m_bytes = new byte[samples * m_bits / 8];
-                SampleConverter.ToBytes(data, offset, samples, m_bytes, m_bits, m_float, false);
-                m_writer.Write(m_bytes, 0, samples * m_bits / 8);
+                m_writer = new MetadataWaveFileWriter(new IgnoreDisposeStream(stream), format, info.Metadata.Formats.OfType<AudioFileMetadataFormatGeneric>().FirstOrDefault());
             }
 
             public override void Close() { m_writer.Dispose(); }
@@ -149,13 +154,11 @@ namespace cylerel.Io
         private class MetadataWaveFileWriter : WaveFileWriter
         {
             private readonly AudioFileMetadataFormatGeneric m_metadata;
-            private readonly float m_sampleRate;
             private bool m_chunksWritten;
 
-            public MetadataWaveFileWriter(Stream stream, WaveFormat format, AudioFileMetadataFormatGeneric metadata, float sampleRate) : base(stream, format)
+            public MetadataWaveFileWriter(Stream stream, WaveFormat format, AudioFileMetadataFormatGeneric metadata) : base(stream, format)
             {
                 m_metadata = metadata;
-                m_sampleRate = sampleRate;
             }
 
             protected override void UpdateHeader(BinaryWriter writer)
@@ -165,40 +168,27 @@ namespace cylerel.Io
                     m_chunksWritten = true;
                     writer.Seek(0, SeekOrigin.End);
                     if ((writer.BaseStream.Length & 1) != 0) writer.Write((byte)0);   // pad the data chunk
-                    WaveChunks.Write(writer, m_metadata, m_sampleRate);
+                    WaveChunks.Write(writer, m_metadata, WaveFormat.SampleRate);
                 }
                 base.UpdateHeader(writer);
             }
         }
 
         /// <summary>AIFF (PCM, big-endian, signed 8-bit) through NAudio; float depths become 32-bit.</summary>
-        private class AiffEncoder : Encoder
+        private class AiffEncoder : PcmEncoder
         {
-            private readonly AiffFileWriter m_writer;
             private readonly Stream m_stream;
             private readonly long m_start;
-            private readonly int m_bits, m_channels;
-            private long m_dataBytes;
-            private byte[] m_bytes = new byte[0];
 
             public AiffEncoder(Stream stream, AudioFileInfo info)
             {
                 if (info.BitDepth == UncompressedBitDepth.Bit32f || info.BitDepth == UncompressedBitDepth.Bit64f) info.BitDepth = UncompressedBitDepth.Bit32;
-                bool isFloat;
-                m_bits = SampleConverter.BitsOf(info.BitDepth, out isFloat);
+                m_bits = SampleConverter.BitsOf(info.BitDepth, out m_float);
+                m_signed8 = true;
                 m_channels = (int)info.NumChannels;
                 m_stream = stream;
                 m_start = stream.Position;
                 m_writer = new AiffFileWriter(new IgnoreDisposeStream(stream), new WaveFormat((int)info.SampleRate, m_bits, m_channels));
-            }
-
-            public override void Write(float[] data, int offset, int frames)
-            {
-                int samples = frames * m_channels;
-                if (m_bytes.Length < samples * m_bits / 8) m_bytes = new byte[samples * m_bits / 8];
-                SampleConverter.ToBytes(data, offset, samples, m_bytes, m_bits, false, true);
-                m_writer.Write(m_bytes, 0, samples * m_bits / 8);
-                m_dataBytes += samples * m_bits / 8;
             }
 
             public override void Close()
@@ -294,6 +284,7 @@ namespace cylerel.Io
             private readonly int m_channels;
             private readonly IntPtr m_vi, m_vc, m_vd, m_vb, m_os, m_og, m_op;
             private byte[] m_bytes = new byte[0];
+            private float[] m_channel = new float[0];
 
             public OggEncoder(Stream stream, AudioFileInfo info)
             {
@@ -327,12 +318,12 @@ namespace cylerel.Io
 
             public override void Write(float[] data, int offset, int frames)
             {
-                float[] channel = new float[frames];
+                if (m_channel.Length < frames) m_channel = new float[frames];
                 IntPtr buffers = Native.vorbis_analysis_buffer(m_vd, frames);
                 for (int ch = 0; ch < m_channels; ch++)
                 {
-                    for (int i = 0; i < frames; i++) channel[i] = data[offset + i * m_channels + ch];
-                    Marshal.Copy(channel, 0, Marshal.ReadIntPtr(buffers, ch * IntPtr.Size), frames);
+                    for (int i = 0; i < frames; i++) m_channel[i] = data[offset + i * m_channels + ch];
+                    Marshal.Copy(m_channel, 0, Marshal.ReadIntPtr(buffers, ch * IntPtr.Size), frames);
                 }
                 Native.vorbis_analysis_wrote(m_vd, frames);
                 Drain();

@@ -179,6 +179,11 @@ namespace AudioBot.Tests
                     Assert.InRange(Math.Sqrt(read.Average(x => x * x)), 0.9 * rms, 1.1 * rms);
                 }
             }
+
+            // 24-bit mono AIFF with an odd number of data bytes: its pad byte is no sample
+            float[] odd = { 0.5f, -0.25f, 0.125f };
+            AudioFileInfo oddInfo = new AudioFileInfo(AudioFormat.AIFF) { NumChannels = 1, SampleRate = Rate, BitDepth = UncompressedBitDepth.Bit24 };
+            Assert.Equal(odd, ReadAll(Write(oddInfo, odd), out oddInfo));
         }
     }
 }
