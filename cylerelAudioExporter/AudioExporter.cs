@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using cylerel;
 using cylerel.Io;
 
 namespace cylerelAudioExporter
@@ -45,13 +46,12 @@ namespace cylerelAudioExporter
             try
             {
                 PDFOptions pdf = options as PDFOptions;
-                bool withSamples = pdf != null && pdf.Type != PDFOptions.DocumentType.TitlePage;
                 List<Sound> sounds = new List<Sound>();
                 for (int i = 0; i < files.Length; i++)
                 {
                     if (!Task("Reading " + Path.GetFileName(files[i])))
                         return false;
-                    sounds.Add(new Sound(files[i], withSamples));
+                    sounds.Add(new Sound(files[i]));
                     // Reading takes the first 80 %, writing the rest.
                     if (!Percentage(80f * (i + 1) / files.Length))
                         return false;
@@ -100,12 +100,12 @@ namespace cylerelAudioExporter
         }
     }
 
-    /// <summary>One exported file: its file and audio properties (and its samples, when asked for).</summary>
+    /// <summary>One exported file: its file and audio properties; its samples are read when drawn.</summary>
     internal class Sound
     {
         public static readonly string[] Columns = { "File", "Format", "Channels", "Sample rate (Hz)", "Bit depth", "Frames", "Duration (s)" };
 
-        public Sound(string path, bool withSamples)
+        public Sound(string path)
         {
             FileInfo file = new FileInfo(path);
             Path = file.FullName;
@@ -121,14 +121,6 @@ namespace cylerelAudioExporter
                 SampleRate = info.SampleRate;
                 BitDepth = info.BitDepthAsUInt;
                 Frames = info.NumFrames;
-                if (withSamples)
-                {
-                    float[] data = new float[Frames * Channels];
-                    bool warning;
-                    uint read = reader.Read(ref data, 0, (uint)Frames, null, out warning);
-                    Samples = data;
-                    Array.Resize(ref Samples, (int)(read * Channels));
-                }
                 reader.Close();
             }
         }
@@ -142,8 +134,6 @@ namespace cylerelAudioExporter
         public float SampleRate;
         public uint BitDepth;
         public ulong Frames;
-        /// <summary>Interleaved samples, or null.</summary>
-        public float[] Samples;
         public double Duration { get { return SampleRate > 0 ? Frames / SampleRate : 0; } }
 
         /// <summary>The values of Columns, as text.</summary>
@@ -154,13 +144,27 @@ namespace cylerelAudioExporter
                            Frames.ToString(c), Duration.ToString("0.000", c) };
         }
 
-        /// <summary>The samples of one channel.</summary>
-        public float[] Channel(int channel)
+        /// <summary>The samples of each channel, read from the file.</summary>
+        public Signal[] ReadSignals()
         {
-            float[] data = new float[Samples.Length / Math.Max(1, (int)Channels)];
-            for (int i = 0; i < data.Length; i++)
-                data[i] = Samples[i * Channels + channel];
-            return data;
+            float[] data = new float[Frames * Channels];
+            uint read;
+            using (Stream stream = File.OpenRead(Path))
+            {
+                AudioFileReader reader = new AudioFileReader(stream);
+                bool warning;
+                read = reader.Read(ref data, 0, (uint)Frames, null, out warning);
+                reader.Close();
+            }
+            Signal[] signals = new Signal[Channels];
+            for (int ch = 0; ch < signals.Length; ch++)
+            {
+                float[] channel = new float[read];
+                for (int i = 0; i < channel.Length; i++)
+                    channel[i] = data[i * Channels + ch];
+                signals[ch] = new Signal(channel, SampleRate);
+            }
+            return signals;
         }
     }
 }

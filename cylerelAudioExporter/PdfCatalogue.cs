@@ -62,7 +62,7 @@ namespace cylerelAudioExporter
                     if (i % perPage == 0)
                         gfx = NewPage(document, options, text);
                     double y = DrawProperties(gfx, "", sounds[i], name, text, Margin + (i % perPage) * slot);
-                    DrawWaveform(gfx, sounds[i], options, new XRect(Margin, y, width - 2 * Margin, Margin + (i % perPage + 1) * slot - y - 10));
+                    DrawWaveform(gfx, sounds[i].ReadSignals(), options, new XRect(Margin, y, width - 2 * Margin, Margin + (i % perPage + 1) * slot - y - 10));
                 }
             }
             else if (options.Type == PDFOptions.DocumentType.Slices)
@@ -72,8 +72,9 @@ namespace cylerelAudioExporter
                     gfx = NewPage(document, options, text);
                     double y = DrawProperties(gfx, "", sound, name, text, Margin) + 5;
                     double w = width - 2 * Margin;
-                    DrawWaveform(gfx, sound, options, new XRect(Margin, y, w, 200));
-                    DrawSpectra(gfx, sound, options, new XRect(Margin, y + 215, w, 200), new XRect(Margin, y + 430, w, 150));
+                    Signal[] signals = sound.ReadSignals();
+                    DrawWaveform(gfx, signals, options, new XRect(Margin, y, w, 200));
+                    DrawSpectra(gfx, signals, options, new XRect(Margin, y + 215, w, 200), new XRect(Margin, y + 430, w, 150));
                 }
             }
 
@@ -106,23 +107,20 @@ namespace cylerelAudioExporter
             return y + 36;
         }
 
-        private static void DrawWaveform(XGraphics gfx, Sound sound, PDFOptions options, XRect rect)
+        private static void DrawWaveform(XGraphics gfx, Signal[] signals, PDFOptions options, XRect rect)
         {
-            if (sound.Samples == null || sound.Samples.Length == 0 || rect.Height <= 0)
+            if (signals.Length == 0 || signals[0].Length == 0 || rect.Height <= 0)
                 return;
-            Signal[] signals = new Signal[sound.Channels];
-            for (int ch = 0; ch < signals.Length; ch++)
-                signals[ch] = new Signal(sound.Channel(ch), sound.SampleRate);
             SignalDisplayParameters parameters = new SignalDisplayParameters { Signals = signals, ColorPreset = options.WaveColors };
             DrawBitmap(gfx, rect, (g, r) => SignalDisplayRenderer.Render(g, ref r, ref parameters));
         }
 
         /// <summary>The first channel's spectrogram, and its spectrum averaged into bands.</summary>
-        private static void DrawSpectra(XGraphics gfx, Sound sound, PDFOptions options, XRect spectrogramRect, XRect bandsRect)
+        private static void DrawSpectra(XGraphics gfx, Signal[] signals, PDFOptions options, XRect spectrogramRect, XRect bandsRect)
         {
-            if (sound.Samples == null || sound.Samples.Length == 0)
+            if (signals.Length == 0 || signals[0].Length == 0)
                 return;
-            Spectrogram spectrogram = new Spectrogram(sound.Channel(0), 512, 256, cylerel.DSP.Window.WindowType.Hanning, sound.SampleRate);
+            Spectrogram spectrogram = new Spectrogram(signals[0].Data, 512, 256, cylerel.DSP.Window.WindowType.Hanning, signals[0].SampleRate);
             SpectrogramDisplayParameters sp = new SpectrogramDisplayParameters
             {
                 Spectrogram = spectrogram, MinFrame = 0, MaxFrame = spectrogram.Frames.Length - 1,
@@ -134,11 +132,7 @@ namespace cylerelAudioExporter
             foreach (Spectrum frame in spectrogram.Frames)
                 for (int k = 0; k < frame.Magnitudes.Length; k++)
                     bands[k * NumBands / frame.Magnitudes.Length] += Math.Abs(frame.Magnitudes[k]);
-            float peak = 0;
-            foreach (float b in bands)
-                peak = Math.Max(peak, b);
-            for (int i = 0; i < NumBands && peak > 0; i++)
-                bands[i] /= peak;
+            new Signal(bands, 0).Normalize();
             SpectralBandsDisplayParameters bp = new SpectralBandsDisplayParameters { Bands = bands, ColorPreset = options.SpectralBandsColors };
             DrawBitmap(gfx, bandsRect, (g, r) => SpectralBandsDisplayRenderer.Render(g, ref r, ref bp));
         }

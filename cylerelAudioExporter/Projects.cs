@@ -182,27 +182,6 @@ namespace cylerelAudioExporter
         // ------------------------------------------------------------------ ADX2
         public static void WriteAdx2(List<Sound> sounds, ADX2Options options)
         {
-            ADX2Project.Write(sounds, options);
-        }
-    }
-
-    /// <summary>
-    /// ADX2 (Atom Craft) project: the project file lists its work units; each work unit
-    /// (WorkUnits/&lt;name&gt;/&lt;name&gt;.atmcunit) holds its materials (files copied into its
-    /// Materials folder, with their properties) and its cue sheet.
-    /// </summary>
-    internal static class ADX2Project
-    {
-        public const string RootName = "AtomCraftProject";
-
-        public static string WorkUnitPath(string projectPath, string workUnit)
-        {
-            return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(projectPath)), "WorkUnits", workUnit, workUnit + ".atmcunit");
-        }
-
-        public static void Write(List<Sound> sounds, ADX2Options options)
-        {
-            CultureInfo c = CultureInfo.InvariantCulture;
             // Replacing a work unit keeps the project's other ones; a new project has only this one.
             List<string> units = new List<string>();
             if (options.Mode == ADX2Options.ProjectMode.ReplaceWorkUnit)
@@ -210,15 +189,16 @@ namespace cylerelAudioExporter
             if (!units.Contains(options.WorkUnitName))
                 units.Add(options.WorkUnitName);
 
-            string unitPath = WorkUnitPath(options.ExportPath, options.WorkUnitName);
+            string unitPath = ADX2Project.WorkUnitPath(options.ExportPath, options.WorkUnitName);
             string materials = Path.Combine(Path.GetDirectoryName(unitPath), "Materials");
+            // The work unit's materials are the exported files alone.
             if (Directory.Exists(materials))
-                Directory.Delete(materials, true);
-            Directory.CreateDirectory(materials);
-            foreach (Sound s in sounds)
-                File.Copy(s.Path, Path.Combine(materials, s.Name), true);
+                foreach (string f in Directory.GetFiles(materials))
+                    if (sounds.All(s => s.Name != Path.GetFileName(f)))
+                        File.Delete(f);
+            CopyInto(sounds, materials);
 
-            using (XmlTextWriter w = new XmlTextWriter(unitPath, new UTF8Encoding(false)) { Formatting = Formatting.Indented })
+            using (XmlTextWriter w = NewWriter(unitPath))
             {
                 w.WriteStartDocument();
                 w.WriteStartElement("WorkUnit");
@@ -229,10 +209,10 @@ namespace cylerelAudioExporter
                     w.WriteStartElement("Material");
                     w.WriteAttributeString("Name", s.Name);
                     w.WriteAttributeString("File", "Materials/" + s.Name);
-                    w.WriteAttributeString("SamplingRate", s.SampleRate.ToString(c));
-                    w.WriteAttributeString("NumChannels", s.Channels.ToString(c));
-                    w.WriteAttributeString("BitDepth", s.BitDepth.ToString(c));
-                    w.WriteAttributeString("NumSamples", s.Frames.ToString(c));
+                    w.WriteAttributeString("SamplingRate", s.SampleRate.ToString(C));
+                    w.WriteAttributeString("NumChannels", s.Channels.ToString(C));
+                    w.WriteAttributeString("BitDepth", s.BitDepth.ToString(C));
+                    w.WriteAttributeString("NumSamples", s.Frames.ToString(C));
                     w.WriteEndElement();
                 }
                 w.WriteEndElement();
@@ -250,10 +230,10 @@ namespace cylerelAudioExporter
                 w.WriteEndDocument();
             }
 
-            using (XmlTextWriter w = new XmlTextWriter(options.ExportPath, new UTF8Encoding(false)) { Formatting = Formatting.Indented })
+            using (XmlTextWriter w = NewWriter(options.ExportPath))
             {
                 w.WriteStartDocument();
-                w.WriteStartElement(RootName);
+                w.WriteStartElement(ADX2Project.RootName);
                 w.WriteAttributeString("Name", Path.GetFileNameWithoutExtension(options.ExportPath));
                 w.WriteAttributeString("Version", ADX2Options.SupportedVersions.First());
                 foreach (string unit in units)
@@ -270,15 +250,14 @@ namespace cylerelAudioExporter
         // One track per material.
         private static void WriteCue(XmlTextWriter w, ADX2Options options, string name, List<Sound> sounds)
         {
-            CultureInfo c = CultureInfo.InvariantCulture;
             w.WriteStartElement("Cue");
             w.WriteAttributeString("Name", name);
             w.WriteAttributeString("Type", options.TypeOfCue.ToString());
             w.WriteAttributeString("VoiceBehavior", options.CueVoiceBehaviour.ToString());
-            w.WriteAttributeString("Volume", options.CueVolume.ToString(c));
-            w.WriteAttributeString("VolumeRandomRange", options.CueVolumeRandomRange.ToString(c));
-            w.WriteAttributeString("Pitch", options.CuePitch.ToString(c));
-            w.WriteAttributeString("PitchRandomRange", options.CuePitchRandomRange.ToString(c));
+            w.WriteAttributeString("Volume", options.CueVolume.ToString(C));
+            w.WriteAttributeString("VolumeRandomRange", options.CueVolumeRandomRange.ToString(C));
+            w.WriteAttributeString("Pitch", options.CuePitch.ToString(C));
+            w.WriteAttributeString("PitchRandomRange", options.CuePitchRandomRange.ToString(C));
             foreach (Sound s in sounds)
             {
                 w.WriteStartElement("Track");
@@ -288,6 +267,21 @@ namespace cylerelAudioExporter
                 w.WriteEndElement();
             }
             w.WriteEndElement();
+        }
+    }
+
+    /// <summary>
+    /// ADX2 (Atom Craft) project: the project file lists its work units; each work unit
+    /// (WorkUnits/&lt;name&gt;/&lt;name&gt;.atmcunit) holds its materials (files copied into its
+    /// Materials folder, with their properties) and its cue sheet.
+    /// </summary>
+    internal static class ADX2Project
+    {
+        public const string RootName = "AtomCraftProject";
+
+        public static string WorkUnitPath(string projectPath, string workUnit)
+        {
+            return Path.Combine(Path.GetDirectoryName(Path.GetFullPath(projectPath)), "WorkUnits", workUnit, workUnit + ".atmcunit");
         }
     }
 }
