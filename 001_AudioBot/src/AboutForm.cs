@@ -77,9 +77,11 @@ namespace AudioBot
 
         private void m_picBanner_Click(object sender, EventArgs e)
         {
-            string link = m_picBanner.Tag as string;
-            if (!string.IsNullOrEmpty(link))
-                System.Diagnostics.Process.Start(link.Trim());
+            // As the splash screen: only an absolute http or https address is opened.
+            Uri link;
+            if (Uri.TryCreate((m_picBanner.Tag as string ?? "").Trim(), UriKind.Absolute, out link)
+                && (link.Scheme == Uri.UriSchemeHttp || link.Scheme == Uri.UriSchemeHttps))
+                System.Diagnostics.Process.Start(link.AbsoluteUri);
         }
 
         private void InitializeComponent()

@@ -198,7 +198,7 @@ namespace AudioBot
             List<string> files = new List<string>();
             SearchOption option = Program.Settings.AddSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
             foreach (string file in Directory.GetFiles(folder, "*.*", option))
-                if (Array.IndexOf(Program.Filter.Format.Formats.ToArray(), Path.GetExtension(file).ToLower()) >= 0)
+                if (AudioUtils.HasAudioExtension(file))   // the file filter then applies the chosen formats
                     files.Add(file);
             files.Sort(StringComparer.InvariantCultureIgnoreCase);
             return files;

@@ -37,7 +37,9 @@ namespace AudioBot
         public static Logging.Logging LogFile = new Logging.Logging();        
         public static DuplicateWorker DuplicateWorker = new DuplicateWorker();
         public static Playback Playback = new Playback();
-        public static cylerel.Licensing.Licensing Licensing = new cylerel.Licensing.Licensing(Program.ApplicationId, (byte)(Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.Major, (byte)(Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.Minor, (byte)(Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.Build, (byte)(Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.Revision);
+        // The test host has no entry assembly; the program's own version stands in then.
+        private static readonly Version AppVersion = (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version;
+        public static cylerel.Licensing.Licensing Licensing = new cylerel.Licensing.Licensing(Program.ApplicationId, (byte)AppVersion.Major, (byte)AppVersion.Minor, (byte)AppVersion.Build, (byte)AppVersion.Revision);
         public static Settings Settings = new Settings();
         public static FileFilter Filter = new FileFilter();
         public static Batch Batch = new Batch();

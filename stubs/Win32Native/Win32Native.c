@@ -8,15 +8,12 @@
  *    would have received. Other file names are refused (ERROR_FILE_NOT_FOUND).
  *  - kernel32 QueryPerformanceCounter/QueryPerformanceFrequency (Win32/HiPerfTimer.cs): CLOCK_MONOTONIC
  *    in nanoseconds.
- *  - user32 SetForegroundWindow (MainForm.cs): raises and focuses the X11 top-level window of the
- *    given handle (Mono's System.Windows.Forms handles are X11 window ids), libX11 loaded at run time.
  *  - wininet InternetGetConnectedState (SplashScreenForm.cs): connected (LAN) when a non-loopback
  *    interface with an IP address is up and running.
  * Reached through dllmap lines in each program's .config (see Win32Native.targets).
  */
 #define _GNU_SOURCE
 #include <dirent.h>
-#include <dlfcn.h>
 #include <errno.h>
 #include <fcntl.h>
 #include <ifaddrs.h>
@@ -236,71 +233,6 @@ EXPORT int QueryPerformanceFrequency(int64_t *frequency)
         return 0;
     *frequency = 1000000000LL;
     return 1;
-}
-
-/* libX11, loaded on first use so the library builds and loads without X. */
-typedef unsigned long XWindow;
-typedef void *(*XOpenDisplay_t)(const char *);
-typedef int (*XCloseDisplay_t)(void *);
-typedef int (*XQueryTree_t)(void *, XWindow, XWindow *, XWindow *, XWindow **, unsigned int *);
-typedef int (*XWin_t)(void *, XWindow);
-typedef int (*XSetInputFocus_t)(void *, XWindow, int, unsigned long);
-typedef int (*XFree_t)(void *);
-typedef int (*XSync_t)(void *, int);
-typedef int (*XErrorHandler_t)(void *, void *);
-typedef XErrorHandler_t (*XSetErrorHandler_t)(XErrorHandler_t);
-
-/* X errors (say, focusing an unmapped window) must not reach the process-wide handler, which exits */
-static int ignore_x_error(void *display, void *event)
-{
-    return 0;
-}
-
-EXPORT int SetForegroundWindow(void *hwnd)
-{
-    static void *x11;
-    if (hwnd == NULL)
-        return 0;
-    if (x11 == NULL && (x11 = dlopen("libX11.so.6", RTLD_NOW)) == NULL)
-        return 0;
-    XOpenDisplay_t open_display = (XOpenDisplay_t)dlsym(x11, "XOpenDisplay");
-    XCloseDisplay_t close_display = (XCloseDisplay_t)dlsym(x11, "XCloseDisplay");
-    XQueryTree_t query_tree = (XQueryTree_t)dlsym(x11, "XQueryTree");
-    XWin_t raise = (XWin_t)dlsym(x11, "XRaiseWindow");
-    XSetInputFocus_t focus = (XSetInputFocus_t)dlsym(x11, "XSetInputFocus");
-    XFree_t xfree = (XFree_t)dlsym(x11, "XFree");
-    XSync_t sync = (XSync_t)dlsym(x11, "XSync");
-    XSetErrorHandler_t set_handler = (XSetErrorHandler_t)dlsym(x11, "XSetErrorHandler");
-    if (!open_display || !close_display || !query_tree || !raise || !focus || !xfree || !sync || !set_handler)
-        return 0;
-    void *display = open_display(NULL);
-    if (display == NULL)
-        return 0;
-    XErrorHandler_t previous = set_handler(ignore_x_error);
-    /* climb to the child of the root window: the top-level frame */
-    XWindow window = (XWindow)(uintptr_t)hwnd, root = 0, parent = 0, *children = NULL;
-    unsigned int nchildren = 0;
-    int ok = 0;
-    while (query_tree(display, window, &root, &parent, &children, &nchildren))
-    {
-        if (children != NULL)
-            xfree(children);
-        if (parent == root || parent == 0)
-        {
-            ok = 1;
-            break;
-        }
-        window = parent;
-    }
-    if (ok)
-    {
-        raise(display, window);
-        focus(display, (XWindow)(uintptr_t)hwnd, 1 /* RevertToPointerRoot */, 0 /* CurrentTime */);
-    }
-    sync(display, 0);
-    set_handler(previous);
-    close_display(display);
-    return ok;
 }
 
 #define INTERNET_CONNECTION_LAN 0x02

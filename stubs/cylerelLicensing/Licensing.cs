@@ -21,13 +21,8 @@ namespace cylerel.Licensing
     /// </summary>
     public class Licensing
     {
-        private readonly int m_applicationId;
-        private readonly System.Version m_version;
-
         public Licensing(int applicationId, byte major, byte minor, byte build, byte revision)
         {
-            m_applicationId = applicationId;
-            m_version = new System.Version(major, minor, build, revision);
         }
 
         /// <summary>

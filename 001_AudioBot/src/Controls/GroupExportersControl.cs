@@ -27,7 +27,6 @@ namespace AudioBot.Controls
         // Tab buttons by switch key; the panes that exist by switch key.
         private Dictionary<string, cylerelButton> m_buttons = new Dictionary<string, cylerelButton>();
         private Dictionary<string, Control> m_panes = new Dictionary<string, Control>();
-        private List<string> m_spotKeys = new List<string>();
         private string m_displayedKey = "Sample";
 
         /// <summary>Raised after a click on a light has changed the project's switch.</summary>
@@ -51,18 +50,17 @@ namespace AudioBot.Controls
             if (m_buttons.Count == 0)
             {
                 foreach (string key in output.ExportSwitches.Keys)
-                    AddTab(key, false);
+                    AddTab(key);
                 foreach (string key in output.SpotSwitches.Keys)
-                    AddTab(key, true);
+                    AddTab(key);
                 if (!m_buttons.ContainsKey(m_displayedKey))
                     m_displayedKey = output.ExportSwitches.Keys.Count > 0 ? new List<string>(output.ExportSwitches.Keys)[0] : "";
             }
 
             foreach (KeyValuePair<string, cylerelButton> tab in m_buttons)
             {
-                SortedDictionary<string, bool> switches = m_spotKeys.Contains(tab.Key) ? output.SpotSwitches : output.ExportSwitches;
                 bool on;
-                tab.Value.LedOn = switches.TryGetValue(tab.Key, out on) && on;
+                tab.Value.LedOn = SwitchesOf(tab.Key).TryGetValue(tab.Key, out on) && on;
             }
 
             // A pane fills itself from the project when it first loads; later updates refresh it.
@@ -77,7 +75,14 @@ namespace AudioBot.Controls
             UpdatePanes();
         }
 
-        private void AddTab(string key, bool isSpotTarget)
+        /// <summary>The project's spot switches when key is a spot target, else its export switches.</summary>
+        private static SortedDictionary<string, bool> SwitchesOf(string key)
+        {
+            OutputSettings output = Program.Project.Output;
+            return output.SpotSwitches.ContainsKey(key) ? output.SpotSwitches : output.ExportSwitches;
+        }
+
+        private void AddTab(string key)
         {
             int index = m_buttons.Count;
             cylerelButton button = CommandsControl.CreateButton(key, new Point(10 + (index % 8) * 85, 18 + (index / 8) * 28), new Size(80, 23));
@@ -89,8 +94,6 @@ namespace AudioBot.Controls
             button.LedClicked += new EventHandler(Tab_LedClicked);
             m_group.Controls.Add(button);
             m_buttons.Add(key, button);
-            if (isSpotTarget)
-                m_spotKeys.Add(key);
 
             // Plug-in exporters bring their own settings pane.
             foreach (IExporterPlugIn exporter in Program.PlugInManager.Exporters)
@@ -126,9 +129,7 @@ namespace AudioBot.Controls
         {
             cylerelButton button = (cylerelButton)sender;
             string key = (string)button.Tag;
-            OutputSettings output = Program.Project.Output;
-            SortedDictionary<string, bool> switches = m_spotKeys.Contains(key) ? output.SpotSwitches : output.ExportSwitches;
-            switches[key] = button.LedOn;
+            SwitchesOf(key)[key] = button.LedOn;
             if (SwitchChanged != null)
                 SwitchChanged(this, EventArgs.Empty);
         }

@@ -34,8 +34,15 @@ namespace AudioBot.Controls
             set
             {
                 m_stats = value;
-                SetText(m_lblTotals, value == null ? "" : Totals(value));
-                SetText(m_lblFormats, value == null ? "" : Formats(value));
+                string totals = "", formats = "";
+                if (value != null)
+                    lock (value)   // as its members do: the batch adds to its lists meanwhile
+                    {
+                        totals = Totals(value);
+                        formats = Formats(value);
+                    }
+                SetText(m_lblTotals, totals);
+                SetText(m_lblFormats, formats);
             }
         }
 
