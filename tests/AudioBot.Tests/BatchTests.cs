@@ -25,7 +25,6 @@ namespace AudioBot.Tests
         }
 
         static readonly string Repo = FindRepo();
-        static bool s_plugInsReady;
 
         // The repository of this source file (tests/AudioBot.Tests/BatchTests.cs).
         static string FindRepo([System.Runtime.CompilerServices.CallerFilePath] string file = "")
@@ -36,11 +35,6 @@ namespace AudioBot.Tests
         // Copies the example inputs to <root>/in and reads the project with its output in <root>/out.
         Project ReadExample(out string root)
         {
-            if (!s_plugInsReady)
-            {
-                AudioBot.Program.PlugInManager.Initialize(null, "");
-                s_plugInsReady = true;
-            }
             root = m_root = Path.Combine(Path.GetTempPath(), "abtest" + Guid.NewGuid().ToString("N").Substring(0, 8));
             string example = Path.Combine(Repo, "examples", "project");
             Directory.CreateDirectory(Path.Combine(root, "in"));

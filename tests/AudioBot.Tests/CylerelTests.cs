@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using cylerel;
 using cylerel.DSP;
 using cylerel.Files;
@@ -55,7 +56,7 @@ namespace AudioBot.Tests
                 sine[i] = (float)Math.Sin(2 * Math.PI * 8 * i / 64.0);
             float[] magnitudes = Fourier.MagnitudeSpectrum(sine).Magnitudes;
             Assert.Equal(33, magnitudes.Length);
-            Assert.Equal(8, Array.IndexOf(magnitudes, Max(magnitudes)));
+            Assert.Equal(8, Array.IndexOf(magnitudes, magnitudes.Max()));
             Assert.Equal(1.0, magnitudes[8], 3);
 
             // The overlap-add convolution relies on RealFFT's packing and scaling.
@@ -68,13 +69,6 @@ namespace AudioBot.Tests
             Assert.Equal(direct.Length, viaFft.Length);
             for (int i = 0; i < direct.Length; i++)
                 Assert.Equal(direct[i], viaFft[i], 3);
-        }
-
-        private static float Max(float[] values)
-        {
-            float max = float.MinValue;
-            foreach (float v in values) max = Math.Max(max, v);
-            return max;
         }
 
         private class ExponentialModel : Regression

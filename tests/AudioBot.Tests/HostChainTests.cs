@@ -1,7 +1,5 @@
 // Chain-level tests of the VST and Vamp host stand-ins through 001 (ProcessingChain, the VST and
-// Vamp chain items, PlugInManager). Compiled only when AUDIOBOT_CHAIN_TESTS is defined, i.e. once
-// the test project references AudioBot.
-#if AUDIOBOT_CHAIN_TESTS
+// Vamp chain items, PlugInManager).
 using System;
 using System.IO;
 using System.Linq;
@@ -9,17 +7,13 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using AudioBotPlugIns;
 using Xunit;
+using static AudioBot.Tests.Shared;
 
 namespace AudioBot.Tests
 {
     [Collection("Program")]
     public class HostChainTests
     {
-        static HostChainTests()
-        {
-            Program.PlugInManager.Initialize(null, "");
-        }
-
         // A saved chain read back and duplicated for a file, as Batch.InitializeChain does.
         static IProcessingChainItem LoadSingleItem(string item, uint channels)
         {
@@ -30,23 +24,13 @@ namespace AudioBot.Tests
             return new ProcessingChain(saved, channels, 44100).PlugInInstances.Single();
         }
 
-        static ProcessingChainData Segment(float[] audio, uint channels)
-        {
-            return new ProcessingChainData
-            {
-                Input = new AudioFileSegment { Data = audio, Channels = channels, SampleRate = 44100,
-                    Frames = (uint)audio.Length / channels, SegmentFrames = (uint)audio.Length / channels },
-                Work = new AudioFileSegment { Data = new float[audio.Length], Channels = channels, SampleRate = 44100 }
-            };
-        }
-
         [Fact]
         public void VstGainStepChangesTheLevelByTheSetDb()
         {
             IProcessingChainItem item = LoadSingleItem("<ProcessingItem><PlugIn Type=\"VST\"><Name Value=\"AudioBot Gain\"/></PlugIn>" +
                 "<Parameters><Parameter Name=\"Gain\" Index=\"0\" Value=\"-6\"/></Parameters></ProcessingItem>", 2);
             float[] audio = Enumerable.Range(0, 2000).Select(i => 0.5f * (float)Math.Sin(i * 0.01)).ToArray();
-            ProcessingChainData data = Segment((float[])audio.Clone(), 2);
+            ProcessingChainData data = ChainData((float[])audio.Clone(), 2, 44100);
             bool cancelled;
             Assert.True(item.Process(data, null, out cancelled));
             item.Terminate();
@@ -64,7 +48,7 @@ namespace AudioBot.Tests
             // The item analyses blocks of 1024 frames: 0.5, then -0.25, then a last partial block of 1.
             float[] audio = Enumerable.Repeat(.5f, 1024).Concat(Enumerable.Repeat(-.25f, 1024)).Concat(Enumerable.Repeat(1f, 100)).ToArray();
             bool cancelled;
-            Assert.True(item.Process(Segment(audio, 1), null, out cancelled));
+            Assert.True(item.Process(ChainData(audio, 1, 44100), null, out cancelled));
             item.ProcessComplete();
             item.WriteOutputs(Path.Combine(dir, "song.wav"));
             item.Terminate();
@@ -92,4 +76,3 @@ namespace AudioBot.Tests
         }
     }
 }
-#endif

@@ -17,12 +17,7 @@ namespace AudioBot.Tests
 
         static IExporterPlugIn Example()
         {
-            lock (typeof(PlugInExampleTests))
-            {
-                if (!Program.PlugInManager.Exporters.Exists(e => e.Name == Name))
-                    Program.PlugInManager.Initialize(null, "");
-                return Program.PlugInManager.Exporters.Find(e => e.Name == Name);
-            }
+            return Program.PlugInManager.Exporters.Find(e => e.Name == Name);
         }
 
         static PropertyInfo Folder(IExporterPlugIn exporter)

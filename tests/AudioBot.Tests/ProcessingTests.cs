@@ -5,21 +5,13 @@ using System.Threading;
 using AudioBot;
 using AudioBotPlugIns;
 using Xunit;
+using static AudioBot.Tests.Shared;
 
 namespace AudioBot.Tests
 {
     public class ProcessingTests
     {
         const uint Rate = 1000;
-
-        static ProcessingChainData Data(float[] samples, uint channels, uint rate)
-        {
-            ProcessingChainData data = new ProcessingChainData();
-            data.Input = new AudioFileSegment { Data = samples, Channels = channels, SampleRate = rate, Frames = (uint)samples.Length / channels, FileName = "in.wav" };
-            data.Input.SegmentFrames = data.Input.Frames;
-            data.Work = new AudioFileSegment { Data = new float[samples.Length], Channels = channels, SampleRate = rate, Frames = data.Input.Frames };
-            return data;
-        }
 
         // Runs the whole signal as one segment through a chain, step by step as Batch.ProcessChain does.
         static AudioFileSegment Run(float[] samples, uint channels, params IProcessingPlugIn[] plugIns)
@@ -31,7 +23,7 @@ namespace AudioBot.Tests
                 item.Initialize(channels, Rate);
                 chain.PlugInInstances.Add(item);
             }
-            ProcessingChainData data = Data(samples, channels, Rate);
+            ProcessingChainData data = ChainData(samples, channels, Rate);
             Resample[] resamplers = new Resample[chain.PlugInInstances.Count];
             for (int i = 0; i < chain.PlugInInstances.Count; i++)
             {
@@ -120,7 +112,7 @@ namespace AudioBot.Tests
         public void AdaptInputConvertsRateAndChannels()
         {
             float[] stereo = Enumerable.Range(0, 2000).Select(i => i % 2 == 0 ? 0.2f : 0.6f).ToArray();
-            ProcessingChainData data = Data(stereo, 2, 1000);
+            ProcessingChainData data = ChainData(stereo, 2, 1000);
             Resample resampler = null;
             data.AdaptInput(1, 2000, ref resampler);
             Assert.Equal(1u, data.Input.Channels);

@@ -54,7 +54,6 @@ namespace AudioBot.Tests
             Directory.Delete(dir, true);
         }
 
-        // Coordinator: enable once AudioBot builds (Project.Write/Read need Program's static state).
         [Fact]
         public void SpotSettingsSavedInAProjectAreReadBack()
         {

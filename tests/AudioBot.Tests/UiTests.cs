@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using AudioBot;
 using AudioBotPlugIns;
 using cylerel.Controls;
 using Xunit;
+using cylerel.Files;
+using static AudioBot.Tests.Shared;
 
 namespace AudioBot.Tests
 {
@@ -16,17 +17,6 @@ namespace AudioBot.Tests
     [Collection("Program")]
     public class UiTests
     {
-        static void Raise(Control control, string method)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(EventArgs) }, null)
-                .Invoke(control, new object[] { EventArgs.Empty });
-        }
-
-        static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
         static string TempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "ui" + Guid.NewGuid().ToString("N"));
@@ -37,12 +27,7 @@ namespace AudioBot.Tests
         // A 10 ms mono 16-bit silence.
         static void WriteWav(string path)
         {
-            using (BinaryWriter w = new BinaryWriter(File.Create(path)))
-            {
-                w.Write("RIFF".ToCharArray()); w.Write(36 + 882); w.Write("WAVEfmt ".ToCharArray());
-                w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(44100); w.Write(88200); w.Write((short)2); w.Write((short)16);
-                w.Write("data".ToCharArray()); w.Write(882); w.Write(new byte[882]);
-            }
+            new WaveFile(new cylerel.Signal(new float[441], 44100)).Write(path, 16);
         }
 
         [Fact]
@@ -76,8 +61,6 @@ namespace AudioBot.Tests
         [Fact]
         public void ProcessPaneDoubleClickAddsBuiltInProcessorToChain()
         {
-            if (!Program.PlugInManager.Processings.Exists(p => p.Name == "Normalize"))
-                Program.PlugInManager.Initialize(null, "");
             Project saved = Program.Project;
             Program.Project = new Project();
             try

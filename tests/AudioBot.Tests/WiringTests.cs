@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using AudioBot;
@@ -11,6 +10,8 @@ using AudioBot.Controls.Single_File_Output;
 using AudioBotPlugIns;
 using cylerel.Controls;
 using Xunit;
+using cylerel.Files;
+using static AudioBot.Tests.Shared;
 
 namespace AudioBot.Tests
 {
@@ -28,17 +29,6 @@ namespace AudioBot.Tests
         static AudioFileSegment Segment(float[] data, uint frames)
         {
             return new AudioFileSegment { Data = data, Channels = 1, SampleRate = 44100, Frames = frames, SegmentFrames = frames };
-        }
-
-        static void Raise(Control control, string method, EventArgs e)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e is MouseEventArgs ? typeof(MouseEventArgs) : typeof(EventArgs) }, null)
-                .Invoke(control, new object[] { e });
-        }
-
-        static IEnumerable<Control> All(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         // Processors: a Vamp analysis passes the audio on, measures only the segment and writes
@@ -126,7 +116,7 @@ namespace AudioBot.Tests
                 try
                 {
                     Raise(light, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 11, 0));
-                    Raise(light, "OnClick", EventArgs.Empty);
+                    Raise(light, "OnClick");
                     Assert.Equal(!before, Program.Project.Output.ExportSwitches["XML"]);
                     Assert.Equal(1, changed);
                 }
@@ -139,21 +129,16 @@ namespace AudioBot.Tests
         public void FolderPreviewPlayPlaysFolderFile()
         {
             string wav = Path.Combine(TempDir(), "tone.wav");
-            using (BinaryWriter w = new BinaryWriter(File.Create(wav)))
-            {
-                int bytes = 4410 * 2;
-                w.Write("RIFF".ToCharArray()); w.Write(36 + bytes); w.Write("WAVEfmt ".ToCharArray());
-                w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(44100); w.Write(88200); w.Write((short)2); w.Write((short)16);
-                w.Write("data".ToCharArray()); w.Write(bytes);
-                for (int i = 0; i < 4410; i++) w.Write((short)(8000 * Math.Sin(i * 0.1)));
-            }
+            float[] tone = new float[4410];
+            for (int i = 0; i < tone.Length; i++) tone[i] = 0.25f * (float)Math.Sin(i * 0.1);
+            new WaveFile(new cylerel.Signal(tone, 44100)).Write(wav, 16);
             Program.Playback.Start(44100);
             try
             {
                 using (FolderInfoControl folder = new FolderInfoControl { Files = new[] { wav } })
                 {
                     Program.Playback.Loop = true;
-                    Raise(All(folder).OfType<cylerelButton>().First(b => b.Name == "m_btnPlay"), "OnClick", EventArgs.Empty);
+                    Raise(Find<cylerelButton>(folder, "m_btnPlay"), "OnClick");
                     Assert.Equal(PlaybackEngine.EngineModeType.emPlaying, Program.Playback.EngineMode);
                 }
             }
