@@ -31,14 +31,18 @@ namespace cylerel.PluginHost.Vamp {
 
     public partial class FeatureSet {
         internal static unsafe void Append(FeatureSet set, std.cv* rhs) {
-            for (int i = 0; i < rhs->count; i++) {
-                FeatureList list;
-                if (!set.TryGetValue(rhs->keys[i], out list)) {
-                    list = new FeatureList();
-                    set.Add(rhs->keys[i], list);
-                }
-                FeatureList.Append(list, rhs->values + i);
+            for (int i = 0; i < rhs->count; i++)
+                FeatureList.Append(set.GetOrAdd(rhs->keys[i]), rhs->values + i);
+        }
+
+        /// <summary>The feature list of an output, added empty when the set has none yet.</summary>
+        internal FeatureList GetOrAdd(int output) {
+            FeatureList list;
+            if (!TryGetValue(output, out list)) {
+                list = new FeatureList();
+                Add(output, list);
             }
+            return list;
         }
     }
 }

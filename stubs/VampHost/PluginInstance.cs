@@ -92,7 +92,7 @@ namespace cylerel.PluginHost.Vamp {
             if (!m_initialized) {
                 throw new InvalidOperationException("PluginInstance.ProcessAndAppend - the instance is not initialized");
             }
-            FeatureList list = OutputList(featureSet);
+            FeatureList list = featureSet.GetOrAdd(0);
             uint channels = Math.Max(1u, block.NumChannels);
             long frames = block.Audio.Length / channels;
             long blockSize = (long)(uint)m_params.BlockSize;
@@ -117,7 +117,7 @@ namespace cylerel.PluginHost.Vamp {
 
         /// <summary>Adds the feature of the unfinished last block, if any.</summary>
         public void GetRemainingFeaturesAndAppend(FeatureSet featureSet) {
-            FeatureList list = OutputList(featureSet);
+            FeatureList list = featureSet.GetOrAdd(0);
             if (m_initialized && m_blockFrames > 0) {
                 AppendBlock(list);
             }
@@ -126,15 +126,6 @@ namespace cylerel.PluginHost.Vamp {
         public void Destroy() {
             m_plugin = null;
             m_initialized = false;
-        }
-
-        private static FeatureList OutputList(FeatureSet featureSet) {
-            FeatureList list;
-            if (!featureSet.TryGetValue(0, out list)) {
-                list = new FeatureList();
-                featureSet.Add(0, list);
-            }
-            return list;
         }
 
         private void AppendBlock(FeatureList list) {

@@ -59,18 +59,12 @@ namespace cylerel.VstHost
             return true;
         }
 
-        /// <summary>Destroys all effect chains; safe to call more than once and never throws.</summary>
+        /// <summary>Destroys all effect chains; safe to call more than once.</summary>
         public void Terminate()
         {
-            try
+            lock (m_chains)
             {
-                lock (m_chains)
-                {
-                    m_chains.Clear();
-                }
-            }
-            catch (Exception)
-            {
+                m_chains.Clear();
             }
         }
 

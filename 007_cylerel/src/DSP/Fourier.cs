@@ -21,16 +21,23 @@ namespace cylerel.DSP
 
             if ((n & (n - 1)) != 0)
             {
+                // The angle of k * t is that of (k * t) mod n: n values, worked out once.
+                double[] cos = new double[n], sin = new double[n];
+                for (int j = 0; j < n; j++)
+                {
+                    double a = sign * 2.0 * Math.PI * j / n;
+                    cos[j] = Math.Cos(a);
+                    sin[j] = Math.Sin(a);
+                }
                 Complex[] result = new Complex[n];
                 for (int k = 0; k < n; k++)
                 {
                     double re = 0, im = 0;
                     for (int t = 0; t < n; t++)
                     {
-                        double a = sign * 2.0 * Math.PI * ((long)k * t % n) / n;
-                        double c = Math.Cos(a), s = Math.Sin(a);
-                        re += data[t].Re * c - data[t].Im * s;
-                        im += data[t].Re * s + data[t].Im * c;
+                        int j = (int)((long)k * t % n);
+                        re += data[t].Re * cos[j] - data[t].Im * sin[j];
+                        im += data[t].Re * sin[j] + data[t].Im * cos[j];
                     }
                     result[k].Re = (float)re;
                     result[k].Im = (float)im;
@@ -57,11 +64,11 @@ namespace cylerel.DSP
             for (int len = 2; len <= n; len <<= 1)
             {
                 double angle = sign * 2.0 * Math.PI / len;
-                for (int i = 0; i < n; i += len)
+                for (int k = 0; k < len / 2; k++)
                 {
-                    for (int k = 0; k < len / 2; k++)
+                    double wr = Math.Cos(angle * k), wi = Math.Sin(angle * k);
+                    for (int i = 0; i < n; i += len)
                     {
-                        double wr = Math.Cos(angle * k), wi = Math.Sin(angle * k);
                         Complex u = data[i + k];
                         Complex v = data[i + k + len / 2];
                         double vr = v.Re * wr - v.Im * wi;
