@@ -299,9 +299,8 @@ namespace AudioBot
                 UInt32 nfiles = 0;
                 UInt32 ndirs = 0;
                 List<string> folderList = new List<string>();
-                // Only Files is stored in the project here; folderList only takes part in the
-                // empty-input check below, while watchers are written back to the project on Save.
                 Program.Project.Input.Files = m_inputCtrl.GetFilesList(null, ref ndirs, ref nfiles, false, ref folderList);
+                Program.Project.Input.FileWatchers = folderList;
                 // A batch may run with no files as long as watched folders exist.
                 if (Program.Project.Input.Files.Count == 0 && folderList.Count == 0)
                 {

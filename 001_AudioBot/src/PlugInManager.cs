@@ -409,13 +409,13 @@ namespace AudioBot
         /// <returns></returns>
         public Boolean DoesSourcePlugInExist(IProcessingChainItem chainItem)
         {
-            // Identity is by reference. A plug-in instance replaced by a rescan is reported as
-            // missing even when the same file is still present.
+            // Built-in steps hold instances of their own, so they are matched by GUID; VST and
+            // Vamp plug-ins by reference.
             if (chainItem is ProcessingChainItemCylerel)
             {
                 foreach (IProcessingPlugIn processingItem in m_processings)
                 {
-                    if (chainItem.PlugIn == processingItem) return true;
+                    if (((IProcessingPlugIn)chainItem.PlugIn).GUID == processingItem.GUID) return true;
                 }
             }
             else if (chainItem is ProcessingChainItemVST)

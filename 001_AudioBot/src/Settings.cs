@@ -380,6 +380,9 @@ namespace AudioBot
             ErrorNotification.UseSslEncryption = false;
 
             FinishedNotification.SoundPath = System.Environment.GetEnvironmentVariable("windir") + "\\Media\\Windows Notify.wav";
+            // Off Windows there is no such sound: an empty path plays none
+            if (System.Environment.GetEnvironmentVariable("windir") == null)
+                ErrorNotification.SoundPath = FinishedNotification.SoundPath = "";
             FinishedNotification.TwitterAccount = "@UserName";
             FinishedNotification.EmailAddress = "email@domain.com";
             FinishedNotification.Server = "examplesmtp.server.com";

@@ -73,6 +73,17 @@ namespace AudioBot.Tests
 
             second.RescanVSTPlugIns(null, "");
             Assert.Equal(first.VSTPlugIns.Select(p => p.Product), second.VSTPlugIns.Select(p => p.Product));
+
+            // A rescan, as after Settings, keeps the chain's steps; the built-in one holds an instance of its own.
+            var doc = new XmlDocument();
+            doc.LoadXml("<Process><ProcessingChain><ProcessingItem><PlugIn Type=\"AudioBot\"><Name Value=\"Normalize\"/>" +
+                "<GUID Value=\"e8392a84-6211-4ff0-85d1-09451840caab\"/></PlugIn><Parameters/></ProcessingItem>" +
+                "<ProcessingItem><PlugIn Type=\"VST\"><Name Value=\"AudioBot Gain\"/></PlugIn></ProcessingItem></ProcessingChain></Process>");
+            var chain = new ProcessingChain();
+            chain.Read(doc.DocumentElement);
+            Program.PlugInManager.RescanVSTPlugIns(null, "");
+            chain.RemoveMissingPlugins();
+            Assert.Equal(new[] { typeof(ProcessingChainItemCylerel), typeof(ProcessingChainItemVST) }, chain.PlugInInstances.Select(i => i.GetType()));
         }
     }
 }

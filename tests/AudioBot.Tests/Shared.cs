@@ -23,7 +23,7 @@ namespace AudioBot.Tests
         public static void Raise(Control control, string method, EventArgs e = null)
         {
             e = e ?? EventArgs.Empty;
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e is MouseEventArgs ? typeof(MouseEventArgs) : typeof(EventArgs) }, null)
+            control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e is MouseEventArgs ? typeof(MouseEventArgs) : typeof(EventArgs) }, null)
                 .Invoke(control, new object[] { e });
         }
 

@@ -54,6 +54,36 @@ namespace AudioBot.Tests
                 input.RemoveAllFiles();
                 Assert.False(form.StartButton.Enabled);
                 Assert.Equal("0 files", form.NumberFilesLabel.Text);
+
+                // Start, with no Save, watches a watched folder: a file dropped into it is processed.
+                SingleFileOptions single = Program.Project.Output.SingleFile;
+                string savedOut = single.NewFolderSameName.Path, outDir = TempDir();
+                List<string> savedFiles = Program.Project.Input.Files, savedWatchers = Program.Project.Input.FileWatchers;
+                single.NewFolderSameName.Path = outDir;
+                IntPtr handle = form.Handle;   // the batch's events reach the form through it
+                Raise(form, "OnLoad");   // as Show does, without the Shown licence call
+                input.SetWatchers(new List<string> { dir });
+                try
+                {
+                    Raise(form.StartButton, "OnClick");
+                    // Copied again each second: the batch starts watching a moment after Start returns.
+                    for (int i = 0; i < 30 && !File.Exists(Path.Combine(outDir, "c.wav")); i++)
+                    {
+                        File.Copy(waves[0], Path.Combine(dir, "c.wav"), true);
+                        System.Threading.Thread.Sleep(1000);
+                    }
+                    Assert.True(File.Exists(Path.Combine(outDir, "c.wav")));
+                }
+                finally
+                {
+                    Program.Batch.Stop();
+                    while (Program.Batch.BatchStatus != Batch.Status.Stopped) System.Threading.Thread.Sleep(50);
+                    Application.DoEvents();   // the form's BatchComplete, marshalled to this thread
+                    single.NewFolderSameName.Path = savedOut;
+                    Program.Project.Input.Files = savedFiles;
+                    Program.Project.Input.FileWatchers = savedWatchers;
+                    Directory.Delete(outDir, true);
+                }
             }
             Directory.Delete(dir, true);
         }
@@ -89,7 +119,6 @@ namespace AudioBot.Tests
             Settings saved = Program.Settings;
             string dir = TempDir();
             Program.Settings = new Settings();
-            Program.Settings.FinishedNotification.SoundPath = Program.Settings.ErrorNotification.SoundPath = "";   // no Windows sounds here
             Program.Settings.DefaultProjectFolder = Program.Settings.DefaultListFolder = Program.Settings.LogFilesFolder = dir;
             Program.Settings.DefaultSoundFolder = Path.GetTempPath();
             try

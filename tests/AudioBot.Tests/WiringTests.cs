@@ -105,6 +105,9 @@ namespace AudioBot.Tests
         public void OutputPaneReportsSwitchChange()
         {
             bool before = Program.Project.Output.ExportSwitches["XML"];
+            SingleFileOptions single = Program.Project.Output.SingleFile;
+            string flat = single.NewFolderFlat.Path;
+            bool keep = single.KeepChainFormatModifications;
             using (Form form = new Form())
             {
                 OutputControl output = new OutputControl();
@@ -119,8 +122,14 @@ namespace AudioBot.Tests
                     Raise(light, "OnClick");
                     Assert.Equal(!before, Program.Project.Output.ExportSwitches["XML"]);
                     Assert.Equal(1, changed);
+
+                    // Load: the Sample pane shows the project read instead of writing what it showed over it.
+                    single.NewFolderFlat.Path = "out1";
+                    single.KeepChainFormatModifications = !single.KeepChainFormatModifications;
+                    output.UpdateControls();   // as Load does after Project.Read
+                    Assert.Equal("out1", single.NewFolderFlat.Path);
                 }
-                finally { Program.Project.Output.ExportSwitches["XML"] = before; }
+                finally { Program.Project.Output.ExportSwitches["XML"] = before; single.NewFolderFlat.Path = flat; single.KeepChainFormatModifications = keep; }
             }
         }
 

@@ -98,8 +98,8 @@ namespace AudioBot.Controls.Exporters
                 //mark receovering flag, no need for events
                 SingleFileOptions sfo = Program.Project.Output.SingleFile;
                 m_cbFileOutputMode.SelectedIndex = (int)sfo.Mode;
-                // This stops the format selection below from saving straight back into the
-                // project.
+                // This stops the format selection and the checkboxes below from saving straight
+                // back into the project before the sub-panes are refreshed.
                 m_ignoreFormatComboBoxEvents = true;
                 switch (sfo.FormatMode)
                 {
@@ -110,9 +110,9 @@ namespace AudioBot.Controls.Exporters
                         m_cbOutputFormat.SelectedItem = ((AudioFormat)sfo.OverridenFormat).ToString();
                         break;
                 }
-                m_ignoreFormatComboBoxEvents = false;
                 m_chkRetainChainFormat.Checked = sfo.KeepChainFormatModifications;
                 m_chkClipChainOutput.Checked = sfo.ClipChainOutput;
+                m_ignoreFormatComboBoxEvents = false;
 
                 //big file
                 m_bigFileCtrl.SetSettings();
@@ -183,11 +183,13 @@ namespace AudioBot.Controls.Exporters
 
         private void m_chkRetainChainFormat_CheckedChanged(object sender, EventArgs e)
         {
+            if (m_ignoreFormatComboBoxEvents) return;
             GetSettings();
         }
 
         private void m_chkClipChainOutput_CheckedChanged(object sender, EventArgs e)
         {
+            if (m_ignoreFormatComboBoxEvents) return;
             GetSettings();
         }
 
