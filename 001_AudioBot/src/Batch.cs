@@ -1411,8 +1411,9 @@ namespace AudioBot
                     if (batchItem.ItemStatus != BatchItem.Status.Succeeded)
                     {
                         // Removes a partial or stale output for anything that did not succeed,
-                        // including cancelled and failed items.
-                        File.Delete(batchItem.FilePathOut);
+                        // including cancelled and failed items; in Overwrite mode that is the
+                        // temporary file, never the input.
+                        File.Delete(batchItem.UniqueFilePathOut);
                     }
                 }
                 catch (Exception)

@@ -232,7 +232,7 @@ namespace AudioBot
 				m_accumulatedProcessingTime += statTimeInS;
 				
 				// Compute the average file time
-				m_averageProcessingTimePerFile = m_processingTime / (m_filesSuccess + m_filesFailed);
+				m_averageProcessingTimePerFile = m_accumulatedProcessingTime / (m_filesSuccess + m_filesFailed);
 				
 				// Data Processed
 				m_totalDataProcessed += statistic.TotalSize;                             
@@ -939,12 +939,11 @@ namespace AudioBot
 
 				writer.WriteLine("Types of files processed:");
 				writer.WriteLine("<br><br>");
-				// The row labels are "Success" and "Failed", but the columns hold the read and
-				// written counts per format.
+				// The rows hold the read and written counts per format.
 				string[,] data_statistics_types = new string[3, 6];
 				data_statistics_types[0, 0] = "Format";
-				data_statistics_types[1, 0] = "Success";
-				data_statistics_types[2, 0] = "Failed";
+				data_statistics_types[1, 0] = "Read";
+				data_statistics_types[2, 0] = "Written";
 
 				data_statistics_types[0, 1] = "Aiff";
 				data_statistics_types[1, 1] = m_numAiffFilesIn.ToString();

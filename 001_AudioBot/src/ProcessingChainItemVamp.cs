@@ -221,7 +221,7 @@ namespace AudioBot
             float[] segment = new float[processData.Input.SegmentFrames * processData.Input.Channels];
             Array.Copy(processData.Input.Data, segment, segment.Length);
             Array.Copy(segment, processData.Work.Data, segment.Length);
-            ProcessBlock block = new ProcessBlock(segment, (UIntPtr)m_numChannels, m_sampleRate);
+            ProcessBlock block = new ProcessBlock(segment, (UIntPtr)processData.Input.Channels, m_sampleRate);
 
             // process
             m_pluginInstance.ProcessAndAppend(block, m_featureSet, delegate(uint processProgress, string taskDescriptor)

@@ -5,7 +5,8 @@ namespace AudioBot
 {
     /// <summary>
     /// Converts the segments of one file, in order, to OutputSampleRate. The converter keeps its
-    /// state between segments and flushes at the segment that reaches the end of the file.
+    /// state between segments, flushes at the segment that reaches the end of the file and then
+    /// starts afresh for the next file.
     /// </summary>
     public class Resample
     {
@@ -42,6 +43,11 @@ namespace AudioBot
             // The length at the new rate is known only after the flush; until then it is kept
             // above the frames written so far, so a later stage does not see the end too early.
             output.Frames = endOfInput ? m_framesOut : Math.Max((uint)Math.Ceiling(input.Frames * m_src.Factor), m_framesOut + 1);
+            if (endOfInput)
+            {
+                m_src = null;
+                m_framesOut = 0;
+            }
         }
     }
 }

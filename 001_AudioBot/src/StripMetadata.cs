@@ -159,6 +159,9 @@ namespace AudioBot
                             {
                                 StreamWriter writer = null;
 
+                                // Items run in parallel tasks: one append at a time, or a
+                                // concurrent open fails and its entry is lost.
+                                System.Threading.Monitor.Enter(ClearedLogs);
                                 try
                                 {
                                     // The log is opened in append mode for each stripped entry, so
@@ -176,6 +179,7 @@ namespace AudioBot
                                 {
                                     if (writer != null)
                                         writer.Close();
+                                    System.Threading.Monitor.Exit(ClearedLogs);
                                 }
                             }
 

@@ -101,12 +101,28 @@ namespace AudioBot.Tests
             }
             project.Misc.PreBatchCommands.Add("echo pre > '" + root + "/pre.txt'");
             project.Misc.PostBatchCommands.Add("cat '" + root + "/pre.txt' > '" + root + "/post.txt'");
+            // A failing input: in Overwrite mode the cleanup after it removes its partial output, not the input.
+            string bad = Path.Combine(root, "in", "bad.wav");
+            if (mode == "Overwrite")
+            {
+                File.WriteAllText(bad, "not audio");
+                project.Input.Files.Add(bad);
+            }
+            project.Output.ExportSwitches["Report"] = true;
+            project.Output.Report.Report = ReportOptions.ReportType.HTML;
+            project.Output.Report.ReportPath = Path.Combine(root, "report.html");
 
-            Run(project, Start(project));
+            Batch batch = new Batch();
+            Run(project, Start(project), batch);
 
             foreach (string output in outputs)
                 AssertOutput(Path.Combine(root, output), convertTo == 0 ? AudioFormat.WAVE : (AudioFormat)convertTo, frames);
             Assert.Equal("pre", File.ReadAllText(Path.Combine(root, "post.txt")).Trim());
+            Assert.Equal(mode == "Overwrite", File.Exists(bad));
+            // The report: the average of the files' own times, and the read and written counts per format.
+            BatchStatistics statistics = batch.ItemQueue.Statistics;
+            Assert.InRange(statistics.AverageProcessingTimePerFile, statistics.MinProcessingTimePerFile, statistics.MaxProcessingTimePerFile);
+            Assert.Contains("Written</td>", File.ReadAllText(Path.Combine(root, "report.html")));
         }
 
         [Fact]

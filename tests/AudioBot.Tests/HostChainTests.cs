@@ -45,10 +45,12 @@ namespace AudioBot.Tests
             string dir = Path.Combine(Path.GetTempPath(), "hostchain-" + Guid.NewGuid());
             IProcessingChainItem item = LoadSingleItem("<ProcessingItem><PlugIn Type=\"Vamp\"><Name Value=\"audiobot:rmslevel\"/></PlugIn>" +
                 "<Outputs><Output Name=\"RMS Level\" Index=\"0\" Enabled=\"True\" Path=\"" + Path.Combine(dir, "rms.xml") + "\"/></Outputs></ProcessingItem>", 1);
-            // The item analyses blocks of 1024 frames: 0.5, then -0.25, then a last partial block of 1.
-            float[] audio = Enumerable.Repeat(.5f, 1024).Concat(Enumerable.Repeat(-.25f, 1024)).Concat(Enumerable.Repeat(1f, 100)).ToArray();
+            // The item analyses blocks of 1024 frames: 0.5, then -0.25, then a last partial block of 1,
+            // in stereo as an earlier 2-channel step leaves a mono file.
+            float[] audio = Enumerable.Repeat(.5f, 1024).Concat(Enumerable.Repeat(-.25f, 1024)).Concat(Enumerable.Repeat(1f, 100))
+                .SelectMany(v => new[] { v, v }).ToArray();
             bool cancelled;
-            Assert.True(item.Process(ChainData(audio, 1, 44100), null, out cancelled));
+            Assert.True(item.Process(ChainData(audio, 2, 44100), null, out cancelled));
             item.ProcessComplete();
             item.WriteOutputs(Path.Combine(dir, "song.wav"));
             item.Terminate();

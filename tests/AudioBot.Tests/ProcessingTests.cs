@@ -119,6 +119,11 @@ namespace AudioBot.Tests
             Assert.Equal(2000u, data.Input.SampleRate);
             Assert.InRange(data.Input.SegmentFrames, 1995u, 2005u);
             Assert.Equal(0.4f, data.Input.Data[1000], 2);
+
+            // The next file through the same resampler, as the big-file writer carries it on, keeps its frames.
+            data = ChainData(stereo, 2, 1000);
+            data.AdaptInput(1, 2000, ref resampler);
+            Assert.InRange(data.Input.SegmentFrames, 1995u, 2005u);
         }
 
         [Fact]

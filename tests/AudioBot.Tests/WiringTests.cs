@@ -56,12 +56,13 @@ namespace AudioBot.Tests
         }
 
         // Processors: StripMetadata marks the tag with the mode the writer removes, and its log keeps
-        // every item of a batch (Init runs once per item).
+        // every item of a batch (Init runs once per item, items in parallel tasks).
         [Fact]
         public void StripMetadataRemovesTagAndLogsEveryFileOfBatch()
         {
             string log = Path.Combine(TempDir(), "stripped.txt");
-            foreach (string file in new[] { "a.wav", "b.wav" })
+            string[] files = Enumerable.Range(0, 8).Select(i => i + ".wav").ToArray();
+            System.Threading.Tasks.Parallel.ForEach(files, file =>
             {
                 StripMetadata strip = new StripMetadata { Attribute = StripMetadata.MetadataAttribute.Artist, File = log };
                 strip.Init(null);
@@ -73,10 +74,9 @@ namespace AudioBot.Tests
 
                 AudioFile.Metadata.UpdateMode mode;
                 Assert.Equal("", AudioMetadataUtils.GetAudioBotMetaDataValueText(work.MetaData, "Artist", out mode));
-            }
+            });
             string text = File.ReadAllText(log);
-            Assert.Contains("a.wav", text);
-            Assert.Contains("b.wav", text);
+            Assert.All(files, file => Assert.Contains(file, text));
         }
 
         // Output naming: setting the project's own list again (a reload after a save) keeps it, and
