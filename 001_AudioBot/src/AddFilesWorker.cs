@@ -31,7 +31,10 @@ namespace AudioBot
 
             // Paired with EndUpdate in the finally block so the tree repaints once the batch ends,
             // even when an error stops it.
-            m_parameters.DestTreeView.BeginUpdate();
+            m_parameters.DestTreeView.Invoke(new MethodInvoker(delegate
+            {
+                m_parameters.DestTreeView.BeginUpdate();
+            }));
             
             try {
                 for (int i = 0; i < m_parameters.FilePaths.Count; i++)
@@ -108,10 +111,13 @@ namespace AudioBot
                                 {
                                     // Only ancestors are expanded here, so the folder reached
                                     // becomes visible without opening the folder itself.
-                                    for (TreeNode n = parentNode.Parent; n != null; n = n.Parent)
+                                    m_parameters.DestTreeView.Invoke(new MethodInvoker(delegate
                                     {
-                                        n.Expand();
-                                    }
+                                        for (TreeNode n = parentNode.Parent; n != null; n = n.Parent)
+                                        {
+                                            n.Expand();
+                                        }
+                                    }));
                                 }
                             }
 
@@ -162,7 +168,10 @@ namespace AudioBot
             catch (Exception) { }
             finally
             {
-                m_parameters.DestTreeView.EndUpdate();
+                m_parameters.DestTreeView.Invoke(new MethodInvoker(delegate
+                {
+                    m_parameters.DestTreeView.EndUpdate();
+                }));
                 
                 // The callback always runs, including after an abort or an error, and reports
                 // whatever counts were reached.
