@@ -15,18 +15,25 @@ namespace AudioBot
 
         private BackgroundWorker m_worker = new BackgroundWorker();
 
+        private System.Threading.ManualResetEvent m_done = new System.Threading.ManualResetEvent(true);
+
         public void Start()
         {
             lock(this)
             {
                 if (m_worker.IsBusy)
                 {
-                    m_worker.CancelAsync();
+                    if (!m_done.WaitOne(0))
+                    {
+                        return;
+                    }
+                    m_worker = new BackgroundWorker();
                 }
-                // The handler is attached on every Start and removed only by Stop, so Start
-                // without Stop in between attaches it again.
+                // The handler is attached on every Start that finds the watcher idle and is
+                // removed by Stop.
                 m_worker.DoWork += new DoWorkEventHandler(Worker);
                 m_worker.WorkerSupportsCancellation = true;
+                m_done.Reset();
                 m_worker.RunWorkerAsync(this);
             }
         }
@@ -37,10 +44,9 @@ namespace AudioBot
             {
                 m_worker.CancelAsync();
                 
-                // Busy-waits on the worker until it leaves its loop, which takes up to one poll
+                // Waits for the worker until it leaves its loop, which takes up to one poll
                 // interval.
-                do { //Wait for the background worker to cancel the operation.
-                } while (m_worker.IsBusy);
+                m_done.WaitOne(); //Wait for the background worker to cancel the operation.
 
                 m_worker.DoWork -= new DoWorkEventHandler(Worker);
             }
@@ -51,36 +57,48 @@ namespace AudioBot
             BackgroundWorker bw = sender as BackgroundWorker;
             AudioDeviceWatcherWorker args = e.Argument as AudioDeviceWatcherWorker;
      
-            MMDeviceEnumerator devEnum = new MMDeviceEnumerator();
-            string curDevice = "";
-            string newDevice = "";
-            
-            do
+            // The event is set however the worker ends, so Stop does not wait on one that failed,
+            // for example when the system has no device enumerator.
+            try
             {
-                try
+                MMDeviceEnumerator devEnum = new MMDeviceEnumerator();
+                string curDevice = "";
+                string newDevice = "";
+            
+                do
                 {
-                    newDevice = devEnum.GetDefaultAudioEndpointName(PInvoke.EDataFlow.eRender, PInvoke.ERole.eMultimedia);
+                    try
+                    {
+                        newDevice = devEnum.GetDefaultAudioEndpointName(PInvoke.EDataFlow.eRender, PInvoke.ERole.eMultimedia);
                     
-                    // The first name read is only recorded, so no event is raised at startup.
-                    if (curDevice == "")
-                    {
-                        curDevice = newDevice;
-                    }
-                    else if (!curDevice.Equals(newDevice))
-                    {
-                        curDevice = newDevice;
-                        if (args != null)
+                        // The first name read is only recorded, so no event is raised at startup.
+                        if (curDevice == "")
                         {
-                            args.OnAudioDeviceChanged(new EventArgs());
+                            curDevice = newDevice;
+                        }
+                        else if (!curDevice.Equals(newDevice))
+                        {
+                            curDevice = newDevice;
+                            if (args != null)
+                            {
+                                args.OnAudioDeviceChanged(new EventArgs());
+                            }
                         }
                     }
-                }
-                catch (Exception) { }
+                    catch (Exception) { }
                 
-                // Polling every 100 ms also sets how late a change or a cancel can be noticed.
-                System.Threading.Thread.Sleep(UpdateInterval);
+                    // Polling every 100 ms also sets how late a change or a cancel can be noticed.
+                    System.Threading.Thread.Sleep(UpdateInterval);
 
-            } while (!bw.CancellationPending);
+                } while (!bw.CancellationPending);
+            }
+            finally
+            {
+                if (args != null)
+                {
+                    args.m_done.Set();
+                }
+            }
         }
 
         private void OnAudioDeviceChanged(EventArgs e)
