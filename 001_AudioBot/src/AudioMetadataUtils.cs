@@ -502,7 +502,7 @@ namespace AudioBot
             List<KeyValuePair<string, string>> metadataAsDuple = GetGenericMetadataAsDuple(audioFileInfo);
 
             // see if cylerel.io wave metadata chunks exist
-            if (audioFileInfo.Metadata.ContainsMetadataFormat(AudioFileMetadataFormatType.Riff))
+            if (audioFileInfo.Metadata != null && audioFileInfo.Metadata.ContainsMetadataFormat(AudioFileMetadataFormatType.Riff))
             {
                 // get metadata format object
                 AudioFileMetadataFormatWave metadataFormatWave = (AudioFileMetadataFormatWave)audioFileInfo.Metadata.GetMetadataFormat(AudioFileMetadataFormatType.Riff);
