@@ -131,7 +131,7 @@ namespace AudioBot
                          fileInfoWrite.SampleRate = audioFile.SampleRate;
                         fileInfoWrite.NumChannels = audioFile.Channels;
                 }
-                else if (extension == ".aif")
+                else if (extension == ".aif" || extension == ".aiff")
                 {
                     fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.AIFF);
                          fileInfoWrite.SampleRate = audioFile.SampleRate;
@@ -455,7 +455,7 @@ namespace AudioBot
             // sorted by name.
             string[] files = System.IO.Directory.GetFiles(path, namePattern + ".wav", searchOption);
             files = files.Concat(System.IO.Directory.GetFiles(path, namePattern + ".aif", searchOption)).ToArray();
-            files = files.Concat(System.IO.Directory.GetFiles(path, namePattern + ".aiff", searchOption)).ToArray();
+            files = files.Concat(System.IO.Directory.GetFiles(path, namePattern + ".aiff", searchOption)).Distinct().ToArray();
             files = files.Concat(System.IO.Directory.GetFiles(path, namePattern + ".mp3", searchOption)).ToArray();
             files = files.Concat(System.IO.Directory.GetFiles(path,  namePattern + ".ogg", searchOption)).ToArray();
             files = files.Concat(System.IO.Directory.GetFiles(path,  namePattern + ".flac", searchOption)).ToArray();
