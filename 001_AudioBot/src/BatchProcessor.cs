@@ -751,7 +751,7 @@ namespace AudioBot
                     {
                         // A stale output from the earlier run is removed, but never when the
                         // output path is the input itself, so the source file is not deleted.
-                        if (batchItem.FilePathIn != batchItem.FilePathOut && System.IO.File.Exists(batchItem.FilePathOut))
+                        if (!batchItem.FilePathIn.Equals(batchItem.FilePathOut, StringComparison.InvariantCultureIgnoreCase) && System.IO.File.Exists(batchItem.FilePathOut))
                         {
                             System.IO.File.Delete(batchItem.FilePathOut);
                         }
