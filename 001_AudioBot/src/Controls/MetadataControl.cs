@@ -76,7 +76,7 @@ namespace AudioBot.Controls
             {
                 // A row whose tag is still empty has no key to remove, so only the grid row is
                 // deleted.
-                if (m_selectedRowIndex < m_metadata.Count && MetaDataGrid[0, m_selectedRowIndex].Value != null)
+                if (MetaDataGrid[0, m_selectedRowIndex].Value != null)
                 { 
                     m_metadata.Remove(MetaDataGrid[0, m_selectedRowIndex].Value.ToString());
                 }
