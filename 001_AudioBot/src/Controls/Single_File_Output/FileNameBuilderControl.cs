@@ -108,7 +108,8 @@ namespace AudioBot.Controls.Single_File_Output
         /// </summary>
         private void FileNameBuilderControl_Load(object sender, EventArgs e)
         {
-            m_offsetX = m_btnFileName.Left;
+            if (m_controls.Count == 0)
+                m_offsetX = m_btnFileName.Left;
 
             BackColor = Program.CylerelLightGray;
 
