@@ -73,7 +73,8 @@ namespace AudioBot.Controls.Single_File_Output
         /// </summary>
         private void FlatFolderCtrl_Leave(object sender, EventArgs e)
         {
-            GetSettings();
+            if (Program.Project != null)
+                GetSettings();
         }
 
     }
