@@ -44,9 +44,12 @@ namespace AudioBot.Controls.Single_File_Output
               
         public void GetSettings()
         {       
-            // Requires a current project in Program.Project.
-            SingleFileOptions.FileReferenceOptions FileReferenceOpts = Program.Project.Output.SingleFile.FileReference;
-            FileReferenceOpts.Path = m_txtReferenceFile.Text;
+            // With no project loaded there is nothing to write to.
+            if (Program.Project != null)
+            {
+                SingleFileOptions.FileReferenceOptions FileReferenceOpts = Program.Project.Output.SingleFile.FileReference;
+                FileReferenceOpts.Path = m_txtReferenceFile.Text;
+            }
         }
 
         private void ReferenceFileCtrl_Load(object sender, EventArgs e)
