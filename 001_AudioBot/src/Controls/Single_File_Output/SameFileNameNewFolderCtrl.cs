@@ -42,9 +42,12 @@ namespace AudioBot.Controls.Single_File_Output
 
         public void GetSettings()
         {
-            // Requires a current project in Program.Project.
-            SingleFileOptions.NewFolderSameNameOptions NewFolderSameName = Program.Project.Output.SingleFile.NewFolderSameName;
-            NewFolderSameName.Path = m_txtSinglePath.Text;
+            // With no project loaded there is nothing to write to.
+            if (Program.Project != null)
+            {
+                SingleFileOptions.NewFolderSameNameOptions NewFolderSameName = Program.Project.Output.SingleFile.NewFolderSameName;
+                NewFolderSameName.Path = m_txtSinglePath.Text;
+            }
         }
 
         private void SameFileNameNewFolderCtrl_Load(object sender, EventArgs e)
