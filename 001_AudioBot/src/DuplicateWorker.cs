@@ -60,7 +60,7 @@ namespace AudioBot
 
             // Slot i holds the group that starts at file i; a group is its first file followed by
             // every later match.
-            m_doublePaths = new List<string>[m_waveHeaders.Count - 1];
+            m_doublePaths = new List<string>[m_waveHeaders.Count > 0 ? m_waveHeaders.Count - 1 : 0];
 
             for (int i = 0; i < m_waveHeaders.Count - 1; i++)
             {
