@@ -213,9 +213,9 @@ namespace AudioBot
 		    if (obj.GetType().Name == "String") 
 		    {
 			    writer.WriteAttributeString("ss:Type", "String");
-			    // WriteRaw does no escaping, so text containing characters such as less-than or
-			    // ampersand lands in the output as-is.
-			    writer.WriteRaw(obj.ToString());
+			    // WriteString escapes text containing characters such as less-than or
+			    // ampersand before it lands in the output.
+			    writer.WriteString(obj.ToString());
 		    }
 		    else 
 		    {
