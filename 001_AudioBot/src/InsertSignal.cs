@@ -245,25 +245,18 @@ namespace AudioBot
             UInt32 silenceDurationInFrames = (UInt32)(this.SilenceDuration * audioSegmentIn.SampleRate);
             UInt32 insertLengthInFrames = 0;
 
-            // Once the signal has gone into one segment, later segments get a zero-length insert
-            // and are simply copied.
-            if (m_signalInserted == true)
+            // The inserted length is kept for every segment, so segments after the insert point
+            // are shifted; the signal itself goes into one segment only.
+            if (this.SignalType == TypeSignal.Silence)
             {
-                insertLengthInFrames = 0;
+                insertLengthInFrames = silenceDurationInFrames;
             }
-            else
+            else if ((SignalType == TypeSignal.SoundFile) ||
+                    (SignalType == TypeSignal.RandomSoundFile))
             {
-                if (this.SignalType == TypeSignal.Silence)
+                if (m_audioFileToInsert != null)
                 {
-                    insertLengthInFrames = silenceDurationInFrames;
-                }
-                else if ((SignalType == TypeSignal.SoundFile) ||
-                        (SignalType == TypeSignal.RandomSoundFile))
-                {
-                    if (m_audioFileToInsert != null)
-                    {
-                        insertLengthInFrames = m_audioFileToInsert.Frames;
-                    }
+                    insertLengthInFrames = m_audioFileToInsert.Frames;
                 }
             }
 
@@ -277,9 +270,11 @@ namespace AudioBot
 
             ((AudioFile)audioSegmentOut).Frames = ((AudioFile)audioSegmentIn).Frames + insertLengthInFrames;
 
-            // Segments that start after the insert point move later in the output by the inserted
-            // length; segments at or before the insert point keep their offset.
-            if (audioSegmentIn.SegmentOffsetInFrames <= insertOffsetInFrames)
+            // Segments that start after the insert point, or at it once the signal has gone into the
+            // segment before, move later in the output by the inserted length; the others keep
+            // their offset.
+            if ((audioSegmentIn.SegmentOffsetInFrames < insertOffsetInFrames) ||
+                ((audioSegmentIn.SegmentOffsetInFrames == insertOffsetInFrames) && !m_signalInserted))
             {
                 audioSegmentOut.SegmentOffsetInFrames = (UInt32)(audioSegmentIn.SegmentOffsetInFrames);
             }
@@ -290,7 +285,7 @@ namespace AudioBot
 
             // The insert point counts as inside the segment when it is equal to the segment end,
             // so an End insert goes into the last segment.
-            if (((segmentIn_StartInFrames <= insertOffsetInFrames) && (segmentIn_EndInFrames >= insertOffsetInFrames)))
+            if (!m_signalInserted && ((segmentIn_StartInFrames <= insertOffsetInFrames) && (segmentIn_EndInFrames >= insertOffsetInFrames)))
             {
                 m_signalInserted = true;
 
