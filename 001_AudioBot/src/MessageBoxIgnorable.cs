@@ -156,6 +156,13 @@ namespace AudioBot
 					totalHeight = m_checkBox.Location.Y + checkBoxHeight;
 				}
 			}
+			else
+			{
+				label.Location = new Point(iconWidth + 20, 20);
+				m_checkBox.Location = new Point(iconWidth + 20, label.Location.Y + messageHeight + 20);
+
+				totalHeight = m_checkBox.Location.Y + checkBoxHeight;
+			}
 
 			List<Button> buttons = new List<Button>();
 
