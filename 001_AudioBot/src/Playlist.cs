@@ -178,7 +178,7 @@ namespace AudioBot
             
 			try
 			{
-				StreamReader reader = new StreamReader(fileName, Encoding.ASCII);
+				StreamReader reader = new StreamReader(fileName, Encoding.UTF8);
 
 				string line;
 				while ((line = reader.ReadLine()) != null)
@@ -327,8 +327,8 @@ namespace AudioBot
             }
             
             string path = Path.Combine(folder, relativePath);
-            // Going through Uri.LocalPath and then GetFullPath collapses ".." and "." segments.
-            path = Path.GetFullPath(new Uri(path).LocalPath);
+            // GetFullPath collapses ".." and "." segments.
+            path = Path.GetFullPath(path);
             return path;
         }
     }
