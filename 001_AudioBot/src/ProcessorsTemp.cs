@@ -1472,8 +1472,10 @@ namespace AudioBot
                 if (wasCancelled)
                     return 0.0;
 
-                // If no block passes the -70 gate, numBlocksPassed is 0 and this divides by zero;
-                // the result is NaN and flows into the relative gate and the returned value.
+                // If no block passes the -70 gate there is nothing to measure, so 0.0 is returned
+                // as for a signal shorter than one gate block.
+                if (numBlocksPassed == 0)
+                    return 0.0;
                 summation /= numBlocksPassed;
                 // The relative gate sits 10 LU below the loudness of the blocks that passed the
                 // absolute gate. For example, a -20 LUFS mean gives a -30 LUFS threshold.
