@@ -139,7 +139,7 @@ namespace AudioBot
             }
 
             appInstances = System.Diagnostics.Process.GetProcessesByName("AudioBotCLI");
-            if (appInstances.Length > 1)
+            if (appInstances.Length > 0)
             {
                 MessageBox.Show("You must close AudioBotCLI before running AudioBot...");
                 return;
