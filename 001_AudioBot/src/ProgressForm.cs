@@ -348,6 +348,12 @@ namespace AudioBot
 			m_visibleTimer.Stop();
 			m_timer.Stop();
 
+			//an exception thrown by the worker marks the operation as failed
+			if (e.Error != null)
+			{
+				m_bFailed = true;
+			}
+
 			//always close the form at completion
 			Close();
 		}
