@@ -216,7 +216,7 @@ namespace AudioBot
                 // before the error.
                 m_names.Clear();
 
-                System.IO.StreamReader rd = new System.IO.StreamReader(fileName, System.Text.Encoding.ASCII);
+                System.IO.StreamReader rd = new System.IO.StreamReader(fileName, System.Text.Encoding.UTF8);
                 string str;
                 while ((str = rd.ReadLine()) != null)
                 {
