@@ -98,7 +98,10 @@ namespace AudioBot
                     {
                         using (System.IO.Stream stream = WebResponse.GetResponseStream())
                         {
-                            m_picBanner.Image = System.Drawing.Image.FromStream(stream);
+                            using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                            {
+                                m_picBanner.Image = new System.Drawing.Bitmap(image);
+                            }
                         }
                     }
                 
