@@ -938,7 +938,7 @@ namespace cylerel.VstHost {
     {
         /// <summary>
         /// These numeric values are explicit, so code that stores them as integers keeps the same
-        /// meaning. Only Effect and Instrument have an XML form.
+        /// meaning. Only Effect, Instrument and Shell have an XML form.
         /// </summary>
         public enum PluginType
         {
@@ -1165,7 +1165,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfo::Load - no type attribute found");
                 }
-                // Only "Effect" and "Instrument" are recognised. Any other non-empty value leaves
+                // Only "Effect", "Instrument" and "Shell" are recognised. Any other non-empty value leaves
                 // m_type as it was before this call, because it is not reset at the start of Load.
                 if (stringValue == "Effect")
                 {
@@ -1174,6 +1174,10 @@ namespace cylerel.VstHost {
                 else if (stringValue == "Instrument")
                 {
                     m_type = PluginInfo.PluginType.Instrument;
+                }
+                else if (stringValue == "Shell")
+                {
+                    m_type = PluginInfo.PluginType.Shell;
                 }
 
                 // path
@@ -1379,7 +1383,7 @@ namespace cylerel.VstHost {
                 element.SetAttribute("version", versionValue.ToString());
 
                 PluginInfo.PluginType typeValue = m_type;
-                // Only Effect and Instrument write a type attribute. For Unknown and Shell the
+                // Only Effect, Instrument and Shell write a type attribute. For Unknown the
                 // attribute is omitted, and Load requires a non-empty type attribute.
                 switch (typeValue)
                 {
@@ -1391,6 +1395,11 @@ namespace cylerel.VstHost {
                     case PluginInfo.PluginType.Instrument:
                     {
                         element.SetAttribute("type", "Instrument");
+                        break;
+                    }
+                    case PluginInfo.PluginType.Shell:
+                    {
+                        element.SetAttribute("type", "Shell");
                         break;
                     }
                     default:
