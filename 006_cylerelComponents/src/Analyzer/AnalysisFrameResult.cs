@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using cylerel.Files;
 using System.Xml;
 using cylerel.Components.PlugInManager.Objects;
@@ -133,7 +134,7 @@ namespace cylerel.Components.Analyzer
 
                     for (uint j = 0; j < signal.Length; ++j)
                     {
-                        s += signal[j].ToString();
+                        s += signal[j].ToString(CultureInfo.InvariantCulture);
                         if (j != signal.Length - 1)
                             s += ",";
                     }
@@ -165,7 +166,7 @@ namespace cylerel.Components.Analyzer
                         s = "";
                         for (int k = 0; k < binCount; ++k)
                         {
-                            s += spectrogram.Frames[j].Magnitudes[k].ToString();
+                            s += spectrogram.Frames[j].Magnitudes[k].ToString(CultureInfo.InvariantCulture);
                             if (k != binCount - 1)
                                 s += ",";
                         }
@@ -220,7 +221,7 @@ namespace cylerel.Components.Analyzer
                         s = "";
                         for (int k = 0; k < binCount; ++k)
                         {
-                            s += cepstrogram.Frames[j].Magnitudes[k].ToString();
+                            s += cepstrogram.Frames[j].Magnitudes[k].ToString(CultureInfo.InvariantCulture);
                             if (k != binCount - 1)
                                 s += ",";
                         }
