@@ -134,7 +134,7 @@ namespace cylerel.Components.Analyzer
 					{
 						outputs = m_feature.Outputs;
 					}
-					for (int j = 0; j < outputs.Count; j++)
+					for (int j = 0; outputs != null && j < outputs.Count; j++)
 					{
 						// Every output event goes to OutputEventHandler, which records into
 						// m_analysisResult, so the current analysis must be set before Extract
