@@ -192,8 +192,8 @@ namespace cylerel.Components.Mediator
             Type type = null; m_eventTypes.TryGetValue(eventType, out type);
             // Unregistered event names fail before any client is called, and a null name throws
             // here. Clients are called in the order added. A client that adds or removes clients
-            // from inside its Notification handler changes m_clients during the foreach, and List
-            // then throws InvalidOperationException.
+            // from inside its Notification handler changes m_clients, while the loop below runs
+            // over a copy of the list taken before sending.
             if(type == null)
                 return false;
 
@@ -205,7 +205,7 @@ namespace cylerel.Components.Mediator
                 return false;
 
             //Iterate over all clients
-            foreach(MediatorClient pClient in m_clients)
+            foreach(MediatorClient pClient in m_clients.ToArray())
             {
                 //Is this the sender? If so, continue.
                 if(pClient.Client == sender)
