@@ -321,15 +321,16 @@ namespace cylerel.Components.PlugInManager
             if ((m_plugInsPath == "") || (!Directory.Exists(m_plugInsPath)))
             {
                 string validPath = "";
-                // CreateSubKey opens the key for writing under HKEY_LOCAL_MACHINE, which usually
-                // needs elevated rights.
-                RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\CYLEREL");
+                // OpenSubKey opens the key read-only under HKEY_LOCAL_MACHINE and returns null
+                // when it does not exist.
+                RegistryKey key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\CYLEREL");
                 if (key != null && key.GetValue("PluginFolder") is string)
                 {
                     validPath = (string)key.GetValue("PluginFolder");
 
                 }
-                key.Close();
+                if (key != null)
+                    key.Close();
 
                 // The path stays unchanged when the registry value is missing or points to a
                 // folder that does not exist.
@@ -380,7 +381,7 @@ namespace cylerel.Components.PlugInManager
                     Type[] types = object_assembly.GetTypes();
                     foreach (Type type in types)
                     {
-                        // Only the first non abstract type with exactly one CylerelPluginAttribute
+                        // Only the first non abstract IPlugIn type with exactly one CylerelPluginAttribute
                         // is loaded from each assembly, and the remaining types are skipped.
                         if (!type.IsAbstract)
                         {
@@ -388,10 +389,13 @@ namespace cylerel.Components.PlugInManager
                             if (attributes.Length == 1)
                             {
                                 // The result is null if the type does not implement IPlugIn, and
-                                // that null is still added to the list.
+                                // then the type is skipped.
                                 IPlugIn plugIn = System.Activator.CreateInstance(type) as IPlugIn;
-                                plugIns.Add(plugIn);
-                                return true;
+                                if (plugIn != null)
+                                {
+                                    plugIns.Add(plugIn);
+                                    return true;
+                                }
                             }
                         }
                     }
