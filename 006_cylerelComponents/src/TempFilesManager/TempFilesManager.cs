@@ -63,6 +63,7 @@ namespace cylerel.Components.TempFilesManager {
 
 			while(!done) {
 				filename = Path.GetTempFileName();
+				File.Delete(filename);
 				filename = Path.GetFileName(filename);
 				filename = m_folder + Path.DirectorySeparatorChar + filename;
 				if (!File.Exists(filename)) {
