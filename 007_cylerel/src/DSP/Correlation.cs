@@ -252,17 +252,17 @@ namespace cylerel.DSP
 		{
 			float ret = 0;
 
-			// Rank rewrites its array, so the parameters are rebound to copies; because they are
-			// ref, the caller's x and y now refer to the ranked copies, not the originals.
-			x = (float[])x.Clone();
-			y = (float[])y.Clone();
+			// Rank rewrites its array, so local copies are ranked; the caller's x and y keep
+			// referring to the originals.
+			float[] rx = (float[])x.Clone();
+			float[] ry = (float[])y.Clone();
 
 			// convert all data points to ascending ranked order
-			Rank(ref x);
-			Rank(ref y);
+			Rank(ref rx);
+			Rank(ref ry);
 
 			//  find the pearson coefficient for the ranked scores
-			ret = PearsonCoefficient(ref x, ref y);
+			ret = PearsonCoefficient(ref rx, ref ry);
 			return ret;
 		}
 
