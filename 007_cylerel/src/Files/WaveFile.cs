@@ -425,7 +425,7 @@ namespace cylerel.Files
 
 			br.BaseStream.Seek(m_offset, SeekOrigin.Begin);
 			br.BaseStream.Seek(offset*m_channels*m_bitDepth/8, SeekOrigin.Current);
-			long available = br.BaseStream.Length - br.BaseStream.Position;
+			long available = (long)m_offset + m_bytes - br.BaseStream.Position;
 			uint expectedBytes = bytes;
 			if (available < bytes)
 				bytes = (uint)Math.Max(0L, available);
@@ -518,7 +518,7 @@ namespace cylerel.Files
 						smp += (UInt32)(((byte[])buffer)[position+1])<<8;
 						smp += (UInt32)(((byte[])buffer)[position+2])<<16;
 						smp += (UInt32)(((byte[])buffer)[position+3])<<24;
-						aChannel += (int)smp/(float)(65536.0 * 65536.0 - 128.0);
+						aChannel += (int)smp/2147483648f;
 					}
 					m_data[i] = aChannel/m_channels;
 				}
@@ -569,18 +569,18 @@ namespace cylerel.Files
 
 			m_bitDepth = bitDepth;
 
-			uint blockAlign = (uint)(m_channels * (m_bitDepth/8));
+			uint blockAlign = (uint)(m_bitDepth/8);
 
 			// RIFF Header
 			w.Write(C);
-			w.Write((UInt32)(m_numFrames*blockAlign+36));
+			w.Write((UInt32)((uint)m_data.Length*blockAlign+36));
 			w.Write(W);
 
 			// FORMAT Chunk
 			w.Write(f);
 			w.Write((UInt32)16); // size
 			w.Write((UInt16)1);	// pcm format
-			w.Write(m_channels);// channels
+			w.Write((UInt16)1);// channels
 			w.Write(m_sampleRate); // sample rate
 			w.Write((UInt32)(m_sampleRate*blockAlign)); // byte rate = samplerate * blockalign
 			w.Write((UInt16)blockAlign); // block align
@@ -588,7 +588,7 @@ namespace cylerel.Files
 
 			// DATA Header
 			w.Write(d);
-			w.Write((UInt32)(m_numFrames*blockAlign));
+			w.Write((UInt32)((uint)m_data.Length*blockAlign));
 
 			// DATA
 
@@ -613,7 +613,7 @@ namespace cylerel.Files
 						break;
 
 					case 32:
-						w.Write(m_data[i]);
+						w.Write((Int32)(-0.5 + 2147483647.5*m_data[i]));
 						break;
 				}
 			}
