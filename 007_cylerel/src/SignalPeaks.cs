@@ -105,8 +105,6 @@ namespace cylerel
             }
             else
             {
-                m_min = new float[numPeaksDone];
-                m_max = new float[numPeaksDone];
                 blockSize = (uint)Math.Ceiling((float)signals[0].Length / (float)numPeaksDone);
                 if ((offsetStart != 0) || (offsetEnd != signals[0].Length))
                 {
@@ -117,6 +115,9 @@ namespace cylerel
                     if (offsetEnd > signals[0].Length)
                         offsetEnd = signals[0].Length;
                 }
+                numPeaksDone = (offsetEnd - numSamples + blockSize - 1) / blockSize;
+                m_min = new float[numPeaksDone];
+                m_max = new float[numPeaksDone];
             }
 
             for (uint aPeak = 0; aPeak < numPeaksDone; aPeak++)
