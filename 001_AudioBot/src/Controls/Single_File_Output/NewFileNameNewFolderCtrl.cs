@@ -75,7 +75,8 @@ namespace AudioBot.Controls.Single_File_Output
         /// </summary>
         private void NewFileNameNewFolderCtrl_Leave(object sender, EventArgs e)
         {
-            GetSettings();
+            if (Program.Project != null)
+                GetSettings();
         }
 
     }

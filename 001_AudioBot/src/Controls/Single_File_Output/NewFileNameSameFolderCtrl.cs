@@ -53,7 +53,8 @@ namespace AudioBot.Controls.Single_File_Output
         /// </summary>
         private void NewFileNameSameFolderCtrl_Leave(object sender, EventArgs e)
         {
-            GetSettings();
+            if (Program.Project != null)
+                GetSettings();
         }
     }
 }
