@@ -22,8 +22,10 @@ namespace AudioBot.Tests
             Assert.Equal(-96f, Converter.LinearToDB(0f));
         }
 
-        [Fact]
-        public void WaveFileWrittenWithRegionsReadsBackTheSignal()
+        [Theory]
+        [InlineData(16)]
+        [InlineData(32)]
+        public void WaveFileWrittenWithRegionsReadsBackTheSignal(ushort bitDepth)
         {
             float[] samples = new float[1000];
             for (int i = 0; i < samples.Length; i++)
@@ -31,7 +33,7 @@ namespace AudioBot.Tests
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wav");
             try
             {
-                Assert.Equal(Result.Success, new WaveFile(new Signal(samples, 8000)).Write(path, 16));
+                Assert.Equal(Result.Success, new WaveFile(new Signal(samples, 8000)).Write(path, bitDepth));
                 // The cue/LIST chunks appended by AddRegions must keep the RIFF structure readable.
                 Assert.True(WaveFile.AddRegions(path, new List<Segment<object>> { new Segment<object>("odd", 10, 200, null) }));
 
@@ -41,6 +43,10 @@ namespace AudioBot.Tests
                 Assert.Equal(1000u, read.Frames);
                 for (int i = 0; i < samples.Length; i++)
                     Assert.InRange(read.Data[i] - samples[i], -1e-3f, 1e-3f);
+
+                // A block asked past the end of the audio stops there, before the region chunks.
+                Assert.Equal(Result.Success, read.ReadData(990, 20));
+                Assert.Equal(10u, read.FramesInBlock);
             }
             finally
             {

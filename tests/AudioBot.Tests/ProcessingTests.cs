@@ -46,6 +46,10 @@ namespace AudioBot.Tests
             float[] output = Out(Run(new float[] { 0.25f, -0.1f, 0.05f, 0.2f }, 2, new Normalize { Level = -6f }));
             float gain = (float)Math.Pow(10, -6.0 / 20) / 0.25f;
             Assert.Equal(new[] { 0.25f * gain, -0.1f * gain, 0.05f * gain, 0.2f * gain }, output, new Close(1e-4f));
+
+            // A silent file has no block above the loudness gate: it stays silent.
+            output = Out(Run(new float[1000], 1, new Normalize { Level = -23f, ChannelsMode = ProcessorsTemp.NormalizationMode.LufsIntegrated }));
+            Assert.Equal(new float[1000], output);
         }
 
         [Fact]
@@ -91,6 +95,34 @@ namespace AudioBot.Tests
             InsertSignal insert = new InsertSignal { InsertionPosition = InsertSignal.InsertPoint.Offset, Offset = 0.05f, SignalType = InsertSignal.TypeSignal.Silence, SilenceDuration = 0.1f };
             float[] output = Out(Run(Enumerable.Repeat(0.5f, 200).ToArray(), 1, insert));
             Assert.Equal(Enumerable.Repeat(0.5f, 50).Concat(new float[100]).Concat(Enumerable.Repeat(0.5f, 150)), output);
+
+            // A file read in two segments: the second lands after the inserted silence, so a fade
+            // in over the insert and the first segment leaves the second as it was.
+            ProcessingChain chain = new ProcessingChain();
+            foreach (IProcessingPlugIn plugIn in new IProcessingPlugIn[] { new InsertSignal { InsertionPosition = InsertSignal.InsertPoint.Start, SignalType = InsertSignal.TypeSignal.Silence, SilenceDuration = 0.1f }, new Fade { DurationIn = 0.3f } })
+            {
+                ProcessingChainItemCylerel item = new ProcessingChainItemCylerel(plugIn);
+                item.Initialize(1, Rate);
+                chain.PlugInInstances.Add(item);
+            }
+            float[] written = new float[0];
+            for (uint offset = 0; offset < 400; offset += 200)
+            {
+                ProcessingChainData data = ChainData(Enumerable.Repeat(1f, 200).ToArray(), 1, Rate);
+                data.Input.Frames = data.Work.Frames = 400;
+                data.Input.SegmentOffsetInFrames = offset;
+                foreach (IProcessingChainItem item in chain.PlugInInstances)
+                {
+                    bool cancelled;
+                    Resample resampler = null;
+                    data.AdaptInput(1, Rate, ref resampler);
+                    item.Process(data, (p, t) => false, out cancelled);
+                    data.SwapBuffers();
+                }
+                written = written.Concat(Out(data.Input)).ToArray();
+            }
+            Assert.Equal(500, written.Length);
+            Assert.Equal(Enumerable.Repeat(1f, 100), written.Skip(300).Take(100));
         }
 
         [Fact]

@@ -154,6 +154,19 @@ namespace AudioBot.Tests
             finally { Program.Playback.Loop = false; Program.Playback.Stop(); }
         }
 
+        // Playlists: an M3U keeps its non-ASCII paths, and a relative entry may hold a '%'.
+        [Fact]
+        public void M3uPlaylistReadsBackItsPaths()
+        {
+            string accented = Path.Combine(TempDir(), "caf\u00e9.wav"), escaped = Path.Combine(TempDir(), "take%41.wav");
+            File.WriteAllText(accented, "");
+            File.WriteAllText(escaped, "");
+            string list = Path.Combine(TempDir(), "list.m3u");
+            Playlist.WriteM3U(list, new List<string> { accented });
+            File.AppendAllText(list, "take%41.wav\n");
+            Assert.Equal(new[] { accented, escaped }, Playlist.ReadM3U(list));
+        }
+
         // Final exports: the report takes its slice of progress, and a report that fails does not
         // stop the exports after it.
         private class LaterExporter : IExporterPlugIn
