@@ -15,7 +15,7 @@ using static AudioBot.Tests.Shared;
 
 namespace AudioBot.Tests
 {
-    // Wiring between the parts of the program (issue 14): the Vamp and StripMetadata processors,
+    // Wiring between the parts of the program: the Vamp and StripMetadata processors,
     // the Output and Input panes and the final exports (the batch resume is in BatchTests).
     [Collection("Program")]
     public class WiringTests : IDisposable
