@@ -36,17 +36,17 @@ namespace cylerel.PluginHost.Vamp {
         }
 
         /// <summary>
-        /// The mutex is released only when A_0 is true; a call with false leaves it held.
+        /// The mutex is released only when disposing is true; a call with false leaves it held.
         /// </summary>
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0) {
-            if (A_0) {
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing) {
+            if (disposing) {
                 this.dispose();
             }
         }
         
         public void Dispose() {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
     }
 
@@ -69,15 +69,15 @@ namespace cylerel.PluginHost.Vamp {
         public Int32 Seconds { get { return m_sec; } set { m_sec = value; } }
         public Int32 NanoSeconds { get { return m_nsec; } set { m_nsec = value; } }
 
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0) {
-            if (A_0) {
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing) {
+            if (disposing) {
                 this.dispose();
             }
         }
         
         public void Dispose() {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
     }
 
@@ -112,12 +112,12 @@ namespace cylerel.PluginHost.Vamp {
         public float[] Values { get { return m_values; } set { m_values = value; } }
         public string Label { get { return m_label; } set { m_label = value; } }
 
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0) {
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing) {
         }
         
         public void Dispose() {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
     }
 
@@ -143,7 +143,7 @@ namespace cylerel.PluginHost.Vamp {
         /// A null pointer yields a null list rather than an empty one, so callers must test for
         /// null.
         /// </summary>
-        internal static unsafe FeatureList Create(cylerel.PluginHost.Vamp.std.eb* rhs) {
+        internal static unsafe FeatureList Create(cylerel.PluginHost.Vamp.std.NativeFeatureVector* rhs) {
             FeatureList list = null;
             if (rhs == null) {
                 return list;
@@ -153,15 +153,15 @@ namespace cylerel.PluginHost.Vamp {
             return list;
         }
 
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0) {
-            if (A_0) {
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing) {
+            if (disposing) {
                 this.dispose();
             }
         }
         
         public void Dispose() {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
     }
     [DefaultMember("Item")]
@@ -174,7 +174,7 @@ namespace cylerel.PluginHost.Vamp {
         /// <summary>
         /// As with FeatureList.Create, a null pointer gives null, not an empty set.
         /// </summary>
-        internal static unsafe FeatureSet Create(cylerel.PluginHost.Vamp.std.cv* rhs) {
+        internal static unsafe FeatureSet Create(cylerel.PluginHost.Vamp.std.NativeFeatureMap* rhs) {
             FeatureSet set = null;
             if (rhs == null) {
                 return set;
@@ -184,15 +184,15 @@ namespace cylerel.PluginHost.Vamp {
             return set;
         }
 
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0) {
-            if (A_0) {
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing) {
+            if (disposing) {
                 this.dispose();
             }
         }
         
         public void Dispose() {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
     }
 
@@ -209,19 +209,17 @@ namespace cylerel.PluginHost.Vamp {
         private string[] m_valueNames;
 
         public PluginParameterDescriptor() {
-            string isEmpty = "";
-            m_identifier    = isEmpty;
-            m_name          = isEmpty;
-            m_description   = isEmpty;
-            m_unit          = isEmpty;
+            m_identifier    = "";
+            m_name          = "";
+            m_description   = "";
+            m_unit          = "";
             m_minValue      = (float)0.0;
             m_maxValue      = (float)0.0;
             m_defaultValue  = (float)0.0;
             m_isQuantized   = false;
             m_quantizeStep  = (float)0.0;
             // ValueNames starts as an empty array so callers can iterate it without a null check.
-            string[] anEmptyArray = new string[0];
-            m_valueNames    = anEmptyArray;
+            m_valueNames    = new string[0];
         }
 
         private void dispose() {
@@ -240,15 +238,15 @@ namespace cylerel.PluginHost.Vamp {
         public float QuantizeStep { get { return m_quantizeStep; } set { m_quantizeStep = value; } }
         public string[] ValueNames { get { return m_valueNames; } set { m_valueNames = value; } }
 
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0) {
-            if (A_0) {
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing) {
+            if (disposing) {
                 this.dispose();
             }
         }
         
         public void Dispose() {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
     }
 }

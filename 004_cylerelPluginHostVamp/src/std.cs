@@ -5,7 +5,7 @@ namespace cylerel.PluginHost.Vamp.std {
     /// <summary>
     /// Native vector of features: a range [first, last) of GCHandle pointers, each to a Feature.
     /// </summary>
-    internal unsafe struct eb {
+    internal unsafe struct NativeFeatureVector {
         public IntPtr* first;
         public IntPtr* last;
     }
@@ -13,16 +13,16 @@ namespace cylerel.PluginHost.Vamp.std {
     /// <summary>
     /// Native map from output index to feature vector: count keys and their vectors, side by side.
     /// </summary>
-    internal unsafe struct cv {
+    internal unsafe struct NativeFeatureMap {
         public int* keys;
-        public eb* values;
+        public NativeFeatureVector* values;
         public int count;
     }
 }
 
 namespace cylerel.PluginHost.Vamp {
     public partial class FeatureList {
-        internal static unsafe void Append(FeatureList list, std.eb* rhs) {
+        internal static unsafe void Append(FeatureList list, std.NativeFeatureVector* rhs) {
             for (IntPtr* p = rhs->first; p < rhs->last; p++) {
                 list.Add((Feature)GCHandle.FromIntPtr(*p).Target);
             }
@@ -30,7 +30,7 @@ namespace cylerel.PluginHost.Vamp {
     }
 
     public partial class FeatureSet {
-        internal static unsafe void Append(FeatureSet set, std.cv* rhs) {
+        internal static unsafe void Append(FeatureSet set, std.NativeFeatureMap* rhs) {
             for (int i = 0; i < rhs->count; i++)
                 FeatureList.Append(set.GetOrAdd(rhs->keys[i]), rhs->values + i);
         }
