@@ -39,20 +39,20 @@ namespace AudioBotCLI
                 return;
             }
 
-            System.Diagnostics.Process[] thisProc = System.Diagnostics.Process.GetProcessesByName("AudioBotCLI");
+            System.Diagnostics.Process[] appInstances = System.Diagnostics.Process.GetProcessesByName("AudioBotCLI");
             // The returned list includes this process, so a count above one means another copy is
             // already running.
-            if (thisProc.Length > 1)
+            if (appInstances.Length > 1)
             {
                 Console.WriteLine("Only a single instance of AudioBotCLI should be run at once...");
 
                 return;
             }
 
-            thisProc = System.Diagnostics.Process.GetProcessesByName("AudioBot"); 
+            appInstances = System.Diagnostics.Process.GetProcessesByName("AudioBot"); 
             // Any running desktop copy blocks the command-line run. Unlike the check above, this
             // one refuses even a single match.
-            if (thisProc.Length > 0)
+            if (appInstances.Length > 0)
             {
                 Console.WriteLine("You must close AudioBot before running the AudioBotCLI version...");
 
@@ -65,12 +65,12 @@ namespace AudioBotCLI
 
             OpenLog();
 
-            LogAndDisplayError("Running AudioBotCLI...\n", LogLevel.Normal);
+            LogAndDisplay("Running AudioBotCLI...\n", LogLevel.Normal);
 
             // We should not be able to run if we are not licensed
             if (CheckLicense() != LicensingResult.Success)
             {
-                LogAndDisplayError("AudioBot is not licensed - quitting\n", LogLevel.Alarm);
+                LogAndDisplay("AudioBot is not licensed - quitting\n", LogLevel.Alarm);
 
                 CloseLog();
 
@@ -84,7 +84,7 @@ namespace AudioBotCLI
             // Try to ensure a valid project file relative to the working directory
             if (!File.Exists(projectFile))
             {
-                LogAndDisplayError("Project file does not exist: " + projectFile, LogLevel.Alarm);
+                LogAndDisplay("Project file does not exist: " + projectFile, LogLevel.Alarm);
 
                 CloseLog();
 
@@ -93,7 +93,7 @@ namespace AudioBotCLI
 
             try
             {
-                LogAndDisplayError("Initializing plug in manager...", LogLevel.Normal);
+                LogAndDisplay("Initializing plug in manager...", LogLevel.Normal);
 
                 // Plug-ins must be initialized before the exporter list below is enumerated.
                 AudioBot.Program.PlugInManager.Initialize(null, "");
@@ -102,7 +102,7 @@ namespace AudioBotCLI
                 foreach(IExporterPlugIn exporter in AudioBot.Program.PlugInManager.Exporters)
                     AudioBot.Program.Project.Output.ExportSwitches.Add(exporter.Name, false);
 
-                LogAndDisplayError("Reading the AudioBot project: " + projectFile + "\n", LogLevel.Normal);
+                LogAndDisplay("Reading the AudioBot project: " + projectFile + "\n", LogLevel.Normal);
 
                 // The project is read after the export switches are added, one per exporter, each
                 // defaulting to off.
@@ -122,7 +122,7 @@ namespace AudioBotCLI
 					    p.QuitBatchOnError = AudioBot.Program.Settings.StopOnError;
                 
                         // Run the batch
-                	    LogAndDisplayError("Running the batch...", LogLevel.Normal);
+                	    LogAndDisplay("Running the batch...", LogLevel.Normal);
                 	
                 	    // The BatchStopped handler is attached before Start, so a batch that
                 	    // finishes quickly cannot be missed.
@@ -133,22 +133,22 @@ namespace AudioBotCLI
                     }
                     else
                     {
-                        LogAndDisplayError("There are no input files to process", LogLevel.Normal);
+                        LogAndDisplay("There are no input files to process", LogLevel.Normal);
                     }
                 }
                 else
                 {
-                    LogAndDisplayError("Failed to read the AudioBot project.", LogLevel.Alarm);
+                    LogAndDisplay("Failed to read the AudioBot project.", LogLevel.Alarm);
                 }
             }
             catch (Exception e)
             {
                 // Only the message is logged. The stack trace is not kept.
-                LogAndDisplayError("Exception in AudioBotCLI: " + e.Message, LogLevel.Alarm);
+                LogAndDisplay("Exception in AudioBotCLI: " + e.Message, LogLevel.Alarm);
             }
             finally
             {
-                LogAndDisplayError("Closing AudioBotCLI...\n", LogLevel.Normal);
+                LogAndDisplay("Closing AudioBotCLI...\n", LogLevel.Normal);
 
                 // Detach the batch complete handler
                 AudioBot.Program.Batch.BatchStopped -= new AudioBot.Batch.BatchCompleteHandler(BatchComplete);
@@ -192,10 +192,9 @@ namespace AudioBotCLI
         }
 
         /// <summary>
-        /// This is used for messages at every level, not only errors. Each message goes to the log
-        /// file and to the console.
+        /// Used for messages at every level. Each message goes to the log file and to the console.
         /// </summary>
-        private static void LogAndDisplayError(string message, LogLevel logLevel)
+        private static void LogAndDisplay(string message, LogLevel logLevel)
         {
             // Log the message
             AudioBot.Program.LogFile.Write(message, logLevel);
