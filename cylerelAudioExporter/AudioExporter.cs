@@ -152,8 +152,8 @@ namespace cylerelAudioExporter
             using (Stream stream = File.OpenRead(Path))
             {
                 AudioFileReader reader = new AudioFileReader(stream);
-                bool warning;
-                read = reader.Read(ref data, 0, (uint)Frames, null, out warning);
+                bool cancelled;
+                read = reader.Read(ref data, 0, (uint)Frames, null, out cancelled);
                 reader.Close();
             }
             Signal[] signals = new Signal[Channels];
