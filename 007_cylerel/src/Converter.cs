@@ -27,7 +27,7 @@ namespace cylerel
 
             // This is the inverse of HertzToMel, mel = 1125 ln(1 + 0.0016 f). For example, 1125
             // mel gives (e - 1) / 0.0016, about 1074 Hz.
-            fVal = (float)(Math.Exp(mel / 1125.0) - 1.0) / (float)0.0016f;
+            fVal = (float)(Math.Exp(mel / 1125.0) - 1.0) / 0.0016f;
 
             return fVal;
         }
@@ -69,7 +69,7 @@ namespace cylerel
         public static float HertzToBark(float hertz)
         {
             float fVal;
-            float freq_div = (float)(hertz / 650.0f);            
+            float freq_div = hertz / 650.0f;            
             // The inverse hyperbolic sine is written out as ln(x + sqrt(x^2 + 1)), since
             // System.Math in .NET 4.0 has no Asinh. For example, 650 Hz gives 7 ln(1 + sqrt 2),
             // about 6.17.
@@ -139,12 +139,12 @@ namespace cylerel
             float result;
 
             // a is the equal-tempered semitone ratio 2^(1/12).
-            double a = Math.Pow(2.0, (double)(1.0 / 12.0));
+            double a = Math.Pow(2.0, 1.0 / 12.0);
             /* o valor 8.175799 eh a frequencia da nota dó mais grave do piano (8.175799) */
             result = 8.175799f;   /* = Dó0 */
             // For example, note 69 gives 8.175799 * 2^(69/12), about 440 Hz. Negative notes give
             // values below 8.18 Hz.
-            result = (float)(result * (float)Math.Pow((double)a, (double)note));
+            result = result * (float)Math.Pow(a, note);
 
             return result;
 
@@ -258,7 +258,7 @@ namespace cylerel
             for (int i = 0; i < monoBuffer.Length; i++)
             {
                 if (Math.Abs(monoBuffer[i]) > max)
-                    max = (float)Math.Abs(monoBuffer[i]);
+                    max = Math.Abs(monoBuffer[i]);
             }
 
             if (max != 0.0f)

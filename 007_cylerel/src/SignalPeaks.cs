@@ -93,7 +93,7 @@ namespace cylerel
 
             uint numPeaksDone = numPeaks;
             uint blockSize = 0;
-            uint numSamples = 0;
+            uint sampleIndex = 0;
 
             if (offsetEnd - offsetStart < numPeaksDone)
             {
@@ -101,7 +101,7 @@ namespace cylerel
                 m_min = new float[numPeaksDone];
                 m_max = new float[numPeaksDone];
                 blockSize = 1;
-                numSamples = offsetStart;
+                sampleIndex = offsetStart;
             }
             else
             {
@@ -109,13 +109,13 @@ namespace cylerel
                 if ((offsetStart != 0) || (offsetEnd != signals[0].Length))
                 {
                     blockSize = (uint)Math.Ceiling((float)(offsetEnd - offsetStart) / (float)numPeaks);
-                    numSamples = offsetStart / blockSize * blockSize;
-                    offsetStart = numSamples;
+                    sampleIndex = offsetStart / blockSize * blockSize;
+                    offsetStart = sampleIndex;
                     offsetEnd = offsetStart + blockSize * numPeaks;
                     if (offsetEnd > signals[0].Length)
                         offsetEnd = signals[0].Length;
                 }
-                numPeaksDone = (offsetEnd - numSamples + blockSize - 1) / blockSize;
+                numPeaksDone = (offsetEnd - sampleIndex + blockSize - 1) / blockSize;
                 m_min = new float[numPeaksDone];
                 m_max = new float[numPeaksDone];
             }
@@ -130,15 +130,15 @@ namespace cylerel
                 {
                     foreach (Signal signal in signals)
                     {
-                        if (numSamples < signal.Data.Length)
-                            aSample = signal.Data[numSamples];
+                        if (sampleIndex < signal.Data.Length)
+                            aSample = signal.Data[sampleIndex];
                         
                         if (aSample > max)
                             max = aSample;
                         if (aSample < min)
                             min = aSample;
                     }
-                    numSamples++;
+                    sampleIndex++;
                 }
                 m_min[aPeak] = min;
                 m_max[aPeak] = max;

@@ -142,8 +142,8 @@ namespace cylerel.Components.Analyzer
 						outputs.OutputEvents[j] = OutputEventHandler;
 					}
 					
-					bool abort = false;
-					while (!abort)
+					bool allFinished = false;
+					while (!allFinished)
 					{
 						ushort q = 0;
 						// The frame offset, and with it the timestamp, come from the first input
@@ -249,12 +249,12 @@ namespace cylerel.Components.Analyzer
 
 						// The loop ends only once every input is finished. Inputs that finish
 						// early are still fed again until the last one ends.
-						abort = true;
+						allFinished = true;
 						foreach (InputInstance input in inputInstances)
 						{
 							if (input.Finished == false)
 							{
-								abort = false;
+								allFinished = false;
 								break;
 							}
 						}

@@ -291,9 +291,7 @@ namespace cylerel.Components.PlugInManager
 
             // This creates a new object of the registered plugin's type through its public
             // parameterless constructor. The registered instance itself is never handed out.
-            IPlugIn plugInClone = System.Activator.CreateInstance(plugIn.GetType()) as IPlugIn;
-
-            return plugInClone;
+            return System.Activator.CreateInstance(plugIn.GetType()) as IPlugIn;
         }
 
         /// <summary>
@@ -308,9 +306,7 @@ namespace cylerel.Components.PlugInManager
             if (plugIn == null)
                 return null;
 
-            IPlugIn plugInClone = Activator.CreateInstance(plugIn.GetType()) as IPlugIn;
-
-            return plugInClone;
+            return Activator.CreateInstance(plugIn.GetType()) as IPlugIn;
         }
 
         /// <summary>

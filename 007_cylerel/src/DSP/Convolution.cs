@@ -78,7 +78,7 @@ namespace cylerel.DSP
             int NFFT = 2 * NH - 1;
 
             // NFFT must be an exact power of two.
-            int n = (int)MathUtils.NextPowerOf2(NFFT);
+            int n = MathUtils.NextPowerOf2(NFFT);
 
             // half the length of NFFT for the FFT computation
             int en = n >> 1;

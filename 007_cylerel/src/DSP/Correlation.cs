@@ -180,8 +180,8 @@ namespace cylerel.DSP
 			uint n = (uint)x.Length;
 			uint j = 0;
 			float ret = 0;
-			float yt = default(float);
 			float xt = default(float);
+			float yt = default(float);
 			float syy = 0;
 			float sxy = 0;
 			float sxx = 0;
@@ -204,19 +204,17 @@ namespace cylerel.DSP
 			//-------------------------------------------------------------------------
 			//+++ Find the means +++
 
-			yt = 0;
 			xt = 0;
+			yt = 0;
 			j = 0;
 			while (j <= n - 1)
 			{
-				// Despite the names, yt holds the mean of x and xt the mean of y; the loop below
-				// pairs them the same way, so the result is consistent.
-				yt += x[j];
-				xt += y[j];
+				xt += x[j];
+				yt += y[j];
 				j += 1;
 			}
-			yt /= n;
 			xt /= n;
+			yt /= n;
 
 			//+++   Calculate correlation parameters +++
 
@@ -226,8 +224,8 @@ namespace cylerel.DSP
 			j = 0;
 			while (j <= n - 1)
 			{
-				ax = x[j] - yt;
-				ay = y[j] - xt;
+				ax = x[j] - xt;
+				ay = y[j] - yt;
 				sxx += ax * ax;
 				syy += ay * ay;
 				sxy += ax * ay;

@@ -394,7 +394,7 @@ namespace cylerel.DSP
 			// output is shortened to whole frames.
 			uint lengthInFrames = (uint)data.Length / channels;
 
-			float[] maxVolume = new float[channels];
+			float[] channelRms = new float[channels];
 			for (uint channel = 0; channel < channels; channel++)
 			{
 				float sum = 0;
@@ -405,7 +405,7 @@ namespace cylerel.DSP
 				}
 				// RMS per channel, not peak. Example: a channel of constant 0.5 has RMS 0.5; with
 				// level 0.25 the factor is 0.5. Empty data gives 0/0 = NaN.
-				maxVolume[channel] = (float)Math.Sqrt(sum / lengthInFrames);
+				channelRms[channel] = (float)Math.Sqrt(sum / lengthInFrames);
 			}
 
 			float[] returnData = new float[lengthInFrames * channels];
@@ -417,9 +417,9 @@ namespace cylerel.DSP
 				float referenceLevel = 0f;
 				for (uint channel = 0; channel < channels; channel++)
 				{
-					if (maxVolume[channel] > referenceLevel)
+					if (channelRms[channel] > referenceLevel)
 					{
-						referenceLevel = maxVolume[channel];
+						referenceLevel = channelRms[channel];
 					}
 				}
 
@@ -438,7 +438,7 @@ namespace cylerel.DSP
 				{
 					// A silent channel has RMS 0 here, so its factor is infinite and its samples
 					// become NaN.
-					float factor = level / maxVolume[channel];
+					float factor = level / channelRms[channel];
 					for (uint pos = 0; pos < lengthInFrames; pos++)
 					{
 						returnData[pos * channels + channel] = data[pos * channels + channel] * factor;
@@ -473,15 +473,15 @@ namespace cylerel.DSP
 				throw new Exception("The analysis window should be at least 1 ms long.");
 			}
 
-			// The window is centred on each position, spanning occurences samples on each side.
+			// The window is centred on each position, spanning halfWindow samples on each side.
 			int analysisWindow = (int)(analysisWindowDuration * signal.SampleRate);
-			int occurences = analysisWindow / 2;
+			int halfWindow = analysisWindow / 2;
 			float[] processingData = new float[signal.Data.Length];
 
-			float lastRMS = 0;
+			float lastSumSq = 0;
 			// Counts how many squared samples are in the running sum; the RMS divides by it so the
 			// shorter windows at the edges are averaged correctly.
-			uint sum = 0;
+			uint count = 0;
 			float val = 0f;
 			uint minDurationInSamples = (uint)(minDuration * signal.SampleRate);
 			int lastSampleToKeep = 0;
@@ -489,9 +489,9 @@ namespace cylerel.DSP
 
 			for (int pos = 0; pos < processingData.Length; pos++)
 			{
-				int posMinus = (pos - occurences);
-				int posPlus = (pos + occurences);
-				float RMS = 0;
+				int posMinus = (pos - halfWindow);
+				int posPlus = (pos + halfWindow);
+				float sumSq = 0;
 
 				if (pos == 0)
 				{
@@ -501,34 +501,34 @@ namespace cylerel.DSP
 					for (int j = 0; j <= posPlus; j++)
 					{
 						val = signal.Data[j];
-						RMS += val * val;
-						sum++;
+						sumSq += val * val;
+						count++;
 					}
 				}
 				else
 				{
 					// Running sum in float: repeated add and subtract can drift slightly and even
 					// go a little below zero on long signals.
-					RMS = lastRMS;
+					sumSq = lastSumSq;
 					if (posMinus > 0)
 					{
 						val = signal.Data[(posMinus - 1)];
-						RMS -= val * val;
-						sum--;			
+						sumSq -= val * val;
+						count--;			
 					}
 
 					if (posPlus < signal.Data.Length)
 					{
 						val = signal.Data[posPlus];
-						RMS += val * val;
-						sum++;
+						sumSq += val * val;
+						count++;
 					}
 				}
 
 				// processingData doubles as a keep mask: 0 means quiet and dropped, anything else
 				// is kept.
-				processingData[pos] = (float)Math.Sqrt(RMS / sum);
-				lastRMS = RMS;
+				processingData[pos] = (float)Math.Sqrt(sumSq / count);
+				lastSumSq = sumSq;
 				float processingLevel = Converter.LinearToDB(processingData[pos]);
 
 				if (processingLevel < threshold)
@@ -630,14 +630,14 @@ namespace cylerel.DSP
 			}
 
 			int analysisWindow = (int)(analysisWindowDuration * sampleRate);
-			int occurences = analysisWindow / 2;
+			int halfWindow = analysisWindow / 2;
 			// Analysis works on frames: the RMS window sums squares across all channels, so one
 			// mask entry keeps or drops a whole frame.
 			uint lengthInFrames = (uint)(data.Length / channels);
 			float[] processingData = new float[lengthInFrames];
 
-			float lastRMS = 0;
-			uint sum = 0;
+			float lastSumSq = 0;
+			uint count = 0;
 			float val = 0f;
 			uint minDurationInSamples = (uint)(minDuration * sampleRate);
 			int lastSampleToKeep = 0;
@@ -645,10 +645,10 @@ namespace cylerel.DSP
 
 			for (int pos = 0; pos < processingData.Length; pos++)
 			{
-				int posMinus = (pos - occurences);
-				int posPlus = (pos + occurences);
+				int posMinus = (pos - halfWindow);
+				int posPlus = (pos + halfWindow);
 
-				float RMS = 0;
+				float sumSq = 0;
 
 				if (pos == 0)
 				{
@@ -657,21 +657,21 @@ namespace cylerel.DSP
 						for (int chan = 0; chan < channels; chan++)
 						{
 							val = data[j * channels + chan];
-							RMS += val * val;
-							sum++;
+							sumSq += val * val;
+							count++;
 						}
 					}
 				}
 				else
 				{
-					RMS = lastRMS;
+					sumSq = lastSumSq;
 					if (posMinus > 0)
 					{
 						for (int chan = 0; chan < channels; chan++)
 						{
 							val = data[(posMinus - 1) * channels + chan];
-							RMS -= val * val;
-							sum--;
+							sumSq -= val * val;
+							count--;
 						}
 					}
 
@@ -680,16 +680,16 @@ namespace cylerel.DSP
 						for (int chan = 0; chan < channels; chan++)
 						{
 							val = data[posPlus * channels + chan];
-							RMS += val * val;
-							sum++;
+							sumSq += val * val;
+							count++;
 						}
 					}
 				}
 
-				// sum counts samples across channels, so this is the RMS over every channel in the
+				// count covers the samples of all channels, so this is the RMS over every channel in the
 				// window.
-				processingData[pos] = (float)Math.Sqrt(RMS / sum);
-				lastRMS = RMS;
+				processingData[pos] = (float)Math.Sqrt(sumSq / count);
+				lastSumSq = sumSq;
 				float processingLevel = Converter.LinearToDB(processingData[pos]);
 
 				if (processingLevel < threshold)

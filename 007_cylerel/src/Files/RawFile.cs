@@ -151,10 +151,10 @@ namespace cylerel.Files
                 return Result.CanNotCreateFile;
             }
 
-            BinaryWriter r = null;
+            BinaryWriter w = null;
             try
             {
-                r = new BinaryWriter(Fs);
+                w = new BinaryWriter(Fs);
             }
             catch
             {
@@ -164,10 +164,10 @@ namespace cylerel.Files
             
             for (int i = 0; i < m_data.Length; i++)
             {
-                r.Write(m_data[i]);
+                w.Write(m_data[i]);
             }
 
-            r.Close();
+            w.Close();
             Fs.Close();
 
             return Result.Success;
@@ -190,10 +190,10 @@ namespace cylerel.Files
                 return Result.CanNotCreateFile;
             }
 
-            BinaryWriter r = null;
+            BinaryWriter w = null;
             try
             {
-                r = new BinaryWriter(Fs);
+                w = new BinaryWriter(Fs);
             }
             catch
             {
@@ -205,10 +205,10 @@ namespace cylerel.Files
             // check and no header.
             for (int i = 0; i < data.Length; i++)
             {
-                r.Write(data[i]);
+                w.Write(data[i]);
             }
 
-            r.Close();
+            w.Close();
             Fs.Close();
             return Result.Success;
         }

@@ -249,7 +249,7 @@ namespace cylerel.Files
 
 			uint wholeChunkSize = br.ReadUInt32();
 			sString = new string(br.ReadChars(4)); // WAVE
-			if (sString.ToString() != "WAVE")
+			if (sString != "WAVE")
 			{
 				br.Close();
 				fs.Close();
@@ -412,8 +412,8 @@ namespace cylerel.Files
 			{
 				bytes = m_bytes;
 				m_lastRead = LastRead.ReadAll;
-				m_numFramesInBlock = (uint)m_numFrames;
-				m_numSamplesInBlock = (uint)m_numSamples;
+				m_numFramesInBlock = m_numFrames;
+				m_numSamplesInBlock = m_numSamples;
 			}
 			else
 			{
@@ -460,7 +460,7 @@ namespace cylerel.Files
 
 					for (int c = 0; c < m_channels; c++)
 					{
-						short smp = (short)((((byte[])buffer)[i*m_channels+c]-128) << 8);
+						short smp = (short)((buffer[i*m_channels+c]-128) << 8);
 						aChannel += (float)smp;
 					}
 					m_data[i] = aChannel/(32768f*m_channels);
@@ -478,8 +478,8 @@ namespace cylerel.Files
 					{
 
 						int position = 2*(i*m_channels+c);
-						short smp = (short)(((byte[])buffer)[position]);
-						smp |= (Int16)(((byte[])buffer)[position+1]<<8);
+						short smp = (short)(buffer[position]);
+						smp |= (Int16)(buffer[position+1]<<8);
 						aChannel += (float)smp;
 					}
 					m_data[i] = aChannel/(32768f*m_channels);
@@ -496,9 +496,9 @@ namespace cylerel.Files
 					{
 
 						int position = 3*(i*m_channels+c);
-						UInt32 smp = (UInt32)(((byte[])buffer)[position]) << 8;
-						smp += (UInt32)(((byte[])buffer)[position+1]) << 16;
-						smp += (UInt32)(((byte[])buffer)[position+2]) << 24;
+						UInt32 smp = (UInt32)(buffer[position]) << 8;
+						smp += (UInt32)(buffer[position+1]) << 16;
+						smp += (UInt32)(buffer[position+2]) << 24;
 						aChannel += (int)smp/2147483648f;
 					}
 					m_data[i] = aChannel/m_channels;
@@ -514,18 +514,18 @@ namespace cylerel.Files
 					for (int c = 0; c < m_channels; c++)
 					{
 						int position = 4*(i*m_channels+c);
-						UInt32 smp = ((byte[])buffer)[position];
-						smp += (UInt32)(((byte[])buffer)[position+1])<<8;
-						smp += (UInt32)(((byte[])buffer)[position+2])<<16;
-						smp += (UInt32)(((byte[])buffer)[position+3])<<24;
+						UInt32 smp = buffer[position];
+						smp += (UInt32)(buffer[position+1])<<8;
+						smp += (UInt32)(buffer[position+2])<<16;
+						smp += (UInt32)(buffer[position+3])<<24;
 						aChannel += (int)smp/2147483648f;
 					}
 					m_data[i] = aChannel/m_channels;
 				}
 			}
 
-			m_numSamples = (uint)m_numFrames;
-			m_numSamplesInBlock = (uint)m_numFramesInBlock;
+			m_numSamples = m_numFrames;
+			m_numSamplesInBlock = m_numFramesInBlock;
 
 			return Result.Success;
 		}
@@ -560,10 +560,10 @@ namespace cylerel.Files
 				return Result.CanNotCreateFile;
 			}
 
-			char [] C = {'R','I','F','F'};
-			char [] W = {'W','A','V','E'};
-			char [] f = {'f','m','t',' '};
-			char [] d = {'d','a','t','a'};
+			char [] riffChars = {'R','I','F','F'};
+			char [] waveChars = {'W','A','V','E'};
+			char [] fmtChars = {'f','m','t',' '};
+			char [] dataChars = {'d','a','t','a'};
 
 
 
@@ -572,23 +572,23 @@ namespace cylerel.Files
 			uint blockAlign = (uint)(m_bitDepth/8);
 
 			// RIFF Header
-			w.Write(C);
-			w.Write((UInt32)((uint)m_data.Length*blockAlign+36));
-			w.Write(W);
+			w.Write(riffChars);
+			w.Write((uint)m_data.Length*blockAlign+36);
+			w.Write(waveChars);
 
 			// FORMAT Chunk
-			w.Write(f);
+			w.Write(fmtChars);
 			w.Write((UInt32)16); // size
 			w.Write((UInt16)1);	// pcm format
 			w.Write((UInt16)1);// channels
 			w.Write(m_sampleRate); // sample rate
-			w.Write((UInt32)(m_sampleRate*blockAlign)); // byte rate = samplerate * blockalign
+			w.Write(m_sampleRate*blockAlign); // byte rate = samplerate * blockalign
 			w.Write((UInt16)blockAlign); // block align
 			w.Write(m_bitDepth);
 
 			// DATA Header
-			w.Write(d);
-			w.Write((UInt32)((uint)m_data.Length*blockAlign));
+			w.Write(dataChars);
+			w.Write((uint)m_data.Length*blockAlign);
 
 			// DATA
 
@@ -628,10 +628,10 @@ namespace cylerel.Files
 
 		public float[] GetChannelData(int channel)
 		{
-			int numBytes = m_data.Length;
-			float[] monoData = new float[numBytes];
+			int numSamples = m_data.Length;
+			float[] monoData = new float[numSamples];
 
-			for (int i = 0; i < numBytes; i++)
+			for (int i = 0; i < numSamples; i++)
 			{
 				monoData[i] = m_data[i];
 			}
@@ -677,7 +677,7 @@ namespace cylerel.Files
 			char[] adtlChars = { 'a', 'd', 't', 'l' };
 			
 			bw.Write(listChars);
-			uint lengthst = (uint)bw.BaseStream.Position;
+			uint listSizePos = (uint)bw.BaseStream.Position;
 			bw.Write((UInt32)0);
 
 			bw.Write(adtlChars);
@@ -708,9 +708,9 @@ namespace cylerel.Files
 				if (((region.Label.Length+1)%2) != 0)
 					bw.Write((byte)0);
 			}
-			uint length = (uint)bw.BaseStream.Position - lengthst - 4;
+			uint length = (uint)bw.BaseStream.Position - listSizePos - 4;
 			
-			bw.Seek((int)lengthst, SeekOrigin.Begin);
+			bw.Seek((int)listSizePos, SeekOrigin.Begin);
 			bw.Write(length);
 
 			bw.Seek(4, SeekOrigin.Begin);
