@@ -38,7 +38,7 @@ namespace AudioBot
         /// </summary>
         public override void Process(ProgressForm progressForm)
         {
-            bool decoded = false;
+            bool wasCancelled = false;
             string[] args = {"file"};
 
             m_waveHeaders = new List<AudioFile>();
@@ -78,10 +78,10 @@ namespace AudioBot
                         m_waveHeaders[i].Channels == m_waveHeaders[j].Channels)
                     {
                         // read in the data if we got that far
-                        m_waveHeaders[i] = AudioUtils.GetAudioData(m_waveHeaders[i].FileName, null, out decoded);
+                        m_waveHeaders[i] = AudioUtils.GetAudioData(m_waveHeaders[i].FileName, null, out wasCancelled);
                         // Both entries are replaced by versions with sample data, so later
                         // comparisons use loaded data in place of the headers.
-                        m_waveHeaders[j] = AudioUtils.GetAudioData(m_waveHeaders[j].FileName, null, out decoded);
+                        m_waveHeaders[j] = AudioUtils.GetAudioData(m_waveHeaders[j].FileName, null, out wasCancelled);
 
                         bool found = true;
                         {

@@ -347,10 +347,10 @@ namespace AudioBot
                     {
                         Program.Playback.Stop();
 
-                        bool isNoModifications = false;
+                        bool wasCancelled = false;
                         // A null return, meaning the file could not be loaded, leaves playback
                         // stopped with nothing new started.
-                        AudioBotPlugIns.AudioFile audioFile = AudioUtils.GetAudioData(m_soundPath, null, out isNoModifications);
+                        AudioBotPlugIns.AudioFile audioFile = AudioUtils.GetAudioData(m_soundPath, null, out wasCancelled);
                         if (audioFile != null)
                         {
                             Program.Playback.PlaySignal(audioFile);

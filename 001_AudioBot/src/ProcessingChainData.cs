@@ -90,10 +90,10 @@ namespace AudioBot
             if (targetNumChannels == 2)
                 outChMode = ProcessorsTemp.ChannelConvertOutputMode.Stereo;
 
-            bool hasClipped = false;
+            bool wasCancelled = false;
             uint outChannels = 0;
             float[] outAudio = Work.Data;
-            ProcessorsTemp.ChannelConvert(Input.Data, Input.SegmentFrames, Input.Channels, ref outAudio, ref outChannels, outChMode, null, out hasClipped);
+            ProcessorsTemp.ChannelConvert(Input.Data, Input.SegmentFrames, Input.Channels, ref outAudio, ref outChannels, outChMode, null, out wasCancelled);
             Work.Data = outAudio;
             Work.BitDepth = Input.BitDepth;
             Work.Channels = outChannels;

@@ -354,8 +354,8 @@ namespace AudioBot.Controls
 
         public void DisplayNewWaveFile(string fileName)
         {
-            bool resampleForPlayback = false;
-            AudioBotPlugIns.AudioFile audioData = AudioUtils.GetAudioData(fileName, null, out resampleForPlayback);
+            bool wasCancelled = false;
+            AudioBotPlugIns.AudioFile audioData = AudioUtils.GetAudioData(fileName, null, out wasCancelled);
             // When loading fails, nothing is updated and no event is raised.
             if (audioData != null)
             {

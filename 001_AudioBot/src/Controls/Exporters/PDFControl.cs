@@ -262,8 +262,8 @@ namespace AudioBot.Controls.Exporters
 			// Room for every channel of every frame. For example, 1000 stereo frames need 2000
 			// floats.
 			float[] data = new float[numFrames * info.NumChannels];
-			bool receivedOverflowWarning;	
-			reader.Read(ref data, 0, numFrames, null, out receivedOverflowWarning);	
+			bool wasCancelled;	
+			reader.Read(ref data, 0, numFrames, null, out wasCancelled);	
 
 			// Create an local audio file to store it temporarily
 			AudioFile wav = new AudioFile();
