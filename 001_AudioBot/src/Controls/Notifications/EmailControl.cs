@@ -170,39 +170,38 @@ namespace AudioBot.Controls.Notifications
         /// </summary>
         public void SetSettings()
         {
-            Notification finishedNotification = null;
-            Notification errorNotification = null;
+            Notification displayedNotification = null;
+            Notification otherNotification = null;
 
-            // With Error displayed the names are mirrored: "finishedNotification" holds the Error
-            // settings and fills the boxes, while "errorNotification" fills the m_other fields.
+            // The displayed set fills the boxes and the other set the m_other fields.
             if (m_displayFinished)
             {
-                finishedNotification = Program.Settings.FinishedNotification;
-                errorNotification = Program.Settings.ErrorNotification;
+                displayedNotification = Program.Settings.FinishedNotification;
+                otherNotification = Program.Settings.ErrorNotification;
             }
             else
             {
-                finishedNotification = Program.Settings.ErrorNotification;
-                errorNotification = Program.Settings.FinishedNotification;
+                displayedNotification = Program.Settings.ErrorNotification;
+                otherNotification = Program.Settings.FinishedNotification;
             }
 
             // Both sets are overwritten, so unsaved edits in either are lost. This runs from this
             // control's Load and from the parent's Load.
-            m_enabled = finishedNotification.SendEmail;
-            m_txtEmailAddress.Text = finishedNotification.EmailAddress;
-            m_txtServer.Text = finishedNotification.Server;
-            m_txtUsername.Text = finishedNotification.Username;
-            m_txtPassword.Text = finishedNotification.Password;
-            m_txtPort.Text = finishedNotification.Port.ToString();
-            m_chkUseSSL.Checked = finishedNotification.UseSslEncryption;
+            m_enabled = displayedNotification.SendEmail;
+            m_txtEmailAddress.Text = displayedNotification.EmailAddress;
+            m_txtServer.Text = displayedNotification.Server;
+            m_txtUsername.Text = displayedNotification.Username;
+            m_txtPassword.Text = displayedNotification.Password;
+            m_txtPort.Text = displayedNotification.Port.ToString();
+            m_chkUseSSL.Checked = displayedNotification.UseSslEncryption;
 
-            m_otherEnabled = errorNotification.SendEmail;
-            m_otherEmailAddress = errorNotification.EmailAddress;
-            m_otherServer = errorNotification.Server;
-            m_otherUsername = errorNotification.Username;
-            m_otherPassword = errorNotification.Password;
-            m_otherPort = errorNotification.Port.ToString();
-            m_otherUseSslEncryption = errorNotification.UseSslEncryption;
+            m_otherEnabled = otherNotification.SendEmail;
+            m_otherEmailAddress = otherNotification.EmailAddress;
+            m_otherServer = otherNotification.Server;
+            m_otherUsername = otherNotification.Username;
+            m_otherPassword = otherNotification.Password;
+            m_otherPort = otherNotification.Port.ToString();
+            m_otherUseSslEncryption = otherNotification.UseSslEncryption;
         }
 
         /// <summary>
@@ -210,40 +209,40 @@ namespace AudioBot.Controls.Notifications
         /// </summary>
         public void GetSettings()
         {
-            Notification finishedNotification = null;
-            Notification errorNotification = null;
+            Notification displayedNotification = null;
+            Notification otherNotification = null;
 
-            // Uses the same mirrored mapping as SetSettings, so each set goes back to the type it
+            // Uses the same mapping as SetSettings, so each set goes back to the type it
             // was loaded from.
             if (m_displayFinished)
             {
-                finishedNotification = Program.Settings.FinishedNotification;
-                errorNotification = Program.Settings.ErrorNotification;
+                displayedNotification = Program.Settings.FinishedNotification;
+                otherNotification = Program.Settings.ErrorNotification;
             }
             else
             {
-                finishedNotification = Program.Settings.ErrorNotification;
-                errorNotification = Program.Settings.FinishedNotification;
+                displayedNotification = Program.Settings.ErrorNotification;
+                otherNotification = Program.Settings.FinishedNotification;
             }
 
             // Write the contents of email page control variables to the "Notification" class
-            finishedNotification.SendEmail = m_enabled;
-            finishedNotification.EmailAddress = m_txtEmailAddress.Text;
-            finishedNotification.Server = m_txtServer.Text;
-            finishedNotification.Username = m_txtUsername.Text;
-            finishedNotification.Password = m_txtPassword.Text;
+            displayedNotification.SendEmail = m_enabled;
+            displayedNotification.EmailAddress = m_txtEmailAddress.Text;
+            displayedNotification.Server = m_txtServer.Text;
+            displayedNotification.Username = m_txtUsername.Text;
+            displayedNotification.Password = m_txtPassword.Text;
             // Port text that is empty or not an integer leaves the stored port unchanged.
-            if (int.TryParse(m_txtPort.Text, out int port)) finishedNotification.Port = port;
-            finishedNotification.UseSslEncryption = m_chkUseSSL.Checked;
+            if (int.TryParse(m_txtPort.Text, out int port)) displayedNotification.Port = port;
+            displayedNotification.UseSslEncryption = m_chkUseSSL.Checked;
 
-            errorNotification.SendEmail = m_otherEnabled;
-            errorNotification.EmailAddress = m_otherEmailAddress;
-            errorNotification.Server = m_otherServer;
-            errorNotification.Username = m_otherUsername;
-            errorNotification.Password = m_otherPassword;
+            otherNotification.SendEmail = m_otherEnabled;
+            otherNotification.EmailAddress = m_otherEmailAddress;
+            otherNotification.Server = m_otherServer;
+            otherNotification.Username = m_otherUsername;
+            otherNotification.Password = m_otherPassword;
             // The same for the stored port of the set not displayed.
-            if (int.TryParse(m_otherPort, out int otherPort)) errorNotification.Port = otherPort;
-            errorNotification.UseSslEncryption = m_otherUseSslEncryption;
+            if (int.TryParse(m_otherPort, out int otherPort)) otherNotification.Port = otherPort;
+            otherNotification.UseSslEncryption = m_otherUseSslEncryption;
         }
 
         private void EmailControl_Load(object sender, EventArgs e)

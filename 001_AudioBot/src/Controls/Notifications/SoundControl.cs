@@ -134,29 +134,28 @@ namespace AudioBot.Controls.Notifications
         }
 
         /// <summary>
-        /// "finished" and "error" here mean the displayed and the hidden notification. When
-        /// DisplayFinished is false, finishedNotification holds the Error settings. Any unsaved
+        /// When DisplayFinished is false, the displayed notification is the Error one. Any unsaved
         /// edits in the control are overwritten.
         /// </summary>
         public void SetSettings()
         {
-            Notification finishedNotification = null;
-            Notification errorNotification = null;
+            Notification displayedNotification = null;
+            Notification otherNotification = null;
             if ((DisplayFinished == true))
             {
-                finishedNotification = Program.Settings.FinishedNotification;
-                errorNotification = Program.Settings.ErrorNotification;
+                displayedNotification = Program.Settings.FinishedNotification;
+                otherNotification = Program.Settings.ErrorNotification;
             }
             else
             {
-                finishedNotification = Program.Settings.ErrorNotification;
-                errorNotification = Program.Settings.FinishedNotification;
+                displayedNotification = Program.Settings.ErrorNotification;
+                otherNotification = Program.Settings.FinishedNotification;
             }
-            m_enabled = finishedNotification.PlaySound;
-            m_txtSoundPath.Text = finishedNotification.SoundPath;
+            m_enabled = displayedNotification.PlaySound;
+            m_txtSoundPath.Text = displayedNotification.SoundPath;
 
-            m_otherEnabled = errorNotification.PlaySound;
-            m_otherSoundPath = errorNotification.SoundPath;
+            m_otherEnabled = otherNotification.PlaySound;
+            m_otherSoundPath = otherNotification.SoundPath;
         }
 
         /// <summary>
@@ -165,23 +164,23 @@ namespace AudioBot.Controls.Notifications
         /// </summary>
         public void GetSettings()
         {
-            Notification finishedNotification = null;
-            Notification errorNotification = null;
+            Notification displayedNotification = null;
+            Notification otherNotification = null;
             if ((DisplayFinished == true))
             {
-                finishedNotification = Program.Settings.FinishedNotification;
-                errorNotification = Program.Settings.ErrorNotification;
+                displayedNotification = Program.Settings.FinishedNotification;
+                otherNotification = Program.Settings.ErrorNotification;
             }
             else
             {
-                finishedNotification = Program.Settings.ErrorNotification;
-                errorNotification = Program.Settings.FinishedNotification;
+                displayedNotification = Program.Settings.ErrorNotification;
+                otherNotification = Program.Settings.FinishedNotification;
             }
-            finishedNotification.PlaySound = m_enabled;
-            finishedNotification.SoundPath = m_txtSoundPath.Text;
+            displayedNotification.PlaySound = m_enabled;
+            displayedNotification.SoundPath = m_txtSoundPath.Text;
 
-            errorNotification.PlaySound = m_otherEnabled;
-            errorNotification.SoundPath = m_otherSoundPath;
+            otherNotification.PlaySound = m_otherEnabled;
+            otherNotification.SoundPath = m_otherSoundPath;
         }
 
         private void SoundControl_Load(object sender, EventArgs e)

@@ -125,49 +125,49 @@ namespace AudioBot.Controls.Notifications
         }
 
         /// <summary>
-        /// Uses the same displayed/hidden mapping as GetSettings; with DisplayFinished false,
-        /// finishedNotification holds the Error settings.
+        /// Uses the same displayed/other mapping as GetSettings; with DisplayFinished false, the
+        /// displayed notification is the Error one.
         /// </summary>
         public void SetSettings()
         {
-            Notification finishedNotification = null;
-            Notification errorNotification = null;
+            Notification displayedNotification = null;
+            Notification otherNotification = null;
             if ((DisplayFinished == true))
             {
-                finishedNotification = Program.Settings.FinishedNotification;
-                errorNotification = Program.Settings.ErrorNotification;
+                displayedNotification = Program.Settings.FinishedNotification;
+                otherNotification = Program.Settings.ErrorNotification;
             }
             else
             {
-                finishedNotification = Program.Settings.ErrorNotification;
-                errorNotification = Program.Settings.FinishedNotification;
+                displayedNotification = Program.Settings.ErrorNotification;
+                otherNotification = Program.Settings.FinishedNotification;
             }
-            m_enabled = finishedNotification.SendTweet;
-            m_txtTwitterAccount.Text = finishedNotification.TwitterAccount;
+            m_enabled = displayedNotification.SendTweet;
+            m_txtTwitterAccount.Text = displayedNotification.TwitterAccount;
 
-            m_otherEnabled = errorNotification.SendTweet;
-            m_otherTwitterAccount = errorNotification.TwitterAccount;
+            m_otherEnabled = otherNotification.SendTweet;
+            m_otherTwitterAccount = otherNotification.TwitterAccount;
         }
 
         public void GetSettings()
         {
-            Notification finishedNotification = null;
-            Notification errorNotification = null;
+            Notification displayedNotification = null;
+            Notification otherNotification = null;
             if ((DisplayFinished == true))
             {
-                finishedNotification = Program.Settings.FinishedNotification;
-                errorNotification = Program.Settings.ErrorNotification;
+                displayedNotification = Program.Settings.FinishedNotification;
+                otherNotification = Program.Settings.ErrorNotification;
             }
             else
             {
-                finishedNotification = Program.Settings.ErrorNotification;
-                errorNotification = Program.Settings.FinishedNotification;
+                displayedNotification = Program.Settings.ErrorNotification;
+                otherNotification = Program.Settings.FinishedNotification;
             }
-            finishedNotification.SendTweet = m_enabled;
-            finishedNotification.TwitterAccount = m_txtTwitterAccount.Text;
+            displayedNotification.SendTweet = m_enabled;
+            displayedNotification.TwitterAccount = m_txtTwitterAccount.Text;
 
-            errorNotification.SendTweet = m_otherEnabled;
-            errorNotification.TwitterAccount = m_otherTwitterAccount;
+            otherNotification.SendTweet = m_otherEnabled;
+            otherNotification.TwitterAccount = m_otherTwitterAccount;
         }
 
         private void TweetControl_Load(object sender, EventArgs e)
