@@ -1398,7 +1398,7 @@ namespace AudioBot
                 progressTracker.NumOperations = (uint)(numGateBlocks * 3);
                 int inPos = (int)offsetInFrames;
                 int outerIter = 0;
-                int initI, numFilterStages, numFilterChannels;
+                int initI, filterChannel, filterStage;
                 // Blocks are 400 ms long and start every 100 ms, so they overlap by 75%;
                 // numGateBlocks above counts exactly the blocks this loop visits when the loop is
                 // not cancelled.
@@ -1407,10 +1407,10 @@ namespace AudioBot
                     gateOutputBlocks[outerIter] = new GateBlock(m_indexToChannelMap.Length);
 
                     // K-weighting
-                    for (numFilterStages = 0; numFilterStages < m_kFilters.GetLength(0); numFilterStages++)         // All channels
+                    for (filterChannel = 0; filterChannel < m_kFilters.GetLength(0); filterChannel++)         // All channels
                     {
-                        for (numFilterChannels = 0; numFilterChannels < m_kFilters.GetLength(1); numFilterChannels++)     // Two-stage filtering
-                            m_kFilters[numFilterStages, numFilterChannels].ResetHistory();
+                        for (filterStage = 0; filterStage < m_kFilters.GetLength(1); filterStage++)     // Two-stage filtering
+                            m_kFilters[filterChannel, filterStage].ResetHistory();
                     }
 
                     // fill a work buffer with data

@@ -77,15 +77,15 @@ namespace AudioBot
                 // Values other than 8, 16, 24 or 32 are silently dropped, and repeats just set the
                 // same flag again. A list of only unknown values, such as [12], leaves Any false
                 // with no flag set, so the getter then returns an empty list.
-                foreach (uint nBePathetic in value)
+                foreach (uint bitDepth in value)
                 {
-                    if (nBePathetic == 8)
+                    if (bitDepth == 8)
                         m_b8bit = true;
-                    if (nBePathetic == 16)
+                    if (bitDepth == 16)
                         m_b16bit = true;
-                    if (nBePathetic == 24)
+                    if (bitDepth == 24)
                         m_b24bit = true;
-                    if (nBePathetic == 32)
+                    if (bitDepth == 32)
                         m_b32bit = true;
                 }
             }
@@ -163,17 +163,17 @@ namespace AudioBot
                 // flag.
                 m_bAny = (value.Count == 0);
 
-                foreach (uint nBePathetic in value)
+                foreach (uint channelCount in value)
                 {
-                    if (nBePathetic == 1)
+                    if (channelCount == 1)
                         m_bMono = true;
-                    if (nBePathetic == 2)
+                    if (channelCount == 2)
                         m_bStereo = true;
-                    if (nBePathetic == 4)
+                    if (channelCount == 4)
                         m_bQuad = true;
-                    if (nBePathetic == 6)
+                    if (channelCount == 6)
                         m_bSurround51 = true;
-                    if (nBePathetic == 8)
+                    if (channelCount == 8)
                         m_bSurround71 = true;
                 }
             }
