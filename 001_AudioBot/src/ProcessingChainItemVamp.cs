@@ -100,8 +100,7 @@ namespace AudioBot
         {
             get
             {
-                System.UInt32 i = ((uint)m_plugin.MinChannelCount);
-                return ((int)i);
+                return (int)(uint)m_plugin.MinChannelCount;
             }
         }
 
@@ -109,8 +108,7 @@ namespace AudioBot
         {
             get
             {
-                System.UInt32 i = ((uint)m_plugin.MaxChannelCount);
-                return ((int)i);
+                return (int)(uint)m_plugin.MaxChannelCount;
             }
         }
 
@@ -528,9 +526,8 @@ namespace AudioBot
                 }
 
                 // values
-                foreach (float valueObj in feature.Values)
+                foreach (float value in feature.Values)
                 {
-                    float value = (float)valueObj;
                     featureWriter.WriteStartElement("FeatureValue");
                     featureWriter.WriteAttributeString("Value", value.ToString());
                     featureWriter.WriteEndElement();

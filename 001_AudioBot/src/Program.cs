@@ -229,12 +229,12 @@ namespace AudioBot
         /// </summary>
         public static string GenerateVstEffectsCacheFilePath()
         {
-            string object_id = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "contoso", Program.ApplicationName, VstEffectsCacheFileName);
-            if (Directory.Exists(Path.GetDirectoryName(object_id)) == false)
+            string cachePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "contoso", Program.ApplicationName, VstEffectsCacheFileName);
+            if (Directory.Exists(Path.GetDirectoryName(cachePath)) == false)
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(object_id));
+                Directory.CreateDirectory(Path.GetDirectoryName(cachePath));
             }
-            return object_id;
+            return cachePath;
         }
     }
 }

@@ -57,8 +57,8 @@ namespace AudioBot
             int index           = 0;    // コンポーネントのインデックス
             int yOffset         = offsetY;
             int xOffset         = offsetX;
-            int roundProdctsWidth = CalculateLargestLabel();
-            int xParamOffset    = offsetX + roundProdctsWidth  + 10;
+            int labelWidth = CalculateLargestLabel();
+            int xParamOffset    = offsetX + labelWidth  + 10;
             bool bButtonAdded   = false;    // 選択ボタン（参照）が追加済みならtrue
 
             // パラメータ情報にしたがってコントロールを追加
@@ -66,7 +66,7 @@ namespace AudioBot
             foreach( PlugInParameterAttribute attr in param )
             {
                 // Label
-                AddLabel(attr.m_name, FontStyle.Regular, ContentAlignment.MiddleRight, xOffset, yOffset + 2, roundProdctsWidth);
+                AddLabel(attr.m_name, FontStyle.Regular, ContentAlignment.MiddleRight, xOffset, yOffset + 2, labelWidth);
 
                 // Numeric
                 if( attr is PlugInNumberParameter )
@@ -105,18 +105,18 @@ namespace AudioBot
                 // TextBox
                 if( attr is PlugInStringParameter )
                 {
-                    PlugInStringParameter sttrAttr = attr as PlugInStringParameter;
+                    PlugInStringParameter strAttr = attr as PlugInStringParameter;
                     string currentParam;
 
                     currentParam = ( string )Program.PlugInManager.GetParameter( m_plugIn.PlugIn, ( ushort )index );
                     AddTextBox( "controlParam" + index.ToString(), currentParam, xParamOffset, yOffset, 200 );
 
                     // 左辺から200、上辺から20のところに25*30の大きさで参照ボタンを追加
-                    if( sttrAttr.m_stringType == StringType.File || sttrAttr.m_stringType == StringType.SaveFile || sttrAttr.m_stringType == StringType.Folder )
+                    if( strAttr.m_stringType == StringType.File || strAttr.m_stringType == StringType.SaveFile || strAttr.m_stringType == StringType.Folder )
                     {
                         // The button shares its index with the text box, which is how
                         // buttonPath_Click finds the field to fill.
-                        AddButton( "button" + index.ToString(), "...", xParamOffset + 200 + 10, yOffset, 27, sttrAttr.m_stringType );
+                        AddButton( "button" + index.ToString(), "...", xParamOffset + 200 + 10, yOffset, 27, strAttr.m_stringType );
                         bButtonAdded = true;
                     }
                 }
@@ -174,7 +174,7 @@ namespace AudioBot
         /// </summary>
         private int CalculateLargestLabel()
         {
-            int int_return = 0;
+            int largestWidth = 0;
             List<PlugInParameterAttribute> param = Program.PlugInManager.GetDescriptors( m_plugIn.PlugIn );
 
             foreach( PlugInParameterAttribute attr in param )
@@ -184,13 +184,13 @@ namespace AudioBot
                 lbl.Text = attr.m_name;
                 lbl.Font = new Font("Calibri",9.0f,FontStyle.Regular);
 
-                if( int_return < lbl.PreferredWidth )
+                if( largestWidth < lbl.PreferredWidth )
                 {
-                    int_return = lbl.PreferredWidth;
+                    largestWidth = lbl.PreferredWidth;
                 }
 
             }
-            return int_return;
+            return largestWidth;
         }
 
         /**************************************************************************
@@ -469,11 +469,11 @@ namespace AudioBot
                 {
                     // The choice is saved as its position in m_valueNames, the same form selItem
                     // was loaded in.
-                    Program.PlugInManager.SetParameter( m_plugIn.PlugIn, ( ushort )index, ( int )((ComboBox)this.Controls["controlParam" + index.ToString()]).SelectedIndex );
+                    Program.PlugInManager.SetParameter( m_plugIn.PlugIn, ( ushort )index, ((ComboBox)this.Controls["controlParam" + index.ToString()]).SelectedIndex );
                 }
                 else if( attr is PlugInStringParameter )
                 {
-                    Program.PlugInManager.SetParameter( m_plugIn.PlugIn, ( ushort )index, ( string )((TextBox)this.Controls["controlParam" + index.ToString()]).Text );
+                    Program.PlugInManager.SetParameter( m_plugIn.PlugIn, ( ushort )index, ((TextBox)this.Controls["controlParam" + index.ToString()]).Text );
                 }
 
                 // 次の項目

@@ -143,7 +143,7 @@ namespace AudioBot.Controls
             this.Controls.Add(this.m_labelAudioInfo);
             this.Name = "FolderInfoControl";
             this.Size = new System.Drawing.Size(346, 98);
-            this.Load += new System.EventHandler(this.WaveInfoControl_Load);
+            this.Load += new System.EventHandler(this.FolderInfoControl_Load);
             this.ResumeLayout(false);
 
         }

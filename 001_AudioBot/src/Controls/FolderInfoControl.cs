@@ -58,7 +58,7 @@ namespace AudioBot.Controls
             InitializeComponent();
         }
 
-        private void WaveInfoControl_Load(object sender, EventArgs e)
+        private void FolderInfoControl_Load(object sender, EventArgs e)
         {
         }
 
