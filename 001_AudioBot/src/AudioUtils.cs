@@ -151,7 +151,7 @@ namespace AudioBot
                 else if (extension == ".ogg")
                 {
                     fileInfoWrite = new cylerel.Io.AudioFileInfo(cylerel.Io.AudioFormat.OGG);
-                        fileInfoWrite.SampleRate = (uint)(audioFile.SampleRate);
+                        fileInfoWrite.SampleRate = audioFile.SampleRate;
                         fileInfoWrite.NumChannels = audioFile.Channels; 
                         // Ogg output is always constant bit rate at 160 kbps.
                         fileInfoWrite.VbrMode = cylerel.Io.VbrModes.Off;
@@ -274,11 +274,9 @@ namespace AudioBot
         /// </summary>
         static public AudioFile.BitDepthType AudioIoBitDepthToAudioBotBitDepth(cylerel.Io.UncompressedBitDepth bitDepth)
         {
-            cylerel.Io.UncompressedBitDepth bd = bitDepth;
-
             AudioFile.BitDepthType returnValue = AudioFile.BitDepthType.Bit16;
 
-            switch (bd)
+            switch (bitDepth)
             {
                 case cylerel.Io.UncompressedBitDepth.Bit8:
                 returnValue=AudioFile.BitDepthType.Bit8;
@@ -313,11 +311,9 @@ namespace AudioBot
         /// </summary>
         static public cylerel.Io.UncompressedBitDepth AudioBotBitDepthToAudioIoBitDepth(AudioFile.BitDepthType bitDepth)
         {
-            AudioFile.BitDepthType bd = bitDepth;
-
             cylerel.Io.UncompressedBitDepth returnValue = cylerel.Io.UncompressedBitDepth.Bit16;
 
-            switch (bd)
+            switch (bitDepth)
             {
                 case AudioFile.BitDepthType.Bit8:
                 returnValue= cylerel.Io.UncompressedBitDepth.Bit8;

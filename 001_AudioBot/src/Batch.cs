@@ -775,9 +775,7 @@ namespace AudioBot
             TaskBatchParams batchTaskParams = new TaskBatchParams();
             batchTaskParams.ClearQueue = clearQueue;
 
-            object stateObj = batchTaskParams;
-
-            m_taskBatch = new Task(TaskBatch, stateObj, m_cts.Token);
+            m_taskBatch = new Task(TaskBatch, batchTaskParams, m_cts.Token);
 
             m_taskBatch.ContinueWith(t =>
             {
@@ -1023,8 +1021,7 @@ namespace AudioBot
                 parameter.Buffers[0] = m_buffers[i, 0];
                 parameter.Buffers[1] = m_buffers[i, 1];
 
-                object stateObj = parameter;
-                Task task = new Task(TaskBatchItem, stateObj, m_cts.Token);
+                Task task = new Task(TaskBatchItem, parameter, m_cts.Token);
 
                 try
                 {
@@ -1334,7 +1331,7 @@ namespace AudioBot
                                 // Gap of silence after each big-file part, converted from
                                 // milliseconds to frames. For 500 ms at 44100 Hz that is 22050
                                 // frames, written in chunks the size of the input buffer.
-                                uint samplesOfSilence = (uint)(((float)m_bigFileOptions.SilenceDuration / 1000) * (float)audioFileWriter.FileInfo.SampleRate);
+                                uint samplesOfSilence = (uint)(((float)m_bigFileOptions.SilenceDuration / 1000) * audioFileWriter.FileInfo.SampleRate);
 
                                 while (samplesOfSilence > 0)
                                 {
@@ -1736,7 +1733,7 @@ namespace AudioBot
                 {
                     // Buffer grows in whole-number steps when a plug-in needs more channels than
                     // any input has; for example 1 to 2 channels doubles it.
-                    bufferSize *= (int)chainItem.MinimumChannelsInput / (int)maxChannels;
+                    bufferSize *= chainItem.MinimumChannelsInput / (int)maxChannels;
                     maxChannels = (uint)chainItem.MinimumChannelsInput;
                 }
             }

@@ -201,8 +201,6 @@ namespace AudioBot
                                 {
                                     filePaths = new List<string>(parameters.FilePaths);
                                 }
-                                IExporterPlugIn exporter = curPluginExporter;
-                                List<string> filePathsForDelegate = filePaths;
                                 // The delegate is built once and reused for every plug-in exporter
                                 // in this run; it reads m_Description and
                                 // m_nextstartProgressAsFloat when called, so each exporter still
@@ -245,7 +243,7 @@ namespace AudioBot
                                     };
                                     // ///////////////////////////////////////////////////////////////////////////////////////////
                                 }
-                                exporter.Export(filePathsForDelegate, statusDelegate);
+                                curPluginExporter.Export(filePaths, statusDelegate);
                             }
                             catch (Exception e)
                             { parameters.LogDelegate(new BatchLogEventArgs("Custom Exporter \"" + curPluginExporter.Name + "\" error: " + e.Message, Logging.LogLevel.Error)); }

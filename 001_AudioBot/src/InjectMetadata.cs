@@ -27,10 +27,10 @@ namespace AudioBot
 
         private MetadataAttribute m_metadataAttribute = MetadataAttribute.Custom;
         /// <summary>
-        /// The default index 6 selects Custom, matching the field's initial value; the list order
-        /// must match the enum order.
+        /// The default selects Custom, matching the field's initial value; the list order must
+        /// match the enum order.
         /// </summary>
-        [PlugInEnumParameter("Metadata Attribute", "Metadata attribute to inject.", "", 6, new string[] { "Artist", "Title", "Album", "Date", "Comment", "RootNote", "Custom" })]
+        [PlugInEnumParameter("Metadata Attribute", "Metadata attribute to inject.", "", (short)MetadataAttribute.Custom, new string[] { "Artist", "Title", "Album", "Date", "Comment", "RootNote", "Custom" })]
         public MetadataAttribute Attribute
         {
             get

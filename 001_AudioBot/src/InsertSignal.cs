@@ -276,11 +276,11 @@ namespace AudioBot
             if ((audioSegmentIn.SegmentOffsetInFrames < insertOffsetInFrames) ||
                 ((audioSegmentIn.SegmentOffsetInFrames == insertOffsetInFrames) && !m_signalInserted))
             {
-                audioSegmentOut.SegmentOffsetInFrames = (UInt32)(audioSegmentIn.SegmentOffsetInFrames);
+                audioSegmentOut.SegmentOffsetInFrames = audioSegmentIn.SegmentOffsetInFrames;
             }
             else
             {
-                audioSegmentOut.SegmentOffsetInFrames = (UInt32)(audioSegmentIn.SegmentOffsetInFrames + insertLengthInFrames);
+                audioSegmentOut.SegmentOffsetInFrames = audioSegmentIn.SegmentOffsetInFrames + insertLengthInFrames;
             }
 
             // The insert point counts as inside the segment when it is equal to the segment end,

@@ -795,19 +795,19 @@ namespace AudioBot
 
           AudioBotPlugIns.IProcessingPlugIn plug = (AudioBotPlugIns.IProcessingPlugIn)Program.PlugInManager.CreateCylerelPlugInInstance(guid);
           s = plug.Name;
-          item = new ProcessingChainItemCylerel((IProcessingPlugIn)plug);
+          item = new ProcessingChainItemCylerel(plug);
         }
         else if (tag is PluginInfo)
         {
           PluginInfo plug = (PluginInfo)tag;
           s = plug.Product;
-          item = new ProcessingChainItemVST((PluginInfo)plug);
+          item = new ProcessingChainItemVST(plug);
         }
         else if (tag is Plugin)
         {
           Plugin plug = (Plugin)tag;
           s = plug.Name;
-          item = new ProcessingChainItemVamp((Plugin)plug);
+          item = new ProcessingChainItemVamp(plug);
         }
       }
       catch (Exception ex)

@@ -55,7 +55,7 @@ namespace AudioBot
 
             // Only version 1 is understood; anything newer throws and the file is reported as
             // unreadable.
-            if (fileXmlVersion > 1)
+            if (fileXmlVersion > xmlVersion)
             {
                 throw new System.Exception();
             }

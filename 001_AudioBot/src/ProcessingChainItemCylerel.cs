@@ -201,7 +201,7 @@ namespace AudioBot
                 // The progress callback is only created here. With no progress delegate it returns
                 // false. Exceptions are logged and not rethrown, and the method returns true in
                 // every case.
-                m_plugInInstance.AnalyzeFile(processData.Input, processData.Work, progressCallback ?? (progressCallback = delegate(uint processProgress, String taskDescriptor) { return progress != null && progress((uint)processProgress, taskDescriptor); }), out wasCancelled);
+                m_plugInInstance.AnalyzeFile(processData.Input, processData.Work, progressCallback ?? (progressCallback = delegate(uint processProgress, String taskDescriptor) { return progress != null && progress(processProgress, taskDescriptor); }), out wasCancelled);
             }
             catch (System.Exception e)
             {
@@ -225,7 +225,7 @@ namespace AudioBot
                 // This callback calls progress without a null check, so a caller of Process must
                 // supply a delegate. Failures are logged and then rethrown, wrapped with the
                 // original exception as the inner exception.
-                m_plugInInstance.Process(ref processData.Input, ref processData.Work, progressCallback ?? (progressCallback = delegate(uint processProgress, String taskDescriptor) { return progress((uint)processProgress, taskDescriptor); }), out wasCancelled);
+                m_plugInInstance.Process(ref processData.Input, ref processData.Work, progressCallback ?? (progressCallback = delegate(uint processProgress, String taskDescriptor) { return progress(processProgress, taskDescriptor); }), out wasCancelled);
             }
             catch (System.Exception e)
             {

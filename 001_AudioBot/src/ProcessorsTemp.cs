@@ -78,7 +78,7 @@ namespace AudioBot
             {
                 maxLevels = new float[1];
                 EbuR128 meter = new EbuR128(channels, sampleRate, -1);
-                maxLevels[0] = (float)meter.CalculateDbTp(input, 0, lengthInFrames, progressUpdate, out wasCancelled);
+                maxLevels[0] = meter.CalculateDbTp(input, 0, lengthInFrames, progressUpdate, out wasCancelled);
             }
             progressTracker.CompleteAndFire(progressUpdate);
             return maxLevels;
@@ -299,7 +299,7 @@ namespace AudioBot
             float gain = 0;
             for (uint i = 0; i < lengthInFrames; i++)
             {
-                uint j = (uint)(i + inputOffsetInFrames);
+                uint j = i + inputOffsetInFrames;
                 for (int c = 0; c < channels; c++)
                 {
                     // With zero-length fades, fadeInLen is 0 and fadeOutStart is the total length,
@@ -1084,7 +1084,7 @@ namespace AudioBot
                 float y22 = 1.0f;
                 // This scans from fade-out start to fade-in end in 50 steps and returns the first
                 // step where the fade-in is not below the fade-out. If none is found, x stays 0.
-                for (float x11 = (float)x1; x11 < (float)x4; x11 += (x4 - x1) / 50.0f)
+                for (float x11 = x1; x11 < x4; x11 += (x4 - x1) / 50.0f)
                 {
                     y11 = CalculateIn(curveIn, (uint)x11, x3, x4);
                     y22 = CalculateOut(curveOut, (uint)x11, x1, x2);

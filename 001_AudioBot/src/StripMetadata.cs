@@ -30,10 +30,10 @@ namespace AudioBot
 
         private MetadataAttribute m_metadataAttribute = MetadataAttribute.All;
         /// <summary>
-        /// The default index 7 selects All, the last entry of the list; the list order must match
-        /// the enum order.
+        /// The default selects All, the last entry of the list; the list order must match the enum
+        /// order.
         /// </summary>
-        [PlugInEnumParameter("Strip Mode", "The type of metadata to strip.", "", 7, new string[] {"Artist", "Title", "Album", "Date", "Comment", "RootNote", "Custom", "All"})]
+        [PlugInEnumParameter("Strip Mode", "The type of metadata to strip.", "", (short)MetadataAttribute.All, new string[] {"Artist", "Title", "Album", "Date", "Comment", "RootNote", "Custom", "All"})]
         public MetadataAttribute Attribute
         {
             get
