@@ -262,8 +262,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfoShellInfo::Load - no id attribute found");
                 }
-                int id = Convert.ToInt32(attrVal);
-                m_id = id;
+                m_id = Convert.ToInt32(attrVal);
 
                 result = true;
             }
@@ -299,14 +298,11 @@ namespace cylerel.VstHost {
             {
                 element = xml.CreateElement("PluginInfoShellInfo");
 
-				uint versionValue = 1u;
-                element.SetAttribute("version", versionValue.ToString());
+                element.SetAttribute("version", "1");
                 
-                string nameValue = m_name;
-                element.SetAttribute("name", nameValue);
+                element.SetAttribute("name", m_name);
 
-                int idValue = m_id;
-                element.SetAttribute("id", idValue.ToString());
+                element.SetAttribute("id", m_id.ToString());
                 
                 parentElement.AppendChild(element);
 
@@ -486,8 +482,7 @@ namespace cylerel.VstHost {
                 // Convert.ToSingle uses the current culture. A file saved under one decimal
                 // separator reads back correctly only under a culture that uses the same
                 // separator.
-                float stepFloat = Convert.ToSingle(attrVal);
-                m_stepFloat = stepFloat;
+                m_stepFloat = Convert.ToSingle(attrVal);
                 
                 // smallStepFloat
                 attrVal = element.GetAttribute("smallStepFloat");
@@ -495,8 +490,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfoParamDescEx::Load - no smallStepFloat attribute found");
                 }
-                float smallStepFloat = Convert.ToSingle(attrVal);
-                m_smallStepFloat = smallStepFloat;
+                m_smallStepFloat = Convert.ToSingle(attrVal);
                 
                 // largeStepFloat
                 attrVal = element.GetAttribute("largeStepFloat");
@@ -504,8 +498,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfoParamDescEx::Load - no largeStepFloat attribute found");
                 }
-                float largeStepFloat = Convert.ToSingle(attrVal);
-                m_largeStepFloat = largeStepFloat;
+                m_largeStepFloat = Convert.ToSingle(attrVal);
                 
                 // flags
                 attrVal = element.GetAttribute("flags");
@@ -515,8 +508,7 @@ namespace cylerel.VstHost {
                 }
                 // flags is parsed as unsigned, so the attribute must be a non-negative number. In
                 // an unchecked context the cast keeps the bit pattern, so 4294967295 becomes -1.
-                int flags = (int) Convert.ToUInt32(attrVal);
-                m_flags = flags;
+                m_flags = (int) Convert.ToUInt32(attrVal);
 
                 // minInteger
                 attrVal = element.GetAttribute("minInteger");
@@ -524,8 +516,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfoParamDescEx::Load - no minInteger attribute found");
                 }
-                int minInteger = Convert.ToInt32(attrVal);
-                m_minInteger = minInteger;
+                m_minInteger = Convert.ToInt32(attrVal);
 
                 // maxInteger
                 attrVal = element.GetAttribute("maxInteger");
@@ -533,8 +524,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfoParamDescEx::Load - no maxInteger attribute found");
                 }
-                int maxInteger = Convert.ToInt32(attrVal);
-                m_maxInteger = maxInteger;
+                m_maxInteger = Convert.ToInt32(attrVal);
 
                 // stepInteger
                 attrVal = element.GetAttribute("stepInteger");
@@ -544,8 +534,7 @@ namespace cylerel.VstHost {
                 }
                 // Parsed as unsigned, so a negative stepInteger in the XML makes Convert throw,
                 // and that is rethrown wrapped.
-                int stepInteger = (int) Convert.ToUInt32(attrVal);
-                m_stepInteger = stepInteger;
+                m_stepInteger = (int) Convert.ToUInt32(attrVal);
 
                 // largeStepInteger
                 attrVal = element.GetAttribute("largeStepInteger");
@@ -555,8 +544,7 @@ namespace cylerel.VstHost {
                 }
                 // Same rule as stepInteger: the text must be a non-negative number that fits in a
                 // uint.
-                int largeStepInteger = (int) Convert.ToUInt32(attrVal);
-                m_largeStepInteger = largeStepInteger;
+                m_largeStepInteger = (int) Convert.ToUInt32(attrVal);
 
                 // displayIndex    
                 attrVal = element.GetAttribute("displayIndex");
@@ -564,8 +552,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfoParamDescEx::Load - no displayIndex attribute found");
                 }
-                uint displayInterger = Convert.ToUInt32(attrVal);
-                m_displayIndex = displayInterger;
+                m_displayIndex = Convert.ToUInt32(attrVal);
 
                 // category    
                 attrVal = element.GetAttribute("category");
@@ -573,8 +560,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfoParamDescEx::Load - no category attribute found");
                 }
-                int categoryInteger = Convert.ToInt32(attrVal);
-                m_category = categoryInteger;
+                m_category = Convert.ToInt32(attrVal);
 
                 // numParamsInCategory    
                 attrVal = element.GetAttribute("numParamsInCategory");
@@ -582,8 +568,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfoParamDescEx::Load - no numParamsInCategory attribute found");
                 }
-                uint numParamsInCategoryInteger = Convert.ToUInt32(attrVal);
-                m_numParamsInCategory = numParamsInCategoryInteger;
+                m_numParamsInCategory = Convert.ToUInt32(attrVal);
 
                 // categoryLabel
                 attrVal = element.GetAttribute("categoryLabel");
@@ -625,46 +610,34 @@ namespace cylerel.VstHost {
             {
                 element = xml.CreateElement("PluginInfoParamEx");
 
-				uint versionValue = 1u;
-                element.SetAttribute("version", versionValue.ToString());
+                element.SetAttribute("version", "1");
                 
                 float stepFloat = m_stepFloat;
                 // float.ToString uses the current culture and the default format, so the text
                 // depends on the machine's culture settings.
                 element.SetAttribute("stepFloat", stepFloat.ToString());
 
-                float smallStepFloat = m_smallStepFloat;
-                element.SetAttribute("smallStepFloat", smallStepFloat.ToString());
+                element.SetAttribute("smallStepFloat", m_smallStepFloat.ToString());
 
-                float largeStepFloat = m_largeStepFloat;
-                element.SetAttribute("largeStepFloat", largeStepFloat.ToString());
+                element.SetAttribute("largeStepFloat", m_largeStepFloat.ToString());
 
-                int flags = m_flags;
-                element.SetAttribute("flags", flags.ToString());
+                element.SetAttribute("flags", m_flags.ToString());
 
-                int minInteger = m_minInteger;
-                element.SetAttribute("minInteger", minInteger.ToString());
+                element.SetAttribute("minInteger", m_minInteger.ToString());
 
-                int maxInteger = m_maxInteger;
-                element.SetAttribute("maxInteger", maxInteger.ToString());
+                element.SetAttribute("maxInteger", m_maxInteger.ToString());
 
-                int stepInteger = m_stepInteger;
-                element.SetAttribute("stepInteger", stepInteger.ToString());
+                element.SetAttribute("stepInteger", m_stepInteger.ToString());
 
-                int largeStepInteger = m_largeStepInteger;
-                element.SetAttribute("largeStepInteger", largeStepInteger.ToString());
+                element.SetAttribute("largeStepInteger", m_largeStepInteger.ToString());
 
-                uint displayIndex = m_displayIndex;
-                element.SetAttribute("displayIndex", displayIndex.ToString());
+                element.SetAttribute("displayIndex", m_displayIndex.ToString());
 
-                int category = m_category;
-                element.SetAttribute("category", category.ToString());
+                element.SetAttribute("category", m_category.ToString());
 
-                uint numParamsInCategory = m_numParamsInCategory;
-                element.SetAttribute("numParamsInCategory", numParamsInCategory.ToString());
+                element.SetAttribute("numParamsInCategory", m_numParamsInCategory.ToString());
 
-                string categoryLabel = m_categoryLabel;
-                element.SetAttribute("categoryLabel", categoryLabel);
+                element.SetAttribute("categoryLabel", m_categoryLabel);
                 
                 parentElement.AppendChild(element);
 
@@ -740,9 +713,8 @@ namespace cylerel.VstHost {
         /// </summary>
         public PluginInfoParamDesc()
         {
-            string s = "";
-			m_name = s;
-			m_label = s;
+			m_name = "";
+			m_label = "";
 			m_paramDescEx = null;
 
         }
@@ -878,14 +850,11 @@ namespace cylerel.VstHost {
             {
                 element = xml.CreateElement("PluginInfoParam");
 
-				uint versionValue = 1u;
-                element.SetAttribute("version", versionValue.ToString());
+                element.SetAttribute("version", "1");
                 
-                string name = m_name;
-                element.SetAttribute("name", name);
+                element.SetAttribute("name", m_name);
 
-                string label = m_label;
-                element.SetAttribute("label", label);
+                element.SetAttribute("label", m_label);
 
                 PluginInfoParamDescEx paramDescEx = m_paramDescEx;
                 if (paramDescEx != null)
@@ -998,11 +967,10 @@ namespace cylerel.VstHost {
         {
             m_type = PluginType.Unknown;
             m_id = Guid.Empty;
-            string s = "";
-            m_path = s;
-            m_effectName = s;
-            m_vendor = s;
-            m_product = s;
+            m_path = "";
+            m_effectName = "";
+            m_vendor = "";
+            m_product = "";
             m_hasUI = false;
             m_numPrograms = 0;
             m_numInputs = 0;
@@ -1220,8 +1188,7 @@ namespace cylerel.VstHost {
                 }
                 // vendorVersion is parsed as unsigned and cast to int, so the attribute must be
                 // non-negative.
-                int vendorVersion = (int) Convert.ToUInt32(stringValue);
-                m_vendorVersion = vendorVersion;
+                m_vendorVersion = (int) Convert.ToUInt32(stringValue);
 
 
                 // hasUI
@@ -1232,8 +1199,7 @@ namespace cylerel.VstHost {
                 }
                 // Convert.ToBoolean accepts "True" or "False" in any letter case, which matches
                 // what bool.ToString writes in Save. Any other text throws.
-                bool hasUI = Convert.ToBoolean(stringValue);
-                m_hasUI = hasUI;
+                m_hasUI = Convert.ToBoolean(stringValue);
 
                 // numPrograms
                 stringValue = element.GetAttribute("numPrograms");
@@ -1241,8 +1207,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfo::Load - no numPrograms attribute found");
                 }
-                uint numPrograms = Convert.ToUInt32(stringValue);
-                m_numPrograms = numPrograms;
+                m_numPrograms = Convert.ToUInt32(stringValue);
 
                 // numInputs
                 stringValue = element.GetAttribute("numInputs");
@@ -1250,8 +1215,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfo::Load - no numInputs attribute found");
                 }
-                uint numInputs = Convert.ToUInt32(stringValue);
-                m_numInputs = numInputs;
+                m_numInputs = Convert.ToUInt32(stringValue);
 
                 // numOutputs
                 stringValue = element.GetAttribute("numOutputs");
@@ -1259,8 +1223,7 @@ namespace cylerel.VstHost {
                 {
                     throw new System.Exception("PluginInfo::Load - no numOutputs attribute found");
                 }
-                uint numOutputs = Convert.ToUInt32(stringValue);
-                m_numOutputs = numOutputs;
+                m_numOutputs = Convert.ToUInt32(stringValue);
 
                 // Version 1 documents have no numParams, param descs or shell sub-plugins. These
                 // stay at the zero and empty values set before the try, so a version 1 element
@@ -1273,8 +1236,7 @@ namespace cylerel.VstHost {
                     {
                         throw new System.Exception("PluginInfo::Load - no numParams attribute found");
                     }
-                    uint numParams = Convert.ToUInt32(stringValue);
-                    m_numParams = numParams;
+                    m_numParams = Convert.ToUInt32(stringValue);
 
                     // param descs - could be zero.
                     XmlNodeList nodeList = element.GetElementsByTagName("PluginInfoParam");
@@ -1379,13 +1341,11 @@ namespace cylerel.VstHost {
                 // Save always writes version 2, with numParams and the shell list, whatever
                 // version was loaded. Id is neither written here nor read by Load, so it does not
                 // survive a round trip.
-                uint versionValue = 2u;
-                element.SetAttribute("version", versionValue.ToString());
+                element.SetAttribute("version", "2");
 
-                PluginInfo.PluginType typeValue = m_type;
                 // Only Effect, Instrument and Shell write a type attribute. For Unknown the
                 // attribute is omitted, and Load requires a non-empty type attribute.
-                switch (typeValue)
+                switch (m_type)
                 {
                     case PluginInfo.PluginType.Effect:
                     {
@@ -1406,35 +1366,25 @@ namespace cylerel.VstHost {
                         break;
                 }
 
-                string pathValue = m_path;
-                element.SetAttribute("path", pathValue);
+                element.SetAttribute("path", m_path);
 
-                string effectNameValue = m_effectName;
-                element.SetAttribute("effectName", effectNameValue);
+                element.SetAttribute("effectName", m_effectName);
 
-                string vendorValue = m_vendor;
-                element.SetAttribute("vendor", vendorValue);
+                element.SetAttribute("vendor", m_vendor);
 
-                int vendorVersionValue = m_vendorVersion;
-                element.SetAttribute("vendorVersion", vendorVersionValue.ToString());
+                element.SetAttribute("vendorVersion", m_vendorVersion.ToString());
 
-                string productValue = m_product;
-                element.SetAttribute("product", productValue);
+                element.SetAttribute("product", m_product);
 
-                bool hasUIValue = m_hasUI;
-                element.SetAttribute("hasUI", hasUIValue.ToString());
+                element.SetAttribute("hasUI", m_hasUI.ToString());
 
-				uint numProgramsValue = m_numPrograms;
-                element.SetAttribute("numPrograms", numProgramsValue.ToString());
+                element.SetAttribute("numPrograms", m_numPrograms.ToString());
                 
-                uint numInputsValue = m_numInputs;
-                element.SetAttribute("numInputs", numInputsValue.ToString());
+                element.SetAttribute("numInputs", m_numInputs.ToString());
 
-                uint numOutputsValue = m_numOutputs;
-                element.SetAttribute("numOutputs", numOutputsValue.ToString());
+                element.SetAttribute("numOutputs", m_numOutputs.ToString());
 
-                uint numParamsValue = m_numParams;
-                element.SetAttribute("numParams", numParamsValue.ToString());
+                element.SetAttribute("numParams", m_numParams.ToString());
 
                 // Param descs are written as children in list order, and Load reads them back in
                 // document order. NumParams is written separately and must equal the list count
@@ -1444,8 +1394,7 @@ namespace cylerel.VstHost {
                     m_paramDescs[(int) i].Save(xml, element);
                 }
                 
-                int shellSubPluginIdValue = m_shellSubPluginId;
-                element.SetAttribute("shellSubPluginId", shellSubPluginIdValue.ToString());
+                element.SetAttribute("shellSubPluginId", m_shellSubPluginId.ToString());
 
                 // Shell infos are written after shellSubPluginId. Their count must suit Load's
                 // rule: none when the id is 0, at least one otherwise.
