@@ -7,10 +7,10 @@ using Microsoft.Win32;
 
 namespace AudioBot
 {
-	#region MessageBoxIgnorableB
+	#region MessageBoxIgnorable
 	
 	/// <summary>
-	/// Summary description for MessageBoxIgnorableB.
+	/// Summary description for MessageBoxIgnorable.
 	/// </summary>
 	public class MessageBoxIgnorable : System.Windows.Forms.Form
 	{
@@ -315,7 +315,7 @@ namespace AudioBot
 			Close();
 		}
 
-		private void MessageBoxIgnorableB_Load(object sender, System.EventArgs e)
+		private void MessageBoxIgnorable_Load(object sender, System.EventArgs e)
 		{
 			bool bReturn = false;
 
@@ -373,7 +373,7 @@ namespace AudioBot
 			m_checkBox.Checked = false;
 		}
 
-		private void MessageBoxIgnorableB_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+		private void MessageBoxIgnorable_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
 			// Detached first so no further fade steps run once closing has begun.
 			m_timer.Tick -= new EventHandler(m_timer_Tick);
@@ -441,7 +441,7 @@ namespace AudioBot
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MessageBoxIgnorable));
 			this.SuspendLayout();
 			// 
-			// MessageBoxIgnorableB
+			// MessageBoxIgnorable
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -453,8 +453,8 @@ namespace AudioBot
 			this.Name = "MessageBoxIgnorable";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "MessageBoxIgnorableB";
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MessageBoxIgnorableB_FormClosing);
-			this.Load += new System.EventHandler(this.MessageBoxIgnorableB_Load);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MessageBoxIgnorable_FormClosing);
+			this.Load += new System.EventHandler(this.MessageBoxIgnorable_Load);
 			this.ResumeLayout(false);
 
 		}
