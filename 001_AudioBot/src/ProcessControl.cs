@@ -304,9 +304,9 @@ namespace AudioBot
 
           // Read after reselecting, so this is the Tag of the node just moved. Example: in [A,B,C]
           // with C selected, both the tree and PlugInInstances become [A,C,B].
-          IProcessingChainItem ipop = (IProcessingChainItem)m_treeChain.SelectedNode.Tag;
+          IProcessingChainItem chainItem = (IProcessingChainItem)m_treeChain.SelectedNode.Tag;
           Program.Project.Process.ProcessingChain.PlugInInstances.RemoveAt(nPos);
-          Program.Project.Process.ProcessingChain.PlugInInstances.Insert(nPos - 1, ipop);
+          Program.Project.Process.ProcessingChain.PlugInInstances.Insert(nPos - 1, chainItem);
         }
       }
     }
@@ -329,9 +329,9 @@ namespace AudioBot
           m_treeChain.SelectedNode = m_treeChain.Nodes[nPos + 1];
 
           // Mirror of MovePluginUp, moving one position later instead.
-          IProcessingChainItem ipop = (IProcessingChainItem)m_treeChain.SelectedNode.Tag;
+          IProcessingChainItem chainItem = (IProcessingChainItem)m_treeChain.SelectedNode.Tag;
           Program.Project.Process.ProcessingChain.PlugInInstances.RemoveAt(nPos);
-          Program.Project.Process.ProcessingChain.PlugInInstances.Insert(nPos + 1, ipop);
+          Program.Project.Process.ProcessingChain.PlugInInstances.Insert(nPos + 1, chainItem);
         }
       }
     }
@@ -484,27 +484,27 @@ namespace AudioBot
           {
             // First remove it from old place
             m_treeChain.Nodes.Remove(node);
-            IProcessingChainItem ipop = (IProcessingChainItem)node.Tag;
-            Program.Project.Process.ProcessingChain.PlugInInstances.Remove(ipop);
+            IProcessingChainItem chainItem = (IProcessingChainItem)node.Tag;
+            Program.Project.Process.ProcessingChain.PlugInInstances.Remove(chainItem);
 
             // Now insert it in the new position
             int posInChain = m_treeChain.Nodes.IndexOf(nodeOver);
             if (insertBelow == false)
             {
               m_treeChain.Nodes.Insert(posInChain, node);
-              Program.Project.Process.ProcessingChain.PlugInInstances.Insert(posInChain, ipop);
+              Program.Project.Process.ProcessingChain.PlugInInstances.Insert(posInChain, chainItem);
             }
             else
             {
               if (posInChain + 1 < m_treeChain.Nodes.Count)
               {
                 m_treeChain.Nodes.Insert(posInChain + 1, node);
-                Program.Project.Process.ProcessingChain.PlugInInstances.Insert(posInChain + 1, ipop);
+                Program.Project.Process.ProcessingChain.PlugInInstances.Insert(posInChain + 1, chainItem);
               }
               else
               {
                 m_treeChain.Nodes.Add(node);
-                Program.Project.Process.ProcessingChain.PlugInInstances.Add(ipop);
+                Program.Project.Process.ProcessingChain.PlugInInstances.Add(chainItem);
               }
             }
 
@@ -522,18 +522,18 @@ namespace AudioBot
 
             // First remove it from old place
             m_treeChain.Nodes.Remove(node);
-            IProcessingChainItem ipop = (IProcessingChainItem)node.Tag;
-            Program.Project.Process.ProcessingChain.PlugInInstances.Remove(ipop);
+            IProcessingChainItem chainItem = (IProcessingChainItem)node.Tag;
+            Program.Project.Process.ProcessingChain.PlugInInstances.Remove(chainItem);
 
             if (topDrop)
             {
               m_treeChain.Nodes.Insert(0, node);
-              Program.Project.Process.ProcessingChain.PlugInInstances.Insert(0, ipop);
+              Program.Project.Process.ProcessingChain.PlugInInstances.Insert(0, chainItem);
             }
             else
             {
               m_treeChain.Nodes.Add(node);
-              Program.Project.Process.ProcessingChain.PlugInInstances.Add(ipop);
+              Program.Project.Process.ProcessingChain.PlugInInstances.Add(chainItem);
             }
 
             OnProjectChanged(new EventArgs());

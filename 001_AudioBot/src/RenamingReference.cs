@@ -228,11 +228,11 @@ namespace AudioBot
                         string[] strs = str.Split(new char[] { '>' }, StringSplitOptions.RemoveEmptyEntries);
                         if (strs.Length == 2)
                         {
-                            string strO = strs[0].Trim(new char[] { '\\', ' ' }).ToLower();
-                            string strF = strs[1].Trim(new char[] { '\\', ' ' }).ToLower();
+                            string oldName = strs[0].Trim(new char[] { '\\', ' ' }).ToLower();
+                            string newName = strs[1].Trim(new char[] { '\\', ' ' }).ToLower();
 
-                            if (strO != "" && strF != "")
-                                m_names.Add(strO, strF);
+                            if (oldName != "" && newName != "")
+                                m_names.Add(oldName, newName);
                         }
                     }
                 }

@@ -306,22 +306,22 @@ namespace AudioBot.Controls
 
                 case FolderPlayMode.Shuffle:
                 {
-                    // Picks the num-th file not yet played this cycle. With 5 files and 2 played,
+                    // Picks one of the files not yet played this cycle. With 5 files and 2 played,
                     // Next(3) returns 0 to 2, and 1 selects the second unplayed file in array
                     // order.
-                    int num = this.m_random.Next(this.m_files.Length - this.m_numPlayed);
-                    int num2 = 0;
+                    int pick = this.m_random.Next(this.m_files.Length - this.m_numPlayed);
+                    int unplayedSeen = 0;
                     for (int i = 0; i < this.m_files.Length; i++)
                     {
                         if (!this.m_played[i])
                         {
-                            if (num2 == num)
+                            if (unplayedSeen == pick)
                             {
                                 this.m_played[i] = true;
                                 fileName = this.m_files[i];
                                 break;
                             }
-                            num2++;
+                            unplayedSeen++;
                         }
                     }
                     this.m_numPlayed++;
