@@ -16,6 +16,11 @@ namespace AudioBot.Tests
         // Runs the whole signal as one segment through a chain, step by step as Batch.ProcessChain does.
         static AudioFileSegment Run(float[] samples, uint channels, params IProcessingPlugIn[] plugIns)
         {
+            return Run(Chain(channels, plugIns), ChainData(samples, channels, Rate), channels);
+        }
+
+        static ProcessingChain Chain(uint channels, params IProcessingPlugIn[] plugIns)
+        {
             ProcessingChain chain = new ProcessingChain();
             foreach (IProcessingPlugIn plugIn in plugIns)
             {
@@ -23,7 +28,11 @@ namespace AudioBot.Tests
                 item.Initialize(channels, Rate);
                 chain.PlugInInstances.Add(item);
             }
-            ProcessingChainData data = ChainData(samples, channels, Rate);
+            return chain;
+        }
+
+        static AudioFileSegment Run(ProcessingChain chain, ProcessingChainData data, uint channels)
+        {
             Resample[] resamplers = new Resample[chain.PlugInInstances.Count];
             for (int i = 0; i < chain.PlugInInstances.Count; i++)
             {
@@ -98,28 +107,14 @@ namespace AudioBot.Tests
 
             // A file read in two segments: the second lands after the inserted silence, so a fade
             // in over the insert and the first segment leaves the second as it was.
-            ProcessingChain chain = new ProcessingChain();
-            foreach (IProcessingPlugIn plugIn in new IProcessingPlugIn[] { new InsertSignal { InsertionPosition = InsertSignal.InsertPoint.Start, SignalType = InsertSignal.TypeSignal.Silence, SilenceDuration = 0.1f }, new Fade { DurationIn = 0.3f } })
-            {
-                ProcessingChainItemCylerel item = new ProcessingChainItemCylerel(plugIn);
-                item.Initialize(1, Rate);
-                chain.PlugInInstances.Add(item);
-            }
+            ProcessingChain chain = Chain(1, new InsertSignal { InsertionPosition = InsertSignal.InsertPoint.Start, SignalType = InsertSignal.TypeSignal.Silence, SilenceDuration = 0.1f }, new Fade { DurationIn = 0.3f });
             float[] written = new float[0];
             for (uint offset = 0; offset < 400; offset += 200)
             {
                 ProcessingChainData data = ChainData(Enumerable.Repeat(1f, 200).ToArray(), 1, Rate);
                 data.Input.Frames = data.Work.Frames = 400;
                 data.Input.SegmentOffsetInFrames = offset;
-                foreach (IProcessingChainItem item in chain.PlugInInstances)
-                {
-                    bool cancelled;
-                    Resample resampler = null;
-                    data.AdaptInput(1, Rate, ref resampler);
-                    item.Process(data, (p, t) => false, out cancelled);
-                    data.SwapBuffers();
-                }
-                written = written.Concat(Out(data.Input)).ToArray();
+                written = written.Concat(Out(Run(chain, data, 1))).ToArray();
             }
             Assert.Equal(500, written.Length);
             Assert.Equal(Enumerable.Repeat(1f, 100), written.Skip(300).Take(100));
