@@ -466,6 +466,8 @@ namespace AudioBot
         public string CurOperationDescriptor = "";
         public Status ItemStatus;
 
+        private readonly string m_tempFileId = Guid.NewGuid().ToString("N");
+
         public BatchItem() { }
 
         // ///////////////////////////////////////////////////////////////////////////////////////////
@@ -488,13 +490,13 @@ namespace AudioBot
             {
                 // When an item is written back over its input, the output is redirected into the
                 // per-user application data folder so processing never reads and writes the same
-                // file; only the file name is kept, so same-named inputs from different folders
-                // map to one path.
+                // file; the item's own id before the file name keeps same-named inputs from
+                // different folders apart.
                 if (FilePathIn.Equals(FilePathOut, StringComparison.InvariantCultureIgnoreCase))
                 {
                     string filePath = System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                     filePath = Path.Combine(filePath, "Cylerel", Program.ApplicationName) + Path.DirectorySeparatorChar;
-                    filePath += Path.GetFileName(FilePathOut);
+                    filePath += m_tempFileId + "_" + Path.GetFileName(FilePathOut);
                     return filePath;
                 }
                 else

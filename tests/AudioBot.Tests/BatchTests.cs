@@ -107,6 +107,9 @@ namespace AudioBot.Tests
             {
                 File.WriteAllText(bad, "not audio");
                 project.Input.Files.Add(bad);
+                // Same-named inputs from different folders are written to different temporary files.
+                string other = Path.Combine(root, "in", "sub", "bad.wav");
+                Assert.NotEqual(new BatchItem { FilePathIn = bad, FilePathOut = bad }.UniqueFilePathOut, new BatchItem { FilePathIn = other, FilePathOut = other }.UniqueFilePathOut);
             }
             project.Output.ExportSwitches["Report"] = true;
             project.Output.Report.Report = ReportOptions.ReportType.HTML;
