@@ -664,12 +664,12 @@ namespace AudioBot
             if (m_openFileDialog.ShowDialog() != DialogResult.OK)
                 return;
 
-            // The batch is stopped and its progress written before Project.Read replaces
-            // Project.Path, because GenerateLastBatchFilePath derives the file name from the
-            // current project path; after the read, the old project's progress file could no
-            // longer be reached.
-            Program.Batch.Stop();
+            // The batch's progress is written, while the batch still counts as in progress, and
+            // the batch stopped before Project.Read replaces Project.Path, because
+            // GenerateLastBatchFilePath derives the file name from the current project path; after
+            // the read, the old project's progress file could no longer be reached.
             WriteLastBatchProgress();
+            Program.Batch.Stop();
             m_checkForBatchResume = false; // Don't allow to continue with purely old data
 
             Program.Project.Read(m_openFileDialog.FileName);

@@ -114,6 +114,29 @@ namespace AudioBot.Tests
         }
 
         [Fact]
+        public void Adx2PaneLoadKeepsTheStoredCueSettings()
+        {
+            Project saved = Program.Project;
+            string dir = TempDir(), path = Path.Combine(dir, "p.atmcproject");
+            File.WriteAllText(path, "<AtomCraftProject />");
+            Program.Project = new Project();
+            cylerelAudioExporter.ADX2Options options = Program.Project.Output.ADX2;
+            options.ExportPath = path;
+            options.CueSheetName = "Sheet_7";
+            options.CueVolume = 0.5f;
+            options.CuePitch = 100;
+            options.RunEditorAfterExport = true;
+            try
+            {
+                using (var pane = new AudioBot.Controls.Exporters.ADX2Control())
+                    Raise(pane, "OnLoad");   // as Show does
+                Assert.Equal(new object[] { path, "Sheet_7", 0.5f, (short)100, true },
+                             new object[] { options.ExportPath, options.CueSheetName, options.CueVolume, options.CuePitch, options.RunEditorAfterExport });
+            }
+            finally { Program.Project = saved; Directory.Delete(dir, true); }
+        }
+
+        [Fact]
         public void SettingsDialogOkWritesShownPathsBack()
         {
             Settings saved = Program.Settings;

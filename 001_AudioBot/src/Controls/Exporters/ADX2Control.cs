@@ -269,8 +269,9 @@ namespace AudioBot.Controls.Exporters
         return;
 
       // GetWorkUnitNames reads the project's stored options, so the new path must be saved into
-      // them before the call.
-      GetSettings();
+      // them before the call. Only the path is saved: during SetSettings the other controls are
+      // not filled yet.
+      Program.Project.Output.ADX2.ExportPath = m_txtExportPath.Text;
 
 
       IEnumerable<string> workUnitNames = Program.Project.Output.ADX2.GetWorkUnitNames();
