@@ -767,6 +767,9 @@ namespace AudioBot
         /// <param name="clearQueue">will clear any outstanding batch item queue</param>
         private void StartBatch(bool clearQueue)
         {
+            // A stop or pause of an earlier batch may have set the quit event with no watcher to
+            // clear it. It is cleared before the status changes, so a stop from now on is kept.
+            m_fileWatcherTaskQuitEvent.Reset();
             m_status = Status.Starting;
             m_cts = new CancellationTokenSource();
             m_wasAnError = false;
@@ -1321,8 +1324,13 @@ namespace AudioBot
                         {
                             // Processing writes to UniqueFilePathOut. The temporary file is copied
                             // over FilePathOut only when the two paths differ and the item
-                            // finished.
-                            TerminateWriter(ref fileWrite, ref audioFileWriter, batchItem, !wasCancelled && wasProcessed && batchItem.FilePathOut != batchItem.UniqueFilePathOut);
+                            // finished; a failed copy fails the item.
+                            string copyError = TerminateWriter(ref fileWrite, ref audioFileWriter, batchItem, !wasCancelled && wasProcessed && batchItem.FilePathOut != batchItem.UniqueFilePathOut);
+                            if (copyError != null)
+                            {
+                                wasProcessed = false;
+                                exceptionMessage = "Exception: " + copyError;
+                            }
                         }
                         else
                         {
@@ -1633,12 +1641,12 @@ namespace AudioBot
             {
                 stream = file.Open(FileMode.Open, FileAccess.Read, FileShare.None);
             }
-            catch (IOException)
+            catch (IOException) when (File.Exists(file.FullName))
             {
                 //the file is unavailable because it is:
                 //still being written to
                 //or being processed by another thread
-                //or does not exist (has already been processed)
+                //a file that does not exist (has gone) throws on to the caller
                 return true;
             }
             finally
@@ -1740,13 +1748,17 @@ namespace AudioBot
 
             // Tasks that fit in the memory budget: two buffers of bufferSize floats, four bytes
             // each. With no analysis bufferSize is 262144, so 524288000 / (262144 * 2 * 4) = 250,
-            // capped to 5. A whole-file buffer of 100 million samples gives 0 here, so no item
-            // task would be started.
+            // capped to 5. A whole-file buffer of 100 million samples gives 0 here, so one task
+            // runs, past the budget.
             int maxNumTasks = TargetMemoryUsage / (bufferSize * MaxNumChannels * 4);
 
             if (maxNumTasks > MaxNumTasks)
             {
                 maxNumTasks = MaxNumTasks;
+            }
+            else if (maxNumTasks < 1)
+            {
+                maxNumTasks = 1;
             }
 
             // Prepare the the buffers to handle the largest file encountered
@@ -2534,9 +2546,11 @@ namespace AudioBot
         /// <param name="audioFileWriter">reference to the output file write helper which contains information about the file stream</param>
         /// <param name="batchItem">reference to the batch item specifying input and test output file paths</param>
         /// <param name="copy">true to copy the intermediate file generated to the output file path</param>
-        private void TerminateWriter(ref FileStream fileWrite, ref AudioFileWriter audioFileWriter, BatchItem batchItem, bool copy)
+        /// <returns>the message of the copy's error, or null when it did not fail</returns>
+        private string TerminateWriter(ref FileStream fileWrite, ref AudioFileWriter audioFileWriter, BatchItem batchItem, bool copy)
         {
             string path = "";
+            string copyError = null;
 
             if (fileWrite != null)
             {
@@ -2561,8 +2575,9 @@ namespace AudioBot
                 {
                     System.IO.File.Copy(path, batchItem.FilePathOut, true);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    copyError = ex.Message;
                 }
 
                 try
@@ -2573,6 +2588,8 @@ namespace AudioBot
                 {
                 }
             }
+
+            return copyError;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using AudioBot;
 using cylerel.Io;
@@ -151,6 +152,26 @@ namespace AudioBot.Tests
 
             AssertOutput(Path.Combine(root, "out", "one.aif"), AudioFormat.AIFF, 800);
             AssertOutput(Path.Combine(root, "out", "two.wav"), AudioFormat.WAVE, 800);
+        }
+
+        [Fact]
+        public void Watch_GoesOnAfterAnEarlierStoppedBatch_AndSkipsAFileThatIsGone()
+        {
+            Project project = ReadExample(out string root);
+            Batch batch = new Batch();
+            Run(project, b => { Start(project)(b); b.Stop(); }, batch);
+
+            project.Input.FileWatchers.Add(Path.Combine(root, "in"));
+            ManualResetEvent stopped = new ManualResetEvent(false);
+            batch.BatchStopped += (s, e) => stopped.Set();
+            Start(project)(batch);
+            Assert.False(stopped.WaitOne(2000), "the watching batch ended by itself");
+            batch.Stop();
+            Assert.True(stopped.WaitOne(60000), "batch did not stop");
+
+            MethodInfo waitForFile = typeof(Batch).GetMethod("WaitForFile", BindingFlags.Instance | BindingFlags.NonPublic);
+            var wait = System.Threading.Tasks.Task.Run(() => (bool)waitForFile.Invoke(batch, new object[] { Path.Combine(root, "in", "gone.wav") }));
+            Assert.True(wait.Wait(5000) && !wait.Result, "a file that is gone was waited for");
         }
 
         [Fact]
