@@ -1383,10 +1383,11 @@ namespace AudioBot
                 AudioBotPlugIns.Progress progressUpdate, out bool wasCancelled)
             {
                 wasCancelled = false;
-                // A signal shorter than one gate block yields 0.0. Callers cannot tell that apart
-                // from a measured 0 LUFS.
+                // A signal shorter than one gate block is measured as a single block of its own
+                // length. The meter is built for each measurement, so the shorter gate is not
+                // carried over.
                 if (lengthInFrames < m_gateLengthInFrames)
-                    return 0.0;
+                    m_gateLengthInFrames = (int)lengthInFrames;
 
                 // Worked example at 48 kHz: gate length 19200 frames and step 4800 frames, so 10 s
                 // (480000 frames) gives (480000 - 19200) / 4800 + 1 = 97 blocks.

@@ -59,6 +59,11 @@ namespace AudioBot.Tests
             // A silent file has no block above the loudness gate: it stays silent.
             output = Out(Run(new float[1000], 1, new Normalize { Level = -23f, ChannelsMode = ProcessorsTemp.NormalizationMode.LufsIntegrated }));
             Assert.Equal(new float[1000], output);
+
+            // A clip shorter than one 400 ms gate block is measured: as loud as a longer clip of the same sine.
+            Func<int, float> lufs = n => ProcessorsTemp.NormalizeAnalyze(Enumerable.Range(0, n).Select(i => 0.5f * (float)Math.Sin(2 * Math.PI * 1000 * i / 48000)).ToArray(),
+                new float[n], (uint)n, 1, 48000, ProcessorsTemp.NormalizationMode.LufsIntegrated, (p, t) => false, out bool cancelled)[0];
+            Assert.InRange(lufs(9600) - lufs(96000), -0.5f, 0.5f);
         }
 
         [Fact]
