@@ -127,6 +127,30 @@ namespace AudioBot.Tests
             finally { File.Delete(path); }
         }
 
+        public class PeaksThenLevel : PlugInOutputs
+        {
+            [PlugInOutput("peaks", "", OutputType.Peaks, "", OutputRate.PerBlock, 1)] public List<SpectralPeak> Peaks { get; set; } = new List<SpectralPeak> { new SpectralPeak(100, 1) };
+            [PlugInOutput("level", "", OutputType.Float, "", OutputRate.PerBlock, 1)] public float Level { get; set; } = 0.5f;
+        }
+
+        [Fact]
+        public void AnalysisFrame_WritesAnElementOutputBeforeAnAttributeOutput()
+        {
+            var text = new StringWriter();
+            var writer = new System.Xml.XmlTextWriter(text);
+            new AnalysisFrameResult(0, 0, new PeaksThenLevel()).Write(ref writer, new ExportOptions { ExportTimeStamps = false });
+            writer.Flush();
+            Assert.StartsWith("<frame level=\"0.5\"><Peaks><Peak ", text.ToString());
+        }
+
+        public class FailingSelfTest : cylerel.Components.UnitTesting.IUnitTest { public bool Test() { return false; } }
+
+        [Fact]
+        public void UnitTestManager_ReportsAFailedTest()
+        {
+            Assert.False(cylerel.Components.UnitTesting.UnitTestManager.Run(typeof(FailingSelfTest).Assembly));
+        }
+
         [Fact]
         public void Logger_WritesTaskSectionToFile()
         {
@@ -140,6 +164,7 @@ namespace AudioBot.Tests
                 logger.TaskStart(id, "the task");
                 logger.TaskWriteEntry(id, "step one");
                 logger.TaskEnd(id, "task done");
+                logger.TaskStart(Guid.NewGuid(), "still open");   // written by Close
                 logger.Close();
 
                 string[] lines = File.ReadAllLines(path);
@@ -148,6 +173,7 @@ namespace AudioBot.Tests
                 Assert.True(start > Array.FindIndex(lines, l => l.Contains("plain entry")));
                 Assert.Contains("step one", lines[start + 1]);
                 Assert.Contains("task done", lines[start + 2]);
+                Assert.Contains("still open", lines[start + 3]);
             }
             finally { File.Delete(path); }
         }

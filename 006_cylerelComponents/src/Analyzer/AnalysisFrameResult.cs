@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using cylerel.Files;
 using System.Xml;
 using cylerel.Components.PlugInManager.Objects;
@@ -70,8 +71,8 @@ namespace cylerel.Components.Analyzer
         public void Write(ref XmlTextWriter writer, ExportOptions options)
         {
             // Attributes on this element can only be written before its first child element
-            // starts. Signal and fallback outputs therefore have to come before any Peaks,
-            // Segments, Spectrogram, FrequencyTracks or Cepstrogram output in the result order.
+            // starts, so the Signal and fallback outputs are written before any Peaks, Segments,
+            // Spectrogram, FrequencyTracks or Cepstrogram output; each group keeps the result order.
             writer.WriteStartElement("frame");
 
             // The else pairs with the inner if, so when ExportTimeStamps is off no time attribute
@@ -86,7 +87,8 @@ namespace cylerel.Components.Analyzer
             // descriptors[i] describes m_results[i], so both must have the same order and count.
             List<PlugInOutput> descriptors = m_results.GetDescriptors();
 
-            for (ushort i = 0; i < m_results.Count; ++i)
+            OutputType[] elementTypes = { OutputType.Peaks, OutputType.Segments, OutputType.Spectrogram, OutputType.FrequencyTracks, OutputType.Cepstrogram };
+            foreach (ushort i in Enumerable.Range(0, (int)m_results.Count).OrderBy(k => Array.IndexOf(elementTypes, descriptors[k].m_type) >= 0))
             {
                 String s = "";
 

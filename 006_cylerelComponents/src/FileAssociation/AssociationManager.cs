@@ -25,7 +25,11 @@ namespace cylerel.Components.FileAssociation
             return unassociated.ToArray();
         }
 
-        public void Associate(string progId, string executablePath, params string[] extensions)
+        /// <summary>
+        /// The extensions come as an array, so a ProgID followed by extensions alone calls the
+        /// overload below.
+        /// </summary>
+        public void Associate(string progId, string executablePath, string[] extensions)
         {
             FileAssociationInfo fai;
 

@@ -50,7 +50,7 @@ namespace cylerel.Components.Logger
             pTask.Priority = priority;
             // Ids are not checked for duplicates. A second TaskStart with the same id adds another
             // record, and lookups always find the earliest one.
-            m_activeTasks.Add(pTask);
+            lock (m_activeTasks) m_activeTasks.Add(pTask);
             // The record is returned for the caller, but the other task methods take the Guid, not
             // this object.
             return pTask;
@@ -98,7 +98,7 @@ namespace cylerel.Components.Logger
                 // other priority is kept only when it is at most PriorityThreshold. With threshold
                 // 3, a priority 5 task is dropped with all its entries and a priority 3 task is
                 // written.
-                m_activeTasks.Remove(pTask);
+                lock (m_activeTasks) m_activeTasks.Remove(pTask);
                 return;
             }
             
@@ -115,7 +115,7 @@ namespace cylerel.Components.Logger
             }
 
             //Remove the task
-            m_activeTasks.Remove(pTask);
+            lock (m_activeTasks) m_activeTasks.Remove(pTask);
         }
 
         //*******************************************************************************
@@ -275,6 +275,16 @@ namespace cylerel.Components.Logger
         /// </summary>
         public void Close()
         {
+            // Tasks still open are ended with their result so far and written before the writer
+            // stops.
+            if (WriteActiveTasksOnClose)
+            {
+                Task[] openTasks;
+                lock (m_activeTasks) openTasks = m_activeTasks.ToArray();
+                foreach (Task pTask in openTasks)
+                    TaskEnd(pTask.Id, pTask.Result);
+            }
+
             //Stop running
             m_cts.Cancel();
             // Waiting lets the writer drain everything queued before Close, because its loop runs
@@ -636,7 +646,9 @@ namespace cylerel.Components.Logger
                 {
                     FileStream stream = null;
 
-                    //Check for the new file
+                    //Check for the new file; the writer is set up under the lock that GetLogText
+                    //reads it under
+                    lock (m_logFileLock)
                     switch (fileMode)
                     {
                         // Create, CreateNew and Truncate all map to FileMode.Create. Existing
@@ -710,7 +722,7 @@ namespace cylerel.Components.Logger
         /// Closing the writer also closes its FileStream. Calling it again with nothing open does
         /// nothing.
         /// </summary>
-        private void CloseWriter() {if (m_writer != null)m_writer.Close(); m_writer = null;}
+        private void CloseWriter() {lock (m_logFileLock) {if (m_writer != null)m_writer.Close(); m_writer = null;}}
 
         //*******************************************************************************
         /// <summary>
@@ -994,7 +1006,8 @@ namespace cylerel.Components.Logger
                 throw new ArgumentNullException("VerifyTaskObject - taskId argument is empty");
 
             //Return the task
-            Task pTask = m_activeTasks.Find(delegate(Task t) { return t.Id == taskId; });
+            Task pTask;
+            lock (m_activeTasks) pTask = m_activeTasks.Find(delegate(Task t) { return t.Id == taskId; });
             // Both an empty id and an unknown id throw ArgumentNullException. An id is valid only
             // from TaskStart until TaskEnd removes it.
             if (pTask == null)

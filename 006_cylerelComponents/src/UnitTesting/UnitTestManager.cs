@@ -7,13 +7,16 @@ namespace cylerel.Components.UnitTesting
 	{
 		/// <summary>
 		/// Creates and tests every type that implements IUnitTest. Each such type needs a public
-		/// parameterless constructor. An exception from one test stops the rest.
+		/// parameterless constructor. An exception from one test stops the rest. Returns whether
+		/// every test passed.
 		/// </summary>
-		public static void Run(Assembly assembly)
+		public static bool Run(Assembly assembly)
 		{
+			bool passed = true;
+
 			if (assembly == null)
 			{
-				return;
+				return passed;
 			}
 
 			Type[] types = assembly.GetTypes();
@@ -26,16 +29,18 @@ namespace cylerel.Components.UnitTesting
 				{
 					// create obj
 					IUnitTest test = Activator.CreateInstance(type) as IUnitTest;
-					test.Test();
+					passed = test.Test() && passed;
 				}
 			}
+
+			return passed;
 		}
 
-		public static void Run(string assemblyName)
+		public static bool Run(string assemblyName)
 		{
 			// Assembly.LoadFile requires an absolute path.
 			Assembly assembly = Assembly.LoadFile(assemblyName);
-			Run(assembly);
+			return Run(assembly);
 		}
 	}
 }
