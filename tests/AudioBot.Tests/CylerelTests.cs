@@ -22,6 +22,13 @@ namespace AudioBot.Tests
             Assert.Equal(-96f, Converter.LinearToDB(0f));
         }
 
+        [Fact]
+        public void NormalizeLeavesASilentChannelSilent()
+        {
+            Assert.Equal(new[] { 0.25f, 0f, -0.25f, 0f }, Processors.Normalize(new[] { 0.5f, 0f, -0.5f, 0f }, 2, Processors.ChannelsMode.Unlinked, 0.25f));
+            Assert.Equal(new float[4], Processors.Normalize(new float[4], 2, Processors.ChannelsMode.Linked, 0.25f));
+        }
+
         [Theory]
         [InlineData(16)]
         [InlineData(32)]

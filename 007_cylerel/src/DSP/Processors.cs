@@ -412,8 +412,8 @@ namespace cylerel.DSP
 
 			if (mode == ChannelsMode.Linked)
 			{
-				// Starting at 0 means all-silent input leaves referenceLevel 0, so the factor
-				// becomes infinite or NaN.
+				// Starting at 0 means all-silent input leaves referenceLevel 0; that input is left
+				// silent rather than scaled by an infinite factor.
 				float referenceLevel = 0f;
 				for (uint channel = 0; channel < channels; channel++)
 				{
@@ -425,7 +425,7 @@ namespace cylerel.DSP
 
 				// One factor for all channels keeps their ratio; only the loudest channel reaches
 				// the target RMS.
-				float factor = level / referenceLevel;
+				float factor = referenceLevel > 0 ? level / referenceLevel : 1f;
 
 				for (uint pos = 0; pos < lengthInFrames*channels; pos++)
 				{
@@ -436,9 +436,9 @@ namespace cylerel.DSP
 			{
 				for (uint channel = 0; channel < channels; channel++)
 				{
-					// A silent channel has RMS 0 here, so its factor is infinite and its samples
-					// become NaN.
-					float factor = level / channelRms[channel];
+					// A silent channel has RMS 0 here, so it is left silent rather than scaled by an
+					// infinite factor, which would turn its samples into NaN.
+					float factor = channelRms[channel] > 0 ? level / channelRms[channel] : 1f;
 					for (uint pos = 0; pos < lengthInFrames; pos++)
 					{
 						returnData[pos * channels + channel] = data[pos * channels + channel] * factor;
