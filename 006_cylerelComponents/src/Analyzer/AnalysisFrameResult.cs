@@ -16,6 +16,11 @@ namespace cylerel.Components.Analyzer
         #region Private Members
 
         /// <summary>
+        /// The output types written as child elements of a frame; the others are its attributes
+        /// </summary>
+        private static readonly OutputType[] ElementTypes = { OutputType.Peaks, OutputType.Segments, OutputType.Spectrogram, OutputType.FrequencyTracks, OutputType.Cepstrogram };
+
+        /// <summary>
         /// The number of samples into the processing that the frame ended
         /// </summary>
         private uint m_samplesOffset;
@@ -87,8 +92,7 @@ namespace cylerel.Components.Analyzer
             // descriptors[i] describes m_results[i], so both must have the same order and count.
             List<PlugInOutput> descriptors = m_results.GetDescriptors();
 
-            OutputType[] elementTypes = { OutputType.Peaks, OutputType.Segments, OutputType.Spectrogram, OutputType.FrequencyTracks, OutputType.Cepstrogram };
-            foreach (ushort i in Enumerable.Range(0, (int)m_results.Count).OrderBy(k => Array.IndexOf(elementTypes, descriptors[k].m_type) >= 0))
+            foreach (ushort i in Enumerable.Range(0, (int)m_results.Count).OrderBy(k => Array.IndexOf(ElementTypes, descriptors[k].m_type) >= 0))
             {
                 String s = "";
 
